@@ -1,0 +1,17 @@
+using System.Web.Http;
+using System.Web.Http.Controllers;
+
+namespace ZalsaZo.WebAPI.Base.Attributes
+{
+    /// <summary>
+    /// Only valid on action parameters. Web API binds the parameter through APIKeyParameterBinding.
+    /// </summary>
+    [System.AttributeUsage(System.AttributeTargets.Parameter)]
+    public class APIKeyAttribute : ParameterBindingAttribute
+    {
+        public override HttpParameterBinding GetBinding(HttpParameterDescriptor parameter)
+        {
+            return new Bindings.APIKeyParameterBinding(parameter);
+        }
+    }
+}

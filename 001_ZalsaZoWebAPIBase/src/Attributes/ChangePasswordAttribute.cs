@@ -1,0 +1,18 @@
+using System.Web.Http;
+using System.Web.Http.Controllers;
+
+namespace ZalsaZo.WebAPI.Base.Attributes
+{
+    /// <summary>
+    /// Only valid on action parameters. Web API binds the parameter through
+    /// ChangePasswordParameterBinding.
+    /// </summary>
+    [System.AttributeUsage(System.AttributeTargets.Parameter)]
+    public class ChangePasswordAttribute : ParameterBindingAttribute
+    {
+        public override HttpParameterBinding GetBinding(HttpParameterDescriptor parameter)
+        {
+            return new Bindings.ChangePasswordParameterBinding(parameter);
+        }
+    }
+}

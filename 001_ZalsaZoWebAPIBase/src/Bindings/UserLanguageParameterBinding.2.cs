@@ -1,0 +1,57 @@
+using ZalsaZo.API.Security;
+using System.Net;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Web.Http.Controllers;
+using System.Web.Http.Metadata;
+using VIP.Base.Localizer;
+using Microsoft.Owin;
+using System.Security.Claims;
+using System.Linq;
+using System.Security.Principal;
+
+namespace ZalsaZo.WebAPI.Base.Bindings
+{
+    /// <summary>
+    /// Binds the user's language number from the request properties, with -1 when absent.
+    /// </summary>
+    public class UserLanguageParameterBinding : HttpParameterBinding
+    {
+        #region Constructor
+        public UserLanguageParameterBinding(HttpParameterDescriptor descriptor)
+            : base(descriptor)
+        {
+        }
+        #endregion
+
+        #region ExecuteBindingAsync
+        public override async Task ExecuteBindingAsync(ModelMetadataProvider metadataProvider, HttpActionContext actionContext, CancellationToken cancellationToken)
+        {
+            var request = actionContext.Request;
+
+            IOwinContext context = request.GetOwinContext();
+            var user = context.Authentication.User;
+            var identity = user.Identity;
+
+            if (!identity.IsAuthenticated)
+            {
+                // Take into account that the controller might not have non authenticated support
+                actionContext.ActionArguments[Descriptor.ParameterName] = 0;
+                // Unauthenticated callers get 404 with a localized message.
+                actionContext.Response = new HttpResponseMessage(HttpStatusCode.NotFound) { Content = new StringContent(VIPResLocalizer.Web.Common.NotAuthenticated) };
+                return;
+            }
+
+            int userLanguage = -1; // Since we need to get it from the current user, can happen that the Request did not create yet this value.
+            object userLangaugeOut;
+            request.Properties.TryGetValue("http://www.sage.com/identity/language", out userLangaugeOut);
+
+            if (userLangaugeOut != null)
+                int.TryParse(userLangaugeOut.ToString(), out userLanguage);
+
+            actionContext.ActionArguments[Descriptor.ParameterName] = userLanguage;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,17 @@
+using VIP.Base.BaseBO.Document;
+using ZalsaZo.WebAPI.Base.Models;
+using VIP.Base.BaseBO.Workflow;
+using ZalsaZo.API.Workflow;
+using Sage.Base.WebAPI.Security;
+
+
+namespace ZalsaZo.WebAPI.Base.Filters
+{
+    public class DriverLicenseSecurityFilter : SecurityBaseActionFilter
+    {
+        protected override SecurityCommon.CallSecurityType GetCallType()
+        {
+            return SecurityCommon.CallSecurityType.DriverLicenseSecurity;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using Sage.Base.WebAPI.Security;
+using System.Security.Claims;
+using System.Web.Http.Controllers;
+using System.Web.Http.Filters;
+using VIP.Base.BaseBO.Security;
+using VIP.Base.BaseBO.Security.Principle;
+using VIP.Base.BaseWebAPI.Security;
+
+namespace ZalsaZo.WebAPI.Base.Filters
+{
+    /// <summary>
+    /// Actions with this attribute are checked under the EntityReports call security type.
+    /// </summary>
+    public class ImpersonationFilter : SecurityBaseActionFilter
+    {
+        protected override SecurityCommon.CallSecurityType GetCallType()
+        {
+            return SecurityCommon.CallSecurityType.EntityReports;
+        }
+    }
+}

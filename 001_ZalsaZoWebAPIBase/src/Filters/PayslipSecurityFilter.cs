@@ -1,0 +1,23 @@
+using Sage.Base.WebAPI.Security;
+using Sage.Base.WebAPI.Security.RoleProvider;
+using System.Security.Claims;
+using System.Web.Http.Controllers;
+using System.Web.Http.Filters;
+using VIP.Base.BaseBO.Security;
+using VIP.Base.BaseBO.Security.Principle;
+using VIP.Base.BaseWebAPI.Security;
+
+namespace ZalsaZo.WebAPI.Base.Filters
+{
+    /// <summary>
+    /// Actions with this attribute are checked under the PaySlips call security type when payslips
+    /// are requested.
+    /// </summary>
+    public class PayslipSecurityFilter : SecurityBaseActionFilter
+    {
+        protected override SecurityCommon.CallSecurityType GetCallType()
+        {
+            return SecurityCommon.CallSecurityType.PaySlips;
+        }
+    }
+}

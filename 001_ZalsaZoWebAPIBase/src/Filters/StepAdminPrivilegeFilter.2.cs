@@ -1,0 +1,16 @@
+using Sage.Base.WebAPI.Security;
+
+namespace ZalsaZo.WebAPI.Base.Filters
+{
+    /// <summary>
+    /// Makes the shared security check run with the VerifyStepAdminPrivilege call type for any
+    /// action it decorates.
+    /// </summary>
+    public class StepAdminPrivilegeFilter : SecurityBaseActionFilter
+    {
+        protected override SecurityCommon.CallSecurityType GetCallType()
+        {
+            return SecurityCommon.CallSecurityType.VerifyStepAdminPrivilege;
+        }
+    }
+}

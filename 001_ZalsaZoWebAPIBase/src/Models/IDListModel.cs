@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace ZalsaZo.WebAPI.Base.Models
+{
+    public class IDListModel
+    {
+        public List<int> IDList { get; set; }
+
+        /// <summary>
+        /// Taken from the type, so the name follows a class rename.
+        /// </summary>
+        public static readonly string ModelName = typeof(IDListModel).Name;
+    }
+}

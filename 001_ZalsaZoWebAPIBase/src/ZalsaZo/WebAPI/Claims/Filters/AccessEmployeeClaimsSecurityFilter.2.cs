@@ -1,0 +1,19 @@
+using Sage.Base.WebAPI.Security;
+using ZalsaZo.WebAPI.Base.Filters;
+using System.Web.Http.Controllers;
+
+namespace ZalsaZo.WebAPI.Claims.Filters
+{
+
+    /// <summary>
+    /// Tells the shared security base filter to check the caller for the AccessClaimsForEmployee
+    /// call type before the action runs.
+    /// </summary>
+    public class AccessEmployeeClaimsSecurityFilter : SecurityBaseActionFilter
+    {
+        protected override SecurityCommon.CallSecurityType GetCallType()
+        {
+            return SecurityCommon.CallSecurityType.AccessClaimsForEmployee;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Sage.Base.WebAPI.Security;
+using ZalsaZo.WebAPI.Base.Filters;
+using System.Web.Http.Controllers;
+
+namespace ZalsaZo.WebAPI.Workflow.Filters
+{
+    /// <summary>
+    /// Tells the shared security base filter to check the caller for the CreateOther call type
+    /// before the action runs.
+    /// </summary>
+    public class CreateOtherWorkflowSecurityFilter : SecurityBaseActionFilter
+    {
+        protected override SecurityCommon.CallSecurityType GetCallType()
+        {
+            return SecurityCommon.CallSecurityType.CreateOther;
+        }
+    }
+}

@@ -1,0 +1,409 @@
+using Newtonsoft.Json;
+using ZalsaZo.DalmeNia.Base.Util;
+using ZalsaZo.DalmeNia.Models;
+using System;
+using System.Collections.Generic;
+using System.Dynamic;
+using System.Linq;
+using System.Threading.Tasks;
+using VIP.Base.BaseBO;
+using VIP.Base.BaseBO.API;
+using VIP.Base.BaseBO.Entity.ReadOnly;
+using VIP.Base.BaseBO.People;
+using VIP.Base.BaseCsla;
+using VIP.Base.BaseCsla.CalculationEngine;
+using VIP.Base.CodeDescription;
+using VIP.Base.Common;
+using VIP.Base.Helpers;
+using VIP.Base.Localizer;
+using VIP.Base.Print;
+using VIP.BaseInterfaces.WebAPI.Base;
+using VIP.PeopleAdmin;
+
+namespace ZalsaZo.DalmeNia.Base.Factories
+{
+    public partial class EmployeeFullFactory : APIFactoryBase, IAPIFactory, IDisposable
+    {
+        /// <summary>Gets or sets a value indicating whether this is update.</summary>
+        private bool isUpdate { get; set; }
+        /// <summary>Validates the specified json.</summary>
+        public async Task<IResultModel> Validate(string JSonString, APIHeader header)
+        {
+            // Returns a new ResultModel with nothing validated, so the outcome is whatever
+            // ResultModel starts with.
+            IResultModel result = new ResultModel();
+            return result;
+        }
+        /// <summary>Validates all.</summary>
+        public async Task<List<IResultModel>> ValidateAll(APILineList APILines, int? processItemCount = null)
+        {
+            // Always an empty list, whatever APILines or processItemCount holds.
+            List<IResultModel> result = new List<IResultModel>();
+            return result;
+        }
+        /// <summary>Processes the specified json.</summary>
+        public async Task<IResultModel> Process(string JSonString, APIHeader header)
+        {
+            // Returns a new ResultModel without reading JSonString or header.
+            IResultModel result = new ResultModel();
+            return result;
+        }
+        /// <summary>Processes all.</summary>
+        public async Task<List<IResultModel>> ProcessAll(APILineList APILines, int? processItemCount = null)
+        {
+            // Always an empty list, so no API line gets a result of its own.
+            List<IResultModel> result = new List<IResultModel>();
+            return result;
+        }
+        /// <summary>Processes the multi threaded.</summary>
+        public bool ProcessMultiThreaded()
+        {
+            // Always false for this factory.
+            return false;
+        }
+        /// <summary>Checks if employee already exists in the list, and adds if it doesn't.</summary>
+        private void CheckAndAddEmployeeTakeOnRecord(List<EmployeeTakeOnModel> EmployeeTakeOnModelList, ResultModel result, string EmployeeCode, string CompanyCode, string CompanyRuleCode, string GroupKey, Guid APILineID)
+        {
+            int empid;
+            EmployeeTakeOnModel etom;
+
+            // Matching uses ordinal, case-sensitive string equality, so "e1" and "E1" count as
+            // different employees.
+            foreach (EmployeeTakeOnModel etomTest in EmployeeTakeOnModelList)
+            {
+                // An employee already in the list is left as it is, and result is not touched.
+                if (etomTest.Employee.EmployeeCode == EmployeeCode)
+                    return;
+            }
+
+            // The resolver may write a failure into result; the check below reads result.Success
+            // as well as the returned ID.
+            empid = base.ResolveEmployeeIDFromCodeAndCompanyRule(result, EmployeeCode, CompanyCode, CompanyRuleCode, true);
+            // Nothing is added when the ID is 0 or result has failed, so callers see the failure
+            // only through result.
+            if (empid == 0 || result.Success == false) return;
+
+            etom = new EmployeeTakeOnModel();
+            // The record is added before it is filled in; because the list holds the same
+            // reference, the assignments below still reach the listed entry.
+            EmployeeTakeOnModelList.Add(etom);
+            etom.Employee = new EmployeeModel();
+            etom.Employee.EmployeeCode = EmployeeCode;
+            etom.Employee.EmployeeID = empid;
+            etom.Employee.CompanyCode = CompanyCode;
+            etom.EmployeeRule = new EmployeeRuleModel();
+            etom.EmployeeRule.CompanyRuleCode = CompanyRuleCode;
+            etom.GroupKey = GroupKey;
+            // The new record carries Guid.Empty as its API line ID.
+            etom.APILineID = Guid.Empty;
+            // Every child model is created empty so later code can set properties on them without
+            // null checks.
+            etom.GenEntity = new GenEntityModel();
+            etom.PayslipDef = new PayslipDefModel();
+            etom.EmployeeLeavePolicy = new EmployeeLeavePolicyModel();
+            etom.EmployeeFWL = new EmployeeFWLModel();
+            etom.EmployeeIndonesiaReportFieldsModel = new EmployeeIndonesiaReportFieldsModel();
+            etom.EmployeeTax = new EmployeeTaxModel();
+        }
+
+        /// <summary>Checks whether an entity with the given ID number already exists.</summary>
+        private bool IdExists(string idNumber, ResultModel result)
+        {
+            // A null ID number is searched as an empty string instead of failing on the format
+            // call.
+            if (idNumber == null)
+            {
+                idNumber = "";
+            }
+
+            // The ID number is passed through GetSafeSQLSearchCode before it goes into the filter
+            // text. Only rows with ProcessID IS NULL are matched.
+            string searchCriteria = string.Format("IDNumber = '{0}' AND ProcessID IS NULL", VIPBaseCommon.GetSafeSQLSearchCode(idNumber, false));
+            var data = GenEntityList.GetGenEntityList(searchCriteria, "");
+            GenEntityList genEntityList = new GenEntityList();
+
+            // The rows are copied into a new GenEntityList, and only its count is used.
+            foreach (var item in data)
+            {
+                genEntityList.Add(item);
+            }
+
+            // On a match, result gets the similar-ID message and Success = false. When there is no
+            // match, result is left as it was.
+            if (genEntityList.Count > 0)
+            {
+                result.Message = VIPResLocalizer.GenEntity.GenEntitySimilarID;
+                result.Success = false;
+                genEntityList = null;
+                data = null;
+                return true;
+            }
+            else
+                return false;
+        }
+
+        private bool EmployeeCodeExists(string employeeCode, ResultModel result)
+        {
+            // The subquery finds the GenEntityID of the employee with this code, and the code is
+            // escaped first. Only entities with ProcessID IS NULL count.
+            string searchCriteria = string.Format("GenEntityID = (SELECT GenEntityID FROM [Employee].[Employee] WHERE EmployeeCode = '{0}') AND ProcessID IS NULL", VIPBaseCommon.GetSafeSQLSearchCode(employeeCode, false));
+            var data = GenEntityList.GetGenEntityList(searchCriteria, "");
+            GenEntityList genEntityList = new GenEntityList();
+
+            foreach (var item in data)
+            {
+                genEntityList.Add(item);
+            }
+
+            // On a match, result gets the same-employee-code message and fails. Otherwise result
+            // is not changed.
+            if (genEntityList.Count > 0)
+            {
+                result.Message = VIPResLocalizer.GenEntity.GenEntitySameEmployeeCode;
+                result.Success = false;
+                genEntityList = null;
+                data = null;
+                return true;
+            }
+            else
+                return false;
+        }
+
+        /// <summary>Takes a list of ResultModels and combines into a single ResultModel</summary>
+        private IResultModel SimplifyResultModelList(List<IResultModel> resultList, string empCode)
+        {
+            // Merges every rule from every input into one result. An empty list produces the
+            // success message.
+            IResultModel rm = new ResultModel();
+            Boolean success = true;
+            foreach (IResultModel irm in resultList)
+            {
+                // Only error rules decide failure. Warnings are copied across but never make the
+                // merged result fail.
+                if (irm.ContainsErrorRules())
+                {
+                    success = false;
+                    // Each input's error rules are added before its warning rules, keeping each
+                    // rule's property name and friendly name.
+                    foreach (IPropertyRulesCollectionModel springRule in irm.BusinessRules)
+                    {
+                        foreach (IBusinessRuleModel rule in springRule.ErrorRulesCollection)
+                        {
+                            AddBusinessRuleToResult(rm, springRule.PropertyName, springRule.PropertyFriendlyName, RuleSeverity.Error, rule.Message);
+                        }
+                    }
+                }
+                if (irm.ContainsWarningRules())
+                {
+                    foreach (IPropertyRulesCollectionModel springRule in irm.BusinessRules)
+                    {
+                        foreach (IBusinessRuleModel rule in springRule.WarningRulesCollection)
+                        {
+                            AddBusinessRuleToResult(rm, springRule.PropertyName, springRule.PropertyFriendlyName, RuleSeverity.Warning, rule.Message);
+                        }
+                    }
+                }
+            }
+            // A failed merge gets no Message of its own; the copied error rules carry the details.
+            if (!success) 
+            {
+                rm.Success = false;
+            }
+            else
+            {
+                // isUpdate only chooses between "updated" and "created" in the wording. Either way
+                // the result succeeds. For example, with empCode E1 and isUpdate true, the message
+                // reads "Employee with Employee Code E1 updated successfully."
+                if (isUpdate)
+                {
+                    rm.Success = true;
+                    rm.Message = $"Employee with Employee Code {empCode} updated successfully.";
+                }
+                else
+                {
+                    rm.Success = true;
+                    rm.Message = $"Employee with Employee Code {empCode} created successfully.";
+                }
+
+            }
+            return rm;
+        }
+
+        static PayslipDefinitionCalculator _calculator;
+        /// <summary>takes GetFullEmployeeDTO and returns as string</summary>
+        public string FullEmployeeDTOtoString(GetFullEmployeeDTO getFullEmployeeDTO)
+        {
+            string returnString = "";
+            string value = "";
+            string key = "";
+            var length = 0;
+            var count = 0;
+            // Properties are written in the order reflection returns them. Each collection name
+            // below gets array handling, and every other property is written as a single quoted
+            // key and value.
+            foreach (var prop in getFullEmployeeDTO.GetType().GetProperties())
+            {
+                // Each collection is written as an array of objects, with one object per item
+                // holding that item's non-null properties.
+                if (prop.Name == "Addresses")
+                {
+                    returnString += $"\"Addresses\":[";
+                    // A null collection throws here, while an empty one writes an empty array.
+                    foreach (var address in getFullEmployeeDTO.Addresses)
+                    {
+                        returnString += "{";
+                        foreach (var p in address.GetType().GetProperties())
+                        {
+                            var byvalue = p.GetValue(address);
+                            // Null properties are left out entirely rather than written with an
+                            // empty value.
+                            if (byvalue != null)
+                            {
+                                key = p.Name;
+                                // Values come from ToString(), so the format of dates and numbers
+                                // follows their ToString output and current culture.
+                                value = byvalue.ToString();
+                                returnString += $"\"{key}\":\"{value}\",";
+                            }
+                        }
+                        returnString += "},";
+                    }
+                    length = returnString.Length;
+                    count = returnString.Count();
+                    returnString.Remove(length - 1, 1);
+                    returnString += "],";
+                }
+                else if (prop.Name == "Contacts")
+                {
+                    returnString += $"\"Contacts\":[";
+                    foreach (var contact in getFullEmployeeDTO.Contacts)
+                    {
+                        returnString += "{";
+                        foreach (var p in contact.GetType().GetProperties())
+                        {
+                            var byvalue = p.GetValue(contact);
+                            if (byvalue != null)
+                            {
+                                key = p.Name;
+                                value = byvalue.ToString();
+                                returnString += $"\"{key}\":\"{value}\",";
+                            }
+                        }
+                        returnString += "},";
+                    }
+                    length = returnString.Length;
+                    count = returnString.Count();
+                    returnString.Remove(length - 1, 1);
+                    returnString += "],";
+                }
+                else if (prop.Name == "BankAccounts")
+                {
+                    returnString += $"\"BankAccounts\":[";
+                    foreach (var bankAccount in getFullEmployeeDTO.BankAccounts)
+                    {
+                        returnString += "{";
+                        foreach (var p in bankAccount.GetType().GetProperties())
+                        {
+                            var byvalue = p.GetValue(bankAccount);
+                            if (byvalue != null)
+                            {
+                                key = p.Name;
+                                value = byvalue.ToString();
+                                returnString += $"\"{key}\":\"{value}\",";
+                            }
+                        }
+                        returnString += "},";
+                    }
+                    length = returnString.Length;
+                    count = returnString.Count();
+                    returnString.Remove(length - 1, 1);
+                    returnString += "],";
+                }
+                else if (prop.Name == "DriversLicenses")
+                {
+                    returnString += $"\"DriversLicenses\":[";
+                    foreach (var driversLicense in getFullEmployeeDTO.DriversLicenses)
+                    {
+                        returnString += "{";
+                        foreach (var p in driversLicense.GetType().GetProperties())
+                        {
+                            var byvalue = p.GetValue(driversLicense);
+                            if (byvalue != null)
+                            {
+                                key = p.Name;
+                                value = byvalue.ToString();
+                                returnString += $"\"{key}\":\"{value}\",";
+                            }
+                        }
+                        returnString += "},";
+                    }
+                    length = returnString.Length;
+                    count = returnString.Count();
+                    returnString.Remove(length - 1, 1);
+                    returnString += "],";
+                }
+                else if (prop.Name == "Hierarchies")
+                {
+                    returnString += $"\"Hierarchies\":[";
+                    foreach (var hierarchy in getFullEmployeeDTO.Hierarchies)
+                    {
+                        returnString += "{";
+                        foreach (var p in hierarchy.GetType().GetProperties())
+                        {
+                            var byvalue = p.GetValue(hierarchy);
+                            if (byvalue != null)
+                            {
+                                key = p.Name;
+                                value = byvalue.ToString();
+                                returnString += $"\"{key}\":\"{value}\",";
+                            }
+                        }
+                        returnString += "},";
+                    }
+                    length = returnString.Length;
+                    count = returnString.Count();
+                    returnString.Remove(length - 1, 1);
+                    returnString += "],";
+                }
+                else if (prop.Name == "GenericFields")
+                {
+                    returnString += $"\"GenericFields\":[";
+                    foreach (var genericField in getFullEmployeeDTO.GenericFields)
+                    {
+                        returnString += "{";
+                        foreach (var p in genericField.GetType().GetProperties())
+                        {
+                            var byvalue = p.GetValue(genericField);
+                            if (byvalue != null)
+                            {
+                                key = p.Name;
+                                value = byvalue.ToString();
+                                returnString += $"\"{key}\":\"{value}\",";
+                            }
+                        }
+                        returnString += "},";
+                    }
+                    length = returnString.Length;
+                    count = returnString.Count();
+                    returnString.Remove(length - 1, 1);
+                    returnString += "],";
+                }
+                else
+                {
+                    // Scalar properties follow the same rules: null is skipped, and the value is
+                    // written from ToString() inside quotes.
+                    var byvalue = prop.GetValue(getFullEmployeeDTO);
+                    if (byvalue != null)
+                    {
+                        key = prop.Name;
+                        value = byvalue.ToString();
+                        returnString += $"\"{key}\":\"{value}\",";
+                    }
+                }
+            }
+            // The outer braces are added only after every property has been appended.
+            returnString = "{" + returnString + "}";
+            return returnString;
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Linq;
+using System.Resources;
+using System.Reflection;
+using Newtonsoft;
+using Newtonsoft.Json.Linq;
+using VIP.BaseInterfaces.WebAPI.Base;
+using VIP.BaseInterfaces.BaseConst;
+using VIP.BaseInterfaces.BaseLib;
+using VIP.BaseInterfaces.DataModel.Base;
+using VIP.BaseInterfaces.BaseBO.Base;
+using VIP.BaseInterfaces.BaseDO.Base;
+using VIP.BaseInterfaces.BaseObj.Base;
+using ZalsaZo.DalmeNia.Consts;
+using ZalsaZo.DalmeNia.Base.Factories;
+using ZalsaZo.DalmeNia.DataModel;
+using ZalsaZo.DalmeNia.Base.BusinessObjects;
+
+namespace ZalsaZo.DalmeNia.Factories
+{
+    public partial class PositionMaintenanceFactory : APIFactoryBase
+    {
+        /// <summary>
+        /// Copies one property from the request model onto the business object, by name. The value
+        /// is set when it is non-null, or when it is null but the request's JSON named a matching
+        /// field, so a client can clear a value on purpose.
+        /// </summary>
+        private void SetObjectProperty(VIP.BaseInterfaces.WebAPI.Base.IResultModel result, System.Type ModelObjectType, System.Reflection.PropertyInfo prop, object ModelObject, VIP.BaseInterfaces.BaseBO.Base.IVIPBusinessCommon ObjectToSet, List<String> JsonPropertyList)
+        {
+            if (JsonPropertyList == null)
+            {
+                JsonPropertyList = new List<String>();
+            }
+
+            // Verify if the property is contained in the model. If yes; sets its value with the model's value
+            System.Reflection.PropertyInfo modelProp = ModelObjectType.GetProperty(prop.Name);
+
+            if (modelProp == null)
+            {
+                return;
+            }
+
+            object ModelPropValue = modelProp.GetValue(ModelObject, null);
+            // This is a case-insensitive substring test, so a JSON name that merely contains
+            // prop.Name also counts. For example, "StartDate" matches a property named "Date".
+            List<String> listProperty = JsonPropertyList.FindAll(s => s.IndexOf((string)prop.Name, StringComparison.OrdinalIgnoreCase) >= 0);
+            if ((ModelPropValue != null) ||
+                (ModelPropValue == null && listProperty != null && listProperty.Any()))
+            {
+                // Properties without an entry in PropInfo are skipped without any error.
+                VIP.BaseInterfaces.BaseBO.Base.IVIPPropertyInfoItem pPropFactory = ((VIP.BaseInterfaces.BaseBO.Base.IVIPBusinessReadOnlyCommon)ObjectToSet).PropInfo.GetPropInfo(prop.Name);
+                if (pPropFactory != null)
+                {
+                    SetPropertyAPI(result, pPropFactory.PropertyName, ModelPropValue, ObjectToSet, "", false);
+                }
+            }
+        }
+    }
+}
