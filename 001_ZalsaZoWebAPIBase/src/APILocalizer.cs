@@ -5,7 +5,6 @@ using Csla;
 
 using VIP.NavBarFrameworkUtils.Common;
 using VIP.Base.Localizer;
-using VIP.Base.BaseBO.Common.ReadOnly;
 using VIP.Base.BaseCsla.Authentication;
 
 using VIP.Base.BaseBO.LocalizationDictionary.ReadOnly;

@@ -9,7 +9,7 @@ using System.Reflection;
 using System.IO;
 using System.Globalization;
 
-using Sage.Base.WebAPI.Base.Models;
+using ZalsaZo.DalmeNia.Models;
 using ZalsaZo.WebAPI.Base.Validation;
 
 using Csla;

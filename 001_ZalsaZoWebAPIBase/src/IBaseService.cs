@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using VIP.BaseInterfaces.BaseBO.Base;
-using Sage.Base.WebAPI.Base.Models;
+using ZalsaZo.DalmeNia.Models;
 
 namespace ZalsaZo.WebAPI.Base {
     public interface IBaseService {

@@ -4,7 +4,6 @@ using System.Web.Http.Controllers;
 using System.Web.Http.Filters;
 using VIP.Base.BaseBO.Security;
 using VIP.Base.BaseBO.Security.Principle;
-using VIP.Base.BaseWebAPI.Security;
 
 namespace ZalsaZo.WebAPI.Base.Filters
 {

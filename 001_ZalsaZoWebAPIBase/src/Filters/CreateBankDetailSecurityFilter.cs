@@ -3,7 +3,6 @@ using System.Web.Http.Controllers;
 using System.Web.Http.Filters;
 using VIP.Base.BaseBO.Security;
 using VIP.Base.BaseBO.Security.Principle;
-using VIP.Base.BaseWebAPI.Security;
 using Sage.Base.WebAPI.Security;
 
 namespace ZalsaZo.WebAPI.Base.Filters

@@ -1,4 +1,3 @@
-using VIP.Base.BaseBO.Document;
 using VIP.Base.BaseBO.Workflow;
 using Sage.Base.WebAPI.Security;
 

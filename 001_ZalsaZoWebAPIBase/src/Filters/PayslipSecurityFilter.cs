@@ -1,11 +1,9 @@
 using Sage.Base.WebAPI.Security;
-using Sage.Base.WebAPI.Security.RoleProvider;
 using System.Security.Claims;
 using System.Web.Http.Controllers;
 using System.Web.Http.Filters;
 using VIP.Base.BaseBO.Security;
 using VIP.Base.BaseBO.Security.Principle;
-using VIP.Base.BaseWebAPI.Security;
 
 namespace ZalsaZo.WebAPI.Base.Filters
 {

@@ -1,5 +1,5 @@
 using Sage.Base.WebAPI.Security.Models;
-using Sage.Base.WebAPI.Security.SecurityCommon;
+using static Sage.Base.WebAPI.Security.SecurityCommon;
 using Sage.Base.WebAPI.Security.Services;
 using Sage.DataPortal.BaseLib.WebAPI.Extensions;
 using System.Net.Http;

@@ -1,4 +1,4 @@
-using Sage.Base.WebAPI.Security.SecurityCommon;
+using static Sage.Base.WebAPI.Security.SecurityCommon;
 
 namespace ZalsaZo.WebAPI.Base.Filters
 {

@@ -1,7 +1,6 @@
 using Sage.Base.WebAPI.Security;
 using ZalsaZo.API.Employee;
 using VIP.Base.BaseBO.Workflow;
-using VIP.Base.BaseWebAPI.Security;
 
 namespace ZalsaZo.WebAPI.Base.Helpers
 {
@@ -53,33 +52,33 @@ namespace ZalsaZo.WebAPI.Base.Helpers
                         switch (Area)
                         {
                             case "ViewPayslip":
-                                return (System.Convert.ToInt32(e.ViewPayslip ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
+                                return (System.Convert.ToInt32((object)e.ViewPayslip ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "ViewTaxCertificates":
-                                return (System.Convert.ToInt32(e.ViewTaxCertificates ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
+                                return (System.Convert.ToInt32((object)e.ViewTaxCertificates ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "ViewReports":
-                                return (System.Convert.ToInt32(e.ViewReports ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
+                                return (System.Convert.ToInt32((object)e.ViewReports ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "CreateLeaveWorkflowItem":
-                                return (System.Convert.ToInt32(e.CreateLeaveWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
+                                return (System.Convert.ToInt32((object)e.CreateLeaveWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "CreateBasicInfoWorkflowItem":
                                 return (System.Convert.ToInt32(e.CreateBasicInfoWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "CreateBankDetailWorkflowItem":
                                 return (System.Convert.ToInt32(e.CreateBankDetailWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "CreateClaimsWorkflowItem":
-                                return (System.Convert.ToInt32(e.CreateClaimsWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
+                                return (System.Convert.ToInt32((object)e.CreateClaimsWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "CreateOtherWorkflowItem":
-                                return (System.Convert.ToInt32(e.CreateOtherWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
+                                return (System.Convert.ToInt32((object)e.CreateOtherWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "ApproveWorkflowItem":
-                                return (System.Convert.ToInt32(e.ApproveWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
+                                return (System.Convert.ToInt32((object)e.ApproveWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "CreateBeneficiaryWorkflowItem":
-                                return (System.Convert.ToInt32(e.CreateBeneficiaryWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
+                                return (System.Convert.ToInt32((object)e.CreateBeneficiaryWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "TrainingWorkflowItem":
                                 return (System.Convert.ToInt32(e.TrainingWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "QualificationWorkflowItem":
                                 return (System.Convert.ToInt32(e.QualificationWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "DriversLicenseWorkflowItem":
-                                return (System.Convert.ToInt32(e.DriversLicenseWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
+                                return (System.Convert.ToInt32((object)e.DriversLicenseWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "PerformanceReview":
-                                return (System.Convert.ToInt32(e.PerformanceReview ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
+                                return (System.Convert.ToInt32((object)e.PerformanceReview ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                         }
                     }
                 }

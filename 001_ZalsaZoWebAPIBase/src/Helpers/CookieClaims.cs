@@ -3,7 +3,6 @@ using System;
 using System.Globalization;
 using System.Security.Claims;
 using System.Security;
-using Csla.Security;
 
 namespace ZalsaZo.WebAPI.Base.Helpers
 {

@@ -12,11 +12,11 @@ using ZalsaZo.API.Content;
 using ZalsaZo.API.Employee;
 using ZalsaZo.API.Security;
 using ZalsaZo.API.Workflow;
-using Sage.Base.WebAPI.Base.Models;
+using ZalsaZo.DalmeNia.Models;
 using Sage.Base.WebAPI.Content.Models;
 using Sage.Base.WebAPI.Security.Models;
 using Sage.Base.WebAPI.Security.Services;
-using Sage.Base.WebAPI.Security.SecurityCommon;
+using static Sage.Base.WebAPI.Security.SecurityCommon;
 
 using ZalsaZo.WebAPI.Base.Models;
 using ZalsaZo.WebAPI.Base.Filters;
@@ -250,7 +250,7 @@ namespace ZalsaZo.WebAPI.Base.Services
                 }
                 return result;
             }
-            else if (callSecurityType == CallSecurityType.PerformanceReview)
+            else if (callSecurityType == CallSecurityType.ViewPerformanceReview)
             {
                 result.Result = await AllowViewPerformanceReview(request, impersonatedEntityID, Arguments);
                 if (!result.Result)

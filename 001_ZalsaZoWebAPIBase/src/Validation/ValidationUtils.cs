@@ -45,13 +45,13 @@ namespace ZalsaZo.WebAPI.Base.Validation
                 // for the same property never change it.
                 if (list == null)
                 {
-                    list = new Sage.Base.WebAPI.Base.Models.PropertyRulesCollectionModel();
+                    list = new ZalsaZo.DalmeNia.Models.PropertyRulesCollectionModel();
                     list.PropertyName = br.PropertyName;
                     list.PropertyFriendlyName = br.PropertyFriendlyName;
                     iprlist.Add(list);
                 }
 
-                Sage.Base.WebAPI.Base.Models.BusinessRuleModel rule = new Sage.Base.WebAPI.Base.Models.BusinessRuleModel();
+                ZalsaZo.DalmeNia.Models.BusinessRuleModel rule = new ZalsaZo.DalmeNia.Models.BusinessRuleModel();
                 rule.Message = br.Message;
 
                 bool exists = false;
@@ -66,7 +66,7 @@ namespace ZalsaZo.WebAPI.Base.Validation
                             // This cast requires every stored entry to be a BusinessRuleModel, or
                             // it throws InvalidCastException. The string comparison is ordinal and
                             // case-sensitive, so "Required" and "required" are both kept.
-                            if (((Sage.Base.WebAPI.Base.Models.BusinessRuleModel)existingrule).Message == rule.Message)
+                            if (((ZalsaZo.DalmeNia.Models.BusinessRuleModel)existingrule).Message == rule.Message)
                             {
                                 exists = true;
                             }
@@ -79,7 +79,7 @@ namespace ZalsaZo.WebAPI.Base.Validation
                     case RuleSeverity.Warning:
                         foreach (IBusinessRuleModel existingrule in list.WarningRulesCollection)
                         {
-                            if (((Sage.Base.WebAPI.Base.Models.BusinessRuleModel)existingrule).Message == rule.Message)
+                            if (((ZalsaZo.DalmeNia.Models.BusinessRuleModel)existingrule).Message == rule.Message)
                             {
                                 exists = true;
                             }
@@ -92,7 +92,7 @@ namespace ZalsaZo.WebAPI.Base.Validation
                     case RuleSeverity.Success:
                         foreach (IBusinessRuleModel existingrule in list.SuccessRulesCollection)
                         {
-                            if (((Sage.Base.WebAPI.Base.Models.BusinessRuleModel)existingrule).Message == rule.Message)
+                            if (((ZalsaZo.DalmeNia.Models.BusinessRuleModel)existingrule).Message == rule.Message)
                             {
                                 exists = true;
                             }
@@ -137,13 +137,13 @@ namespace ZalsaZo.WebAPI.Base.Validation
 
                 if (list == null)
                 {
-                    list = new Sage.Base.WebAPI.Base.Models.PropertyRulesCollectionModel();
+                    list = new ZalsaZo.DalmeNia.Models.PropertyRulesCollectionModel();
                     list.PropertyName = br.Property;
                     list.PropertyFriendlyName = br.PropertyFriendlyName;
                     iprlist.Add(list);
                 }
 
-                Sage.Base.WebAPI.Base.Models.BusinessRuleModel rule = new Sage.Base.WebAPI.Base.Models.BusinessRuleModel();
+                ZalsaZo.DalmeNia.Models.BusinessRuleModel rule = new ZalsaZo.DalmeNia.Models.BusinessRuleModel();
                 rule.Message = br.Description;
 
                 bool exists = false;
@@ -153,7 +153,7 @@ namespace ZalsaZo.WebAPI.Base.Validation
                     case Csla.Validation.RuleSeverity.Error:
                         foreach (IBusinessRuleModel existingrule in list.ErrorRulesCollection)
                         {
-                            if (((Sage.Base.WebAPI.Base.Models.BusinessRuleModel)existingrule).Message == rule.Message)
+                            if (((ZalsaZo.DalmeNia.Models.BusinessRuleModel)existingrule).Message == rule.Message)
                             {
                                 exists = true;
                             }
@@ -166,7 +166,7 @@ namespace ZalsaZo.WebAPI.Base.Validation
                     case Csla.Validation.RuleSeverity.Warning:
                         foreach (IBusinessRuleModel existingrule in list.WarningRulesCollection)
                         {
-                            if (((Sage.Base.WebAPI.Base.Models.BusinessRuleModel)existingrule).Message == rule.Message)
+                            if (((ZalsaZo.DalmeNia.Models.BusinessRuleModel)existingrule).Message == rule.Message)
                             {
                                 exists = true;
                             }
@@ -181,7 +181,7 @@ namespace ZalsaZo.WebAPI.Base.Validation
                     case Csla.Validation.RuleSeverity.Information:
                         foreach (IBusinessRuleModel existingrule in list.SuccessRulesCollection)
                         {
-                            if (((Sage.Base.WebAPI.Base.Models.BusinessRuleModel)existingrule).Message == rule.Message)
+                            if (((ZalsaZo.DalmeNia.Models.BusinessRuleModel)existingrule).Message == rule.Message)
                             {
                                 exists = true;
                             }
@@ -225,13 +225,13 @@ namespace ZalsaZo.WebAPI.Base.Validation
 
                 if (list == null)
                 {
-                    list = new Sage.Base.WebAPI.Base.Models.PropertyRulesCollectionModel();
+                    list = new ZalsaZo.DalmeNia.Models.PropertyRulesCollectionModel();
                     list.PropertyName = br.PropertyName;
                     list.PropertyFriendlyName = br.PropertyFriendlyName;
                     iprlist.Add(list);
                 }
 
-                Sage.Base.WebAPI.Base.Models.BusinessRuleModel rule = new Sage.Base.WebAPI.Base.Models.BusinessRuleModel();
+                ZalsaZo.DalmeNia.Models.BusinessRuleModel rule = new ZalsaZo.DalmeNia.Models.BusinessRuleModel();
                 rule.Message = br.Description;
 
                 bool exists = false;
@@ -243,7 +243,7 @@ namespace ZalsaZo.WebAPI.Base.Validation
                     case VIP.Base.BaseBO.Common.AllBrokenRule.ErrorTypeValues.Error:
                         foreach (IBusinessRuleModel existingrule in list.ErrorRulesCollection)
                         {
-                            if (((Sage.Base.WebAPI.Base.Models.BusinessRuleModel)existingrule).Message == rule.Message)
+                            if (((ZalsaZo.DalmeNia.Models.BusinessRuleModel)existingrule).Message == rule.Message)
                             {
                                 exists = true;
                             }
@@ -256,7 +256,7 @@ namespace ZalsaZo.WebAPI.Base.Validation
                     case VIP.Base.BaseBO.Common.AllBrokenRule.ErrorTypeValues.Warning:
                         foreach (IBusinessRuleModel existingrule in list.WarningRulesCollection)
                         {
-                            if (((Sage.Base.WebAPI.Base.Models.BusinessRuleModel)existingrule).Message == rule.Message)
+                            if (((ZalsaZo.DalmeNia.Models.BusinessRuleModel)existingrule).Message == rule.Message)
                             {
                                 exists = true;
                             }
@@ -269,7 +269,7 @@ namespace ZalsaZo.WebAPI.Base.Validation
                     case VIP.Base.BaseBO.Common.AllBrokenRule.ErrorTypeValues.OtherSuccess:
                         foreach (IBusinessRuleModel existingrule in list.SuccessRulesCollection)
                         {
-                            if (((Sage.Base.WebAPI.Base.Models.BusinessRuleModel)existingrule).Message == rule.Message)
+                            if (((ZalsaZo.DalmeNia.Models.BusinessRuleModel)existingrule).Message == rule.Message)
                             {
                                 exists = true;
                             }

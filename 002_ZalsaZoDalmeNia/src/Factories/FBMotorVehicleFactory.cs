@@ -1,13 +1,10 @@
-using Csla.Core;
 using ZalsaZo.DalmeNia.Base.Factories;
-using ZalsaZo.DalmeNia.Base.Models;
 using ZalsaZo.DalmeNia.Models;
 using ZalsaZo.DalmeNia.Models.Custom;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using VIP.Base.BaseBO.Billing.ReadOnly;
 using VIP.Base.BaseBO.Common;
 using VIP.Base.BaseBO.Company;
 using VIP.Base.BaseBO.Payroll;
@@ -19,6 +16,7 @@ using VIP.Base.BaseCsla;
 using VIP.Base.BaseBO.Company.ReadOnly;
 using VIP.BaseInterfaces.BusinessLogic.Base;
 using VIP.BaseInterfaces.WebAPI.Base;
+using StaticCSLAObjects = VIP.Base.BaseBO.Company.StaticCSLAObjects;
 
 namespace ZalsaZo.DalmeNia.Factories
 {
@@ -147,7 +145,7 @@ namespace ZalsaZo.DalmeNia.Factories
 
 
                         // Check if fringeBenefit exists in the employee
-                        if (!CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
+                        if (CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
                         {
                             if (isPayrollDefinationAvalableforPayrun(payRunDefListObjectTest[0], lineModel.PayrollDefinitionCode, (LineType)lineModel.LineType, result))
                             {
@@ -399,7 +397,7 @@ namespace ZalsaZo.DalmeNia.Factories
 
 
                         // Check if fringeBenefit exists in the employee
-                        if (!CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
+                        if (CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
                         {
                             if(isPayrollDefinationAvalableforPayrun(payRunDefListObjectTest[0], lineModel.PayrollDefinitionCode, (LineType)lineModel.LineType, result))
                             {
@@ -658,7 +656,7 @@ namespace ZalsaZo.DalmeNia.Factories
 
 
                         // Check if fringeBenefit exists in the employee
-                        if (!CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
+                        if (CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
                         {
                             if(isPayrollDefinationAvalableforPayrun(payRunDefListObjectTest[0], lineModel.PayrollDefinitionCode, (LineType)lineModel.LineType, result))
                             {
@@ -837,7 +835,7 @@ namespace ZalsaZo.DalmeNia.Factories
 
         /// <summary>
         /// Returns true only when the employee already has a fringe benefit with this definition
-        /// ID. All three handlers go on only when this returns false.
+        /// ID. All three handlers go on only when this returns true.
         /// </summary>
         protected bool CheckIfPayDefPayrollDefinitionExist(EmployeeUber employee, int payrunDefID, string payrunDefCode, PayslipDefLineModel payDef, ResultModel result)
         {
@@ -855,7 +853,7 @@ namespace ZalsaZo.DalmeNia.Factories
 
 
             // Only fringe benefit line types are searched. Any other line type returns false, and
-            // callers read false as "go on".
+            // callers read false as "stop".
             switch ((LineType)payDef.LineType)
             {
 

@@ -1,7 +1,6 @@
 using ZalsaZo.DalmeNia.Base.Factories;
 using ZalsaZo.DalmeNia.Models;
 using ZalsaZo.DalmeNia.Models.Custom;
-using ZalsaZo.DalmeNia.Validations;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -320,7 +319,7 @@ namespace ZalsaZo.DalmeNia.Factories
                 if (hierarchyHeaderitem.HierarchyId > 0)
                 {
 
-                    var HierarchyHeaderitemObj = Hierarchy.GetHierarchy(hierarchyHeaderitem.HierarchyId);
+                    var HierarchyHeaderitemObj = VIP.Base.BaseBO.Entity.Hierarchy.GetHierarchy(hierarchyHeaderitem.HierarchyId);
                     // Same rule as the header update: an unchanged HierarchyCode for this ID
                     // counts as no change, whatever else was sent.
                     cq.SQLWhere = string.Format("hierarchyCode = '{0}' and HierarchyId = {1} ", EscapeSqlValue(hierarchyHeaderitem.HierarchyCode), hierarchyHeaderitem.HierarchyId);

@@ -5,10 +5,7 @@ using System.Threading.Tasks;
 using VIP.Base.BaseBO.Employee;
 using VIP.Base.BaseBO.API;
 using VIP.BaseInterfaces.WebAPI.Base;
-using VIP.BaseInterfaces.WebAPI.Base.Factories;
 using ZalsaZo.DalmeNia.Base.Factories;
-using ZalsaZo.DalmeNia.Base.Exceptions;
-using ZalsaZo.DalmeNia.Helpers;
 using ZalsaZo.DalmeNia.Models;
 using ZalsaZo.DalmeNia.Models.Custom;
 

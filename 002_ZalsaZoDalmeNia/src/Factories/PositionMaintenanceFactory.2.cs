@@ -4,9 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ZalsaZo.DalmeNia.Base.BaseModels;
-using ZalsaZo.DalmeNia.Base.BaseModels.Custom;
-using ZalsaZo.DalmeNia.Base.Controllers;
 using ZalsaZo.DalmeNia.Base.Factories;
 using ZalsaZo.DalmeNia.Models;
 using ZalsaZo.DalmeNia.Models.Custom;
@@ -25,7 +22,6 @@ using VIP.Base.BaseBO.Performance;
 using VIP.Base.BaseCsla;
 using VIP.Base.Localizer;
 using VIP.BaseInterfaces.WebAPI.Base;
-using ZalsaZo.DalmeNia.Utils.Validation;
 
 
 namespace ZalsaZo.DalmeNia.Factories
@@ -147,7 +143,7 @@ namespace ZalsaZo.DalmeNia.Factories
             var company = VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyParameters.GetByKeyOrCode(positionMaintenanceHeader.CompanyID, positionMaintenanceModels.OtherInformation.Company, Company.CompanyCodeProperty.Name);
             var companyRule = VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyRuleParameters.GetByKeyOrCode(positionMaintenanceHeader.CompanyRuleID, positionMaintenanceModels.OtherInformation.CompanyRule, VIP.Base.BaseBO.Company.CompanyRule.CompanyRuleCodeProperty.Name);
             var natureposition = VIP.Base.BaseBO.Employee.StaticCSLAObjects.NatureOfContractParameters.GetByKeyOrCode(positionMaintenanceModels.HeaderDetails.NatureOfPositionID, positionMaintenanceModels.HeaderDetails.NatureOfPosition, NatureOfContract.CodeProperty.Name);
-            var CompanyID = VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.CompanyID, positionMaintenanceModels.OtherInformation.CompanyRule, VIP.Base.BaseBO.Company.CompanyRule.CompanyRuleCodeProperty.Name);
+            var CompanyID = VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.CompanyID, positionMaintenanceModels.OtherInformation.Company, Company.CompanyCodeProperty.Name);
             var CompanyRule = VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyRuleParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.CompanyRuleID, positionMaintenanceModels.OtherInformation.CompanyRule, VIP.Base.BaseBO.Company.CompanyRule.CompanyRuleCodeProperty.Name);
             var jobTitleDesc = VIP.Base.BaseBO.Employee.StaticCSLAObjects.JobTitleTypeParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.JobTitleID, positionMaintenanceModels.OtherInformation.JobTitle, JobTitleType.CodeProperty.Name);
             var function = VIP.Base.BaseBO.Job.StaticCSLAObjects.FunctionParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.FunctionID, positionMaintenanceModels.OtherInformation.Function, Function.CodeProperty.Name);
@@ -305,8 +301,8 @@ namespace ZalsaZo.DalmeNia.Factories
                         }
                     }
 
-                    var t = headerToken.GetType();
-                    foreach (var prop in typeof(HREntityComponentRel).GetProperties())
+                    var t = positionMaintenanceModels.HeaderDetails.GetType();
+                    foreach (var prop in typeof(HREntity).GetProperties())
                     {
                         SetObjectProperty(result, t, prop, positionMaintenanceModels.HeaderDetails, positionMaintenanceHeader, positionMaintenanceModels.HeaderDetails.JsonPropertyList);
                     }
@@ -426,10 +422,10 @@ namespace ZalsaZo.DalmeNia.Factories
                         }
                     }
 
-                    var t = otherinformationToken.GetType();
-                    foreach (var prop in typeof(HREntityComponentRel).GetProperties())
+                    var t = positionMaintenanceModels.OtherInformation.GetType();
+                    foreach (var prop in typeof(HREntity).GetProperties())
                     {
-                        SetObjectProperty(result, t, prop, otherinformationToken, positionMaintenanceHeader, positionMaintenanceModels.OtherInformation.JsonPropertyList);
+                        SetObjectProperty(result, t, prop, positionMaintenanceModels.OtherInformation, positionMaintenanceHeader, positionMaintenanceModels.OtherInformation.JsonPropertyList);
                     }
 
                     if (CompanyID != null)
@@ -598,7 +594,7 @@ namespace ZalsaZo.DalmeNia.Factories
 
                                 }
                             }
-                            hierarchies = VIP.Base.BaseBO.Entity.StaticCSLAObjects.HierarchyParameters.GetByKeyOrCode(suppliedHierachyInfo.HierarchyID, suppliedHierachyInfo.Hierarchy, Hierarchy.HierarchyCodeProperty.Name);
+                            hierarchies = VIP.Base.BaseBO.Entity.StaticCSLAObjects.HierarchyParameters.GetByKeyOrCode(suppliedHierachyInfo.HierarchyID, suppliedHierachyInfo.Hierarchy, VIP.Base.BaseBO.Entity.Hierarchy.HierarchyCodeProperty.Name);
                             hierarchieheader = VIP.Base.BaseBO.Entity.StaticCSLAObjects.HierarchyHeaderParameters.GetByKeyOrCode(hierarchies.HierarchyHeaderID, suppliedHierachyInfo.HierarchyHeader, HierarchyHeader.CodeProperty.Name);
                             hierarchyheadercomp = VIP.Base.BaseBO.Company.StaticCSLAObjects.HierarchyHeaderCompanyRelParameters.Where(h => h.HierarchyHeaderID == hierarchieheader.HierarchyHeaderID).FirstOrDefault();
 
@@ -882,7 +878,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         }
 
                         if (!String.IsNullOrEmpty(suppliedKeyPerformance.Target))
-                            KeyPerformanceRel.Evidence = suppliedKeyPerformance.Target;
+                            KeyPerformanceRel.Target = suppliedKeyPerformance.Target;
 
                         if (target != null)
                         {

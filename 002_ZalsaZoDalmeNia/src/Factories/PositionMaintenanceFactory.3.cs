@@ -8,16 +8,8 @@ using System.Reflection;
 using Newtonsoft;
 using Newtonsoft.Json.Linq;
 using VIP.BaseInterfaces.WebAPI.Base;
-using VIP.BaseInterfaces.BaseConst;
-using VIP.BaseInterfaces.BaseLib;
-using VIP.BaseInterfaces.DataModel.Base;
 using VIP.BaseInterfaces.BaseBO.Base;
-using VIP.BaseInterfaces.BaseDO.Base;
-using VIP.BaseInterfaces.BaseObj.Base;
-using ZalsaZo.DalmeNia.Consts;
 using ZalsaZo.DalmeNia.Base.Factories;
-using ZalsaZo.DalmeNia.DataModel;
-using ZalsaZo.DalmeNia.Base.BusinessObjects;
 
 namespace ZalsaZo.DalmeNia.Factories
 {

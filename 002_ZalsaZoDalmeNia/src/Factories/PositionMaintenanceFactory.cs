@@ -16,7 +16,7 @@ namespace ZalsaZo.DalmeNia.Factories
     /// Read-only factory that assembles a PositionMaintenanceModel from the position business
     /// objects and their parameter lookups.
     /// </summary>
-    public class PositionMaintenanceFactory : APIFactoryBase
+    public partial class PositionMaintenanceFactory : APIFactoryBase
     {
         /// <summary>
         /// Builds the full maintenance view of one position, identified by HREntityID and/or

@@ -308,7 +308,7 @@ namespace VIP.Base.BaseCsla
     /// Base of a list of business objects: lookups (by key, code, condition or query) over the stored rows,
     /// adding new items, and saving every item.
     /// </summary>
-    public abstract class VIPBusinessListBase<TList, TItem> : VIPBusinessListCommon, IList<TItem>, IVIPBusinessCommonList, IVIPBusinessReadOnlyCommonList
+    public abstract class VIPBusinessListBase<TList, TItem> : VIPBusinessListCommon, IList<TItem>, IVIPBusinessCommonList, IVIPBusinessReadOnlyCommonList, IQueryable
         where TList : VIPBusinessListBase<TList, TItem>, new()
         where TItem : VIPBusinessBase<TItem>, new()
     {
@@ -331,7 +331,7 @@ namespace VIP.Base.BaseCsla
 
         public static TList FetchWhere(string sqlWhere, params object[] args) => FetchAll(r => VIPStore.MatchesWhere(r, sqlWhere, args));
 
-        public static TList GetCustom(CustomQueryConditions conditions) => FetchWhere(conditions?.SQLWhere);
+        public static TList GetCustom(CustomQueryConditions conditions) => FetchWhere(conditions?.SQLWhere, conditions?.AdditionalSQLParameters.Cast<object>().ToArray());
         public static Task<TList> GetCustomAsync(CustomQueryConditions conditions) => Task.FromResult(GetCustom(conditions));
 
         #endregion
@@ -350,26 +350,20 @@ namespace VIP.Base.BaseCsla
         public TList FilterCondition(string propertyName, object value, bool ignoreCase = false)
         {
             var list = new TList();
+            // A property the items do not have filters nothing out.
+            if (typeof(TItem).GetProperty(propertyName) == null && _items.All(i => i.GetRealPropertyValue(propertyName) == null))
+            {
+                list._items.AddRange(_items);
+                return list;
+            }
             list._items.AddRange(_items.Where(i => VIPStore.AreEqual(i.GetRealPropertyValue(propertyName), value)));
             return list;
         }
 
         public IVIPBusinessReadOnlyCommonList FilterCond(string propertyName, object value, bool ignoreCase = false) => FilterCondition(propertyName, value, ignoreCase);
 
-        public object GetByQuery(QueryConditions conditions)
-        {
-            var list = new TList();
-            list._items.AddRange(_items.Where(i => VIPStore.MatchesWhere(ToRow(i), conditions.Where, conditions.Args)));
-            return list;
-        }
-
-        private static VIPRow ToRow(TItem item)
-        {
-            var row = new VIPRow();
-            foreach (var p in typeof(TItem).GetProperties().Where(p => VIPStore.IsSimple(p.PropertyType) && p.GetIndexParameters().Length == 0))
-                row[p.Name] = p.GetValue(item);
-            return row;
-        }
+        /// <summary>A new list of the stored objects that the query matches: the query runs against the store.</summary>
+        public object GetByQuery(QueryConditions conditions) => FetchWhere(conditions.Where, conditions.Args);
 
         #endregion
 
@@ -404,6 +398,12 @@ namespace VIP.Base.BaseCsla
 
         #endregion
 
+        #region IQueryable over the items (the framework's lists can be queried, e.g. by System.Linq.Dynamic)
+        Type IQueryable.ElementType => typeof(TItem);
+        System.Linq.Expressions.Expression IQueryable.Expression => _items.AsQueryable().Expression;
+        IQueryProvider IQueryable.Provider => _items.AsQueryable().Provider;
+        #endregion
+
         #region IList<TItem>
         public new TItem this[int index] { get => _items[index]; set => _items[index] = value; }
         public void Add(TItem item) => _items.Add(item);
@@ -428,6 +428,10 @@ namespace VIP.Base.BaseCsla
     {
         public string SQLWhere { get; set; }
         public string SQLOrderBy { get; set; }
+        /// <summary>The store has no data security; the flag is kept for the callers.</summary>
+        public bool IgnoreSecurity { get; set; }
+        /// <summary>Named parameters (@Name) used in SQLWhere.</summary>
+        public List<System.Data.SqlClient.SqlParameter> AdditionalSQLParameters { get; } = new List<System.Data.SqlClient.SqlParameter>();
     }
 
     /// <summary>A query for GetByQuery: an order and a where clause (SQL or dynamic-LINQ form, with @0 arguments).</summary>

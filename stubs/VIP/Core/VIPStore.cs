@@ -221,6 +221,11 @@ namespace VIP.Base.BaseCsla
         {
             raw = raw.Trim();
             if (raw.StartsWith("@") && int.TryParse(raw.Substring(1), out var i)) return args[i];
+            if (raw.StartsWith("@"))
+            {
+                var named = args.OfType<System.Data.IDataParameter>().FirstOrDefault(a => string.Equals(a.ParameterName.TrimStart('@'), raw.Substring(1), StringComparison.OrdinalIgnoreCase));
+                if (named != null) return named.Value is DBNull ? null : named.Value;
+            }
             if (raw.Length >= 2 && (raw[0] == '\'' || raw[0] == '"')) return raw.Substring(1, raw.Length - 2).Replace("''", "'");
             if (raw.StartsWith("N'")) return raw.Substring(2, raw.Length - 3).Replace("''", "'");
             if (raw.Equals("null", StringComparison.OrdinalIgnoreCase)) return null;

@@ -1,7 +1,6 @@
 using Csla;
 using ZalsaZo.DalmeNia.Models;
 using ZalsaZo.DalmeNia.Validation;
-using ZalsaZo.DalmeNia.WebAPI.Base;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -12,7 +11,6 @@ using VIP.Base.BaseBO.EmployeeManagement;
 using VIP.Base.BaseBO.Leave;
 using VIP.Base.BaseCsla;
 using VIP.Base.Localizer;
-using VIP.BaseFrameworkUtilities.Base.Exceptions;
 using VIP.BaseInterfaces.WebAPI.Base;
 
 namespace ZalsaZo.DalmeNia.Base.Factories
@@ -47,7 +45,7 @@ namespace ZalsaZo.DalmeNia.Base.Factories
             }
             else
             {
-                PayPeriodGen currentPayPeriod = StaticCSLAObjects.PayPeriodGenParameterNOSECURITY.GetByKey(VIPGlobalData.GlobalCompanyData.ActivePeriodID);
+                PayPeriodGen currentPayPeriod = VIP.Base.BaseBO.Company.StaticCSLAObjects.PayPeriodGenParameterNOSECURITY.GetByKey(VIPGlobalData.GlobalCompanyData.ActivePeriodID);
                 if (currentPayPeriod == null)
                 {
                     return false;

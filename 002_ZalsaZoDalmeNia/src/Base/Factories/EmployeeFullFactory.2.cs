@@ -8,7 +8,6 @@ using VIP.Base.BaseBO.Employee;
 using VIP.Base.BaseBO.Entity;
 using VIP.Base.BaseBO.Payroll;
 using VIP.Base.BaseCsla;
-using VIP.Base.BaseCslaObjects.Entity;
 using VIP.BaseInterfaces.WebAPI.Base;
 
 namespace ZalsaZo.DalmeNia.Base.Factories

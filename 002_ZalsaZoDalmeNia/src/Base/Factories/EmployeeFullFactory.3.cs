@@ -8,7 +8,6 @@ using VIP.Base.BaseCsla;
 
 using VIP.BaseInterfaces.WebAPI.Base;
 using VIP.Base.BaseBO.Entity;
-using VIP.BaseInterfaces.BaseCsla.Base;
 
 namespace ZalsaZo.DalmeNia.Base.Factories
 {
@@ -975,6 +974,18 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                 }
                 #endregion
             }
+        }
+
+        /// <summary>
+        /// Resolves a company code to its CompanyID from the cached company list. It records no rule:
+        /// a code that does not resolve gives null, so the caller keeps the CompanyID it had.
+        /// </summary>
+        private int? GetCompanyIdFromCode(string companyCode)
+        {
+            IResultModel companyResult = new ResultModel();
+            int companyID = ResolveCachableIDfromCode(companyResult, "CompanyList", "CompanyID", "CompanyCode", companyCode, RuleSeverity.Error, false);
+            if (companyID > 0) return companyID;
+            return null;
         }
     }
 }

@@ -1,24 +1,18 @@
 using Newtonsoft.Json;
-using ZalsaZo.DalmeNia.Base.Util;
 using ZalsaZo.DalmeNia.Models;
 using System;
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using VIP.Base.BaseBO;
 using VIP.Base.BaseBO.API;
 using VIP.Base.BaseBO.Entity.ReadOnly;
-using VIP.Base.BaseBO.People;
 using VIP.Base.BaseCsla;
 using VIP.Base.BaseCsla.CalculationEngine;
-using VIP.Base.CodeDescription;
-using VIP.Base.Common;
-using VIP.Base.Helpers;
 using VIP.Base.Localizer;
-using VIP.Base.Print;
 using VIP.BaseInterfaces.WebAPI.Base;
-using VIP.PeopleAdmin;
 
 namespace ZalsaZo.DalmeNia.Base.Factories
 {
@@ -263,7 +257,7 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                                 // Values come from ToString(), so the format of dates and numbers
                                 // follows their ToString output and current culture.
                                 value = byvalue.ToString();
-                                returnString += $"\"{key}\":\"{value}\",";
+                                returnString += $"\"{key}\":{JsonConvert.ToString(value)},";
                             }
                         }
                         returnString += "},";
@@ -286,7 +280,7 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                             {
                                 key = p.Name;
                                 value = byvalue.ToString();
-                                returnString += $"\"{key}\":\"{value}\",";
+                                returnString += $"\"{key}\":{JsonConvert.ToString(value)},";
                             }
                         }
                         returnString += "},";
@@ -309,7 +303,7 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                             {
                                 key = p.Name;
                                 value = byvalue.ToString();
-                                returnString += $"\"{key}\":\"{value}\",";
+                                returnString += $"\"{key}\":{JsonConvert.ToString(value)},";
                             }
                         }
                         returnString += "},";
@@ -332,7 +326,7 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                             {
                                 key = p.Name;
                                 value = byvalue.ToString();
-                                returnString += $"\"{key}\":\"{value}\",";
+                                returnString += $"\"{key}\":{JsonConvert.ToString(value)},";
                             }
                         }
                         returnString += "},";
@@ -355,7 +349,7 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                             {
                                 key = p.Name;
                                 value = byvalue.ToString();
-                                returnString += $"\"{key}\":\"{value}\",";
+                                returnString += $"\"{key}\":{JsonConvert.ToString(value)},";
                             }
                         }
                         returnString += "},";
@@ -378,7 +372,7 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                             {
                                 key = p.Name;
                                 value = byvalue.ToString();
-                                returnString += $"\"{key}\":\"{value}\",";
+                                returnString += $"\"{key}\":{JsonConvert.ToString(value)},";
                             }
                         }
                         returnString += "},";
@@ -397,13 +391,67 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                     {
                         key = prop.Name;
                         value = byvalue.ToString();
-                        returnString += $"\"{key}\":\"{value}\",";
+                        returnString += $"\"{key}\":{JsonConvert.ToString(value)},";
                     }
                 }
             }
             // The outer braces are added only after every property has been appended.
             returnString = "{" + returnString + "}";
             return returnString;
+        }
+
+        /// <summary>takes GenEntity and returns as string</summary>
+        public string GenEntityToString(VIP.Base.BaseBO.Entity.GenEntity genEntity)
+        {
+            string returnString = "";
+            string value = "";
+            string key = "";
+            // Only the entity's own properties are written, not those of the business-object base,
+            // in the order reflection returns them. Each item list (addresses, contacts, bank
+            // details, driver's licences) is written as an array of objects, one per item, holding
+            // that item's non-null values; every other property is written as a single key and
+            // value when it holds a plain value that is not null.
+            foreach (var prop in genEntity.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+            {
+                var byvalue = prop.GetValue(genEntity);
+                if (byvalue is System.Collections.IEnumerable items && !(byvalue is string))
+                {
+                    returnString += $"\"{prop.Name}\":[";
+                    foreach (var item in items)
+                    {
+                        returnString += "{";
+                        foreach (var p in item.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                        {
+                            var itemValue = p.GetValue(item);
+                            if (itemValue != null && IsPlainValue(p.PropertyType))
+                            {
+                                key = p.Name;
+                                value = itemValue.ToString();
+                                returnString += $"\"{key}\":{JsonConvert.ToString(value)},";
+                            }
+                        }
+                        returnString = returnString.TrimEnd(',') + "},";
+                    }
+                    returnString = returnString.TrimEnd(',') + "],";
+                }
+                else if (byvalue != null && IsPlainValue(prop.PropertyType))
+                {
+                    // Values come from ToString(), as in FullEmployeeDTOtoString, and are quoted
+                    // and escaped as JSON strings.
+                    key = prop.Name;
+                    value = byvalue.ToString();
+                    returnString += $"\"{key}\":{JsonConvert.ToString(value)},";
+                }
+            }
+            returnString = "{" + returnString.TrimEnd(',') + "}";
+            return returnString;
+        }
+
+        /// <summary>Whether a property holds a plain value (text, number, date, flag) rather than an object.</summary>
+        private static bool IsPlainValue(Type type)
+        {
+            type = Nullable.GetUnderlyingType(type) ?? type;
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(Guid);
         }
     }
 }

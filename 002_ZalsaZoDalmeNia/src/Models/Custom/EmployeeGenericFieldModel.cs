@@ -6,7 +6,7 @@ namespace ZalsaZo.DalmeNia.Models.Custom
     /// Sage Africa People API wrapper method contract model.
     /// Used for adding and updating Employee's GenericField data.
     /// </summary>
-    public class EmployeeGenericFieldModel : APIBaseModel
+    public partial class EmployeeGenericFieldModel : APIBaseModel
     {
         /// <summary>
         /// Employee Code. (Required)

@@ -10,7 +10,7 @@ namespace ZalsaZo.DalmeNia.Models.Custom
     /// <summary>
     /// One generic field entry for an employee, with its value held as a string.
     /// </summary>
-    public class EmployeeGenericFieldModel
+    public partial class EmployeeGenericFieldModel
     {
         /// <summary>
         /// Non-nullable, so 0 is sent when only GenericField is given.

@@ -1,4 +1,4 @@
-using Sage.Base.WebAPI.Security.SecurityCommon;
+using static Sage.Base.WebAPI.Security.SecurityCommon;
 using ZalsaZo.WebAPI.Base.Filters;
 
 namespace ZalsaZo.WebAPI.Workflow.Filters

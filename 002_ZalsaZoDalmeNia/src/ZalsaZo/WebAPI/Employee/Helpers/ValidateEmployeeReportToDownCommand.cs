@@ -1,12 +1,10 @@
 using Csla;
 using Csla.Data;
-using Csla.Serialization;
 using System;
 using System.Data.SqlClient;
 using VIP.Base.BaseCsla;
 using VIP.Base;
 using Newtonsoft.Json;
-using VIP.BaseFrameworkUtilities;
 using System.Text;
 
 

@@ -1,0 +1,10 @@
+// Stand-in for Microsoft.Owin (Microsoft.Owin.Security): the request's signed-in user, written from its callers.
+using System.Security.Claims;
+
+namespace Microsoft.Owin.Security
+{
+    public class AuthenticationManager : IAuthenticationManager
+    {
+        public ClaimsPrincipal User { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the ERP framework (VIP.Base.BaseBO.Company.ReadOnly): the list of Company, written from its callers.
+using VIP.Base.BaseCsla;
+
+namespace VIP.Base.BaseBO.Company.ReadOnly
+{
+    public class CompanyList : VIPBusinessListBase<CompanyList, Company>
+    {
+    }
+}

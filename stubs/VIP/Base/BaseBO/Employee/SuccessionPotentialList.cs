@@ -1,0 +1,9 @@
+// Stand-in for the ERP framework (VIP.Base.BaseBO.Employee): the list of SuccessionPotential, written from its callers.
+using VIP.Base.BaseCsla;
+
+namespace VIP.Base.BaseBO.Employee
+{
+    public class SuccessionPotentialList : VIPBusinessListBase<SuccessionPotentialList, SuccessionPotential>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the ERP framework (VIP.Base.BaseBO.EmployeeTransaction): the list of AffiliationsMembershipType, written from its callers.
+using VIP.Base.BaseCsla;
+
+namespace VIP.Base.BaseBO.EmployeeTransaction
+{
+    public class AffiliationsMembershipTypeList : VIPBusinessListBase<AffiliationsMembershipTypeList, AffiliationsMembershipType>
+    {
+    }
+}

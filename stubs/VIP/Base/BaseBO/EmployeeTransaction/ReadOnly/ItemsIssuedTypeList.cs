@@ -1,0 +1,9 @@
+// Stand-in for the ERP framework (VIP.Base.BaseBO.EmployeeTransaction.ReadOnly): the list of ItemsIssuedType, written from its callers.
+using VIP.Base.BaseCsla;
+
+namespace VIP.Base.BaseBO.EmployeeTransaction.ReadOnly
+{
+    public class ItemsIssuedTypeList : VIPBusinessListBase<ItemsIssuedTypeList, ItemsIssuedType>
+    {
+    }
+}

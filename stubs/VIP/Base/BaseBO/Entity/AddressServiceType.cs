@@ -1,0 +1,12 @@
+// Stand-in for the ERP framework (VIP.Base.BaseBO.Entity): the address service type lookup, written from its callers.
+using VIP.Base.BaseCsla;
+
+namespace VIP.Base.BaseBO.Entity
+{
+    public class AddressServiceType : VIPBusinessBase<AddressServiceType>
+    {
+        public int AddressServiceTypeID { get => Get<int>(); set => Set(value); }
+        public string Code { get => Get<string>(); set => Set(value); }
+        public static AddressServiceType GetAddressServiceType(int id) => Fetch(id);
+    }
+}

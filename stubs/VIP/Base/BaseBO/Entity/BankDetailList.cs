@@ -1,0 +1,9 @@
+// Stand-in for the ERP framework (VIP.Base.BaseBO.Entity): an entity's bank accounts, written from its callers.
+using VIP.Base.BaseCsla;
+
+namespace VIP.Base.BaseBO.Entity
+{
+    public class BankDetailList : VIPBusinessListBase<BankDetailList, BankDetail>
+    {
+    }
+}

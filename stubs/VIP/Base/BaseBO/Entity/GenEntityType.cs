@@ -1,0 +1,13 @@
+// Stand-in for the ERP framework (VIP.Base.BaseBO.Entity): the entity type lookup, written from its callers.
+using VIP.Base.BaseCsla;
+
+namespace VIP.Base.BaseBO.Entity
+{
+    public class GenEntityType : VIPBusinessBase<GenEntityType>
+    {
+        public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
+        public int GenEntityTypeID { get => Get<int>(); set => Set(value); }
+        public string Code { get => Get<string>(); set => Set(value); }
+        public static GenEntityType GetGenEntityType(int id) => Fetch(id);
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the ERP framework (VIP.Base.BaseBO.Equity): the EquityJobFunctionType business object, written from its callers.
+using VIP.Base.BaseCsla;
+
+namespace VIP.Base.BaseBO.Equity
+{
+    public class EquityJobFunctionType : VIPBusinessBase<EquityJobFunctionType>
+    {
+        public int EquityJobFunctionTypeID { get => Get<int>(); set => Set(value); }
+        public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
+        public string Code { get => Get<string>(); set => Set(value); }
+        public string ShortDescription { get => Get<string>(); set => Set(value); }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the ERP framework (VIP.Base.BaseBO.Job): the list of CompetencyArea, written from its callers.
+using VIP.Base.BaseCsla;
+
+namespace VIP.Base.BaseBO.Job
+{
+    public class CompetencyAreaList : VIPBusinessListBase<CompetencyAreaList, CompetencyArea>
+    {
+    }
+}

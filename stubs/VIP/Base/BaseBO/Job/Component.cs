@@ -1,0 +1,13 @@
+// Stand-in for the ERP framework (VIP.Base.BaseBO.Job): the Component business object, written from its callers.
+using VIP.Base.BaseCsla;
+
+namespace VIP.Base.BaseBO.Job
+{
+    public class Component : VIPBusinessBase<Component>
+    {
+        public int ComponentID { get => Get<int>(); set => Set(value); }
+        public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
+        public string Code { get => Get<string>(); set => Set(value); }
+        public int ComponentTypeID { get => Get<int>(); set => Set(value); }
+    }
+}

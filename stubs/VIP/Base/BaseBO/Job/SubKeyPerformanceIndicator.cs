@@ -1,0 +1,12 @@
+// Stand-in for the ERP framework (VIP.Base.BaseBO.Job): the SubKeyPerformanceIndicator business object, written from its callers.
+using VIP.Base.BaseCsla;
+
+namespace VIP.Base.BaseBO.Job
+{
+    public class SubKeyPerformanceIndicator : VIPBusinessBase<SubKeyPerformanceIndicator>
+    {
+        public int SubKeyPerformanceIndicatorID { get => Get<int>(); set => Set(value); }
+        public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
+        public string Code { get => Get<string>(); set => Set(value); }
+    }
+}

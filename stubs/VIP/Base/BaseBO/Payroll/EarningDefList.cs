@@ -1,0 +1,9 @@
+// Stand-in for the ERP framework (VIP.Base.BaseBO.Payroll): the list of EarningDef, written from its callers.
+using VIP.Base.BaseCsla;
+
+namespace VIP.Base.BaseBO.Payroll
+{
+    public class EarningDefList : VIPBusinessListBase<EarningDefList, EarningDef>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the ERP framework (VIP.Base.BaseBO.Skills): the list of OFOCode, written from its callers.
+using VIP.Base.BaseCsla;
+
+namespace VIP.Base.BaseBO.Skills
+{
+    public class OFOCodeList : VIPBusinessListBase<OFOCodeList, OFOCode>
+    {
+    }
+}
