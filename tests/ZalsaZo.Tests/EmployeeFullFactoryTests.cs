@@ -30,6 +30,7 @@ namespace ZalsaZo.Tests
             VIPStore.Add("BankDetail", new { BankDetailID = 1, GenEntityID = 1, BankID = 1, AccountTypeID = 1, BankBranchID = 1, AccountNo = "123456", DefaultInd = true });
             VIPStore.Add("DriversLicenses", new { DriversLicensesID = 1, GenEntityID = 1, LicenseNumber = "L123", LicenseCategoriesTypeID = 1 });
             VIPStore.Add("EmployeeRuleHierarchyRel", new { EmployeeRuleHierarchyRelID = 1, EmployeeRuleID = 1, HierarchyHeaderID = 1, HierarchyID = 1 });
+            VIPStore.Add("EmployeeRuleHierarchyRel", new { EmployeeRuleHierarchyRelID = 2, EmployeeRuleID = 1, HierarchyHeaderID = 1 });
             foreach (var table in new[] { "GenEntityType", "GenEntitySubType", "TitleType", "JobGrade", "TaxBranch", "UIFStatus", "TaxStatus", "LeavePolicy", "District", "ContactType", "Bank", "AccountType", "LicenseCategoriesType", "HierarchyHeader" })
                 VIPStore.Add(table, new System.Collections.Generic.Dictionary<string, object> { { table + "ID", 1 }, { "Code", table.ToUpperInvariant() } });
             VIPStore.Add("LanguageType", new { LanguageTypeID = 1, LanguageCode = "EN" });
@@ -65,6 +66,8 @@ namespace ZalsaZo.Tests
             Assert.Equal("LICENSECATEGORIESTYPE", (string)data["DriversLicenses"][0]["LicenseCategoriesTypeCode"]);
             Assert.Equal("HIERARCHYHEADER", (string)data["Hierarchies"][0]["HierarchyHeaderCode"]);
             Assert.Equal("FIN", (string)data["Hierarchies"][0]["HierarchyCode"]);
+            Assert.Null(data["Hierarchies"][1]["HierarchyCode"]);   // a link without a hierarchy carries only its header code
+            Assert.Equal("HIERARCHYHEADER", (string)data["Hierarchies"][1]["HierarchyHeaderCode"]);
             Assert.Empty(data["GenericFields"]);
         }
 

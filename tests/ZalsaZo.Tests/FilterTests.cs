@@ -91,6 +91,12 @@ namespace ZalsaZo.Tests
 
             [HttpGet, Route("impersonation"), ImpersonationFilter]
             public int Impersonation(int genEntityID) => genEntityID;
+
+            [HttpGet, Route("base"), SecurityBaseActionFilter]
+            public string Base() => "base";
+
+            [HttpGet, Route("unknownletter"), APIHeaderAccessFilter("X")]
+            public string UnknownLetter() => "X";
         }
 
         private readonly TestHost _host = new TestHost(typeof(EmployeeController));
@@ -218,6 +224,20 @@ namespace ZalsaZo.Tests
             Assert.Equal(HttpStatusCode.OK, _host.Get("impersonation?genEntityID=100").StatusCode);
             Assert.Equal(HttpStatusCode.OK, _host.Get("impersonation?genEntityID=200").StatusCode);
             Assert.Equal(HttpStatusCode.NotFound, _host.Get("impersonation?genEntityID=300").StatusCode);
+        }
+
+        /// <summary>
+        /// The base filter: without a registered check it answers 501; used as it is (None) or with
+        /// an access letter the service does not know, the call is refused.
+        /// </summary>
+        [Fact]
+        public void SecurityBaseFilter_NeedsTheCheckService_AndRefusesWhatNoCheckAllows()
+        {
+            Refused(_host.Get("base"), CallSecurityType.None);
+            Assert.Equal(HttpStatusCode.NotFound, _host.Get("unknownletter").StatusCode);
+
+            _host.Register<Sage.Base.WebAPI.Security.Services.ICheckSecurityService>(() => null);
+            Assert.Equal(HttpStatusCode.NotImplemented, _host.Get("base").StatusCode);
         }
     }
 }

@@ -12,8 +12,7 @@ using VIP.Base.Localizer;
 using Xunit;
 using ZalsaZo.WebAPI.Base.Attributes;
 using ZalsaZo.WebAPI.Base.Filters;
-using ZalsaZo.WebAPI.Base.Interfaces;
-using ZalsaZo.WebAPI.Base.Models;
+using ZalsaZo.WebAPI.Base.Helpers;
 using ZalsaZo.WebAPI.Claims.Filters;
 using static Sage.Base.WebAPI.Security.SecurityCommon;
 
@@ -32,21 +31,6 @@ namespace ZalsaZo.Tests
         {
             [HttpGet, Route("payslip/{employeeID}"), PayslipSecurityFilter]
             public int Payslip([ImpersonatedEmployee] int impersonatedEmployeeID, int employeeID) => employeeID;
-
-            [HttpGet, Route("step/{stepApproverID}")]
-            public int Step([ProcessSubmitter] ProcessSubmitterModel submitter) => submitter.ProcessID;
-
-            [HttpPost, Route("password"), ChangePasswordSecurityFilter]
-            public int Password([ChangePassword] ChangePasswordEmployeeModel model) => model.EmployeeList.Single();
-
-            [HttpPost, Route("user"), CreateUserSecurityFilter]
-            public int CreateUser([CreateUser] CreateUserBindingModel model) => model.EmployeeList.Single();
-
-            [HttpPost, Route("claim"), CreateClaimsSecurityFilter]
-            public int SubmitClaim([SubmitClaim] ClaimApplicantModel applicant) => applicant.ApplicantEmployeeID;
-
-            [HttpPost, Route("leave"), CreateLeaveWorkflowSecurityFilter]
-            public string Leave([ImpersonationEmployeeBase] ImpersonationEmployeeModel employee) => "leave";
 
             [HttpGet, Route("family/{entityID}"), ViewFamilyMemberDetailsFilter]
             public int Family(int entityID) => entityID;
@@ -135,11 +119,7 @@ namespace ZalsaZo.Tests
         public SecurityServiceTests()
         {
             VIPStore.Clear();
-            // BaseCallSecurity keeps its look-ups for 20 minutes.
-            foreach (var key in MemoryCache.Default.Select(kv => kv.Key).ToList())
-            {
-                MemoryCache.Default.Remove(key);
-            }
+            ClearCache();
             StaticAuth.Identity = TestHost.Identity(User, Entity);
             _host.SignIn(StaticAuth.Identity, impersonatedEmployeeID: OwnEmployee);
         }
@@ -147,7 +127,17 @@ namespace ZalsaZo.Tests
         public void Dispose()
         {
             StaticAuth.Identity = null;
+            ClearCache();
             _host.Dispose();
+        }
+
+        /// <summary>BaseCallSecurity keeps its look-ups for 20 minutes.</summary>
+        private static void ClearCache()
+        {
+            foreach (var key in MemoryCache.Default.Select(kv => kv.Key).ToList())
+            {
+                MemoryCache.Default.Remove(key);
+            }
         }
 
         private HttpResponseMessage Get(string url) => _host.Get(url);
@@ -201,46 +191,18 @@ namespace ZalsaZo.Tests
             Assert.Equal(HttpStatusCode.NotFound, Get("payslip/20").StatusCode);
         }
 
-        [Fact]
-        public void ProcessSubmitter_BindsTheStepForItsApprover_AndRefusesOthers()
-        {
-            VIPStore.Add("StepApprover", new { StepApproverID = 3, ProcessID = 5, SubmitterGenEntityID = 300, ApproverGenEntityID = Entity });
-            VIPStore.Add("StepApprover", new { StepApproverID = 4, ProcessID = 6, SubmitterGenEntityID = 300, ApproverGenEntityID = 301 });
-
-            var bound = Get("step/3");
-            var refused = Get("step/4");
-
-            Assert.Equal("5", TestHost.Text(bound));
-            Refused(refused, string.Format(RefusedText, "step 4"));
-        }
-
-        /// <summary>The bindings that name the employee in the body: the check runs on that employee.</summary>
+        /// <summary>Yes/no rights read as View (1) or NoAccess (0), access levels as they are.</summary>
         [Theory]
-        [InlineData("password", "{\"VIPUserID\":9}", "{\"VIPUserID\":8}", "ChangeDirectReportsToPassword")]
-        [InlineData("user", "{\"EntityID\":200}", "{\"EntityID\":300}", "CreateDirectReportsToUserAccounts")]
-        [InlineData("claim", "{\"Applicant\":20}", "{\"Applicant\":30}", "CreateClaimsWorkflowItem")]
-        [InlineData("leave", "{\"EmployeeID\":20}", "{\"EmployeeID\":30}", "CreateLeaveWorkflowItem")]
-        public void BodyEmployee_IsCheckedAgainstTheReportsToRight(string url, string employee20, string employee30, string right)
+        [InlineData("ViewPayslip", 1)]
+        [InlineData("ViewReports", 0)]
+        [InlineData("TrainingWorkflowItem", 2)]
+        [InlineData("CreateBasicInfoWorkflowItem", 0)]
+        [InlineData("viewpayslip", 0)]
+        public void EmployeeWorkflowAccess_OfAReportingEmployee(string area, int expected)
         {
-            ReportsTo(new VIPRow { [right] = true });
-            VIPStore.Add("EmployeeSecurityView", new { EmployeeID = 20, ImpersonatedGenEntityID = Entity, ImpersonatedVIPUserID = User });
-            VIPStore.Add("EmployeeSecurityView", new { EmployeeID = 30, ImpersonatedGenEntityID = Entity, ImpersonatedVIPUserID = User });
-            VIPStore.Add("oGetUserEmployeeIDs", new { VIPUserID = 9, EmployeeID = 20 });
-            VIPStore.Add("oGetUserEmployeeIDs", new { VIPUserID = 8, EmployeeID = 30 });
-            VIPStore.Add("oGetEntityESSEmployeeIDs", new { GenEntityID = 200, EmployeeID = 20 });
-            VIPStore.Add("oGetEntityESSEmployeeIDs", new { GenEntityID = 300, EmployeeID = 30 });
+            ReportsTo(new { ViewPayslip = true, ViewReports = (bool?)null, TrainingWorkflowItem = 2 });
 
-            Allowed(_host.Post(url, employee20));
-            Assert.Equal(HttpStatusCode.NotFound, _host.Post(url, employee30).StatusCode);
-        }
-
-        [Fact]
-        public void CreateUser_RefusesAnEntityThatAlreadyHasAUser()
-        {
-            VIPStore.Add("oEntityAlreadyLinkedToUser", new { GenEntityID = 200, AlreadyLinked = true });
-            VIPStore.Add("oGetEntityESSEmployeeIDs", new { GenEntityID = 200, EmployeeID = 20 });
-
-            Refused(_host.Post("user", new { EntityID = 200 }), VIPResLocalizer.Web.Common.CannotCreateTheUser);
+            Assert.Equal(expected, BaseSecurityHelper.GetEmployeeWorkflowAccess(User, Entity, 20, area).Result);
         }
 
         #endregion
@@ -448,7 +410,8 @@ namespace ZalsaZo.Tests
         [Fact]
         public void RequiresAPIKey_NeedsAKey()
         {
-            Assert.Equal(HttpStatusCode.NotFound, Get("integration").StatusCode);
+            // The check gives no text of its own.
+            Refused(Get("integration"), "");
 
             _host.SignIn(StaticAuth.Identity, apiKey: Guid.NewGuid());
             Allowed(Get("integration"));

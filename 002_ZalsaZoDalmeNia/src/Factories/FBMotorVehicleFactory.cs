@@ -142,6 +142,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         psDefline.PayRunDefinitionID = lineModel.PayRunDefinitonID;
                         psDefline.PayrollDefinitionCode = lineModel.PayrollDefinitionCode;
                         psDefline.PayrollDefinitionID = lineModel.PayrollDefinitionID;
+                        psDefline.LineType = lineModel.LineType;
 
 
                         // Check if fringeBenefit exists in the employee
@@ -394,6 +395,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         psDefline.PayRunDefinitionID = lineModel.PayRunDefinitonID;
                         psDefline.PayrollDefinitionCode = lineModel.PayrollDefinitionCode;
                         psDefline.PayrollDefinitionID = lineModel.PayrollDefinitionID;
+                        psDefline.LineType = lineModel.LineType;
 
 
                         // Check if fringeBenefit exists in the employee
@@ -653,6 +655,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         psDefline.PayRunDefinitionID = lineModel.PayRunDefinitonID;
                         psDefline.PayrollDefinitionCode = lineModel.PayrollDefinitionCode;
                         psDefline.PayrollDefinitionID = lineModel.PayrollDefinitionID;
+                        psDefline.LineType = lineModel.LineType;
 
 
                         // Check if fringeBenefit exists in the employee

@@ -5,6 +5,6 @@ namespace Microsoft.Owin.Security
 {
     public interface IAuthenticationManager
     {
-        ClaimsPrincipal User { get; set; }
+        ClaimsPrincipal User { get; }
     }
 }

@@ -25,7 +25,6 @@ namespace VIP.Base.BaseBO.Employee
         public DateTime? LeaveStartDate { get => Get<DateTime?>(); set => Set(value); }
         public DateTime? ProbationPeriodEndDate { get => Get<DateTime?>(); set => Set(value); }
 
-        public static Employee NewEmployee() => New();
         public static Employee GetEmployee(int id) => Fetch(id);
 
         /// <summary>The employee's rule: the stored employee rule row of this employee.</summary>

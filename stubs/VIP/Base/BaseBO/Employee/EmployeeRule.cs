@@ -35,9 +35,6 @@ namespace VIP.Base.BaseBO.Employee
         public EmployeeRuleHierarchyRelList EmployeeRuleHierarchyRelItems => Children<EmployeeRuleHierarchyRelList>("EmployeeRuleID");
         public EmployeeLeavePolicyList EmployeeLeavePolicyItems => Children<EmployeeLeavePolicyList>("EmployeeRuleID");
 
-        public static EmployeeRule NewEmployeeRule() => New();
-        public static EmployeeRule GetEmployeeRule(int id) => Fetch(id);
-
         /// <summary>The leave policy in effect today: the latest one whose effective date is not after today; null when none.</summary>
         public EmployeeLeavePolicy GetActiveEmployeeLeavePolicy()
         {

@@ -55,7 +55,6 @@ namespace VIP.Base.BaseBO.Entity
         public BankDetailList BankDetailItems => Children<BankDetailList>("GenEntityID");
         public DriversLicensesList DriversLicensesItems => Children<DriversLicensesList>("GenEntityID");
 
-        public static GenEntity NewGenEntity() => New();
         public static GenEntity GetGenEntity(int id) => Fetch(id);
     }
 }

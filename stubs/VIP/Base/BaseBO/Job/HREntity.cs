@@ -42,7 +42,7 @@ namespace VIP.Base.BaseBO.Job
         public string Code { get => Get<string>(); set => Set(value); }
         public int? CompanyID { get => Get<int?>(); set => Set(value); }
         public int? CompanyRuleID { get => Get<int?>(); set => Set(value); }
-        public int ReportsToHREntityID { get => Get<int>(); set => Set(value); }
+        public int? ReportsToHREntityID { get => Get<int?>(); set => Set(value); }
         public string PositionStatus { get => Get<string>(); set => Set(value); }
         public static readonly VIPPropertyInfo<string> PositionStatusProperty = new VIPPropertyInfo<string>("PositionStatus");
         public static readonly VIPPropertyInfo<string> LongDescriptionProperty = new VIPPropertyInfo<string>("LongDescription");

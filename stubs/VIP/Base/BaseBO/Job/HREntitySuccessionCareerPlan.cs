@@ -6,7 +6,7 @@ namespace VIP.Base.BaseBO.Job
 {
     public class HREntitySuccessionCareerPlan : VIPBusinessBase<HREntitySuccessionCareerPlan>
     {
-        public int HREntitySuccessionCareerPlanID { get => Get<int>(); set => Set(value); }
+        public override string GetKeyFieldName() => "SuccessionCareerPlanID";
         public int? HREntityID { get => Get<int?>(); set => Set(value); }
         public int EmployeeID { get => Get<int>(); set => Set(value); }
         public int? SuccessionStatusID { get => Get<int?>(); set => Set(value); }

@@ -7,7 +7,6 @@ namespace VIP.Base.BaseBO.Payroll
     public class EmpFringeBenefitDef : VIPBusinessBase<EmpFringeBenefitDef>, IEmpDefLineRO
     {
         public int EmpFringeBenefitDefID { get => Get<int>(); set => Set(value); }
-        public int PayslipDefID { get => Get<int>(); set => Set(value); }
         public int FringeBenefitDefID { get => Get<int>(); set => Set(value); }
         /// <summary>The employee definition's own ID.</summary>
         public int EmpDefID => EmpFringeBenefitDefID;

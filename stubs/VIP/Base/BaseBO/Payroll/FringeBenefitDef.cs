@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Payroll
     public class FringeBenefitDef : VIPBusinessBase<FringeBenefitDef>
     {
         public int FringeBenefitDefID { get => Get<int>(); set => Set(value); }
-        public int CompanyID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public int FringeBenefitTypeID { get => Get<int>(); set => Set(value); }
     }

@@ -6,8 +6,6 @@ namespace VIP.Base.BaseBO.Payroll
     public class PayRunDef : VIPBusinessBase<PayRunDef>
     {
         public int PayRunDefID { get => Get<int>(); set => Set(value); }
-        public int CompanyID { get => Get<int>(); set => Set(value); }
-        public int CompanyRuleID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         /// <summary>The fringe benefit definitions linked to this pay run definition.</summary>
         public PayRunDefFBDefRelList PayRunDefFBDefRelItems => Children<PayRunDefFBDefRelList>("PayRunDefID");

@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Payroll
     public class PayRunDefFBDefRel : VIPBusinessBase<PayRunDefFBDefRel>
     {
         public int PayRunDefFBDefRelID { get => Get<int>(); set => Set(value); }
-        public int PayRunDefID { get => Get<int>(); set => Set(value); }
         public int FringeBenefitDefID { get => Get<int>(); set => Set(value); }
         /// <summary>The code of the linked fringe benefit definition.</summary>
         public string Code => FringeBenefitDef.Fetch(FringeBenefitDefID)?.Code;

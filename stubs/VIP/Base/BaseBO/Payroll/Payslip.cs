@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Payroll
     public class Payslip : VIPBusinessBase<Payslip>
     {
         public int PayslipID { get => Get<int>(); set => Set(value); }
-        public int EmployeeID { get => Get<int>(); set => Set(value); }
         public int PayRunID { get => Get<int>(); set => Set(value); }
         public PayslipFringeBenefitLineList GetPayslipFringeBenefitLineItems() => Children<PayslipFringeBenefitLineList>("PayslipID", "PayslipFringeBenefitLineItems");
     }

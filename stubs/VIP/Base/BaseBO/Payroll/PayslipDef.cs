@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Payroll
     public class PayslipDef : VIPBusinessBase<PayslipDef>
     {
         public int PayslipDefID { get => Get<int>(); set => Set(value); }
-        public int EmployeeID { get => Get<int>(); set => Set(value); }
         public int PayRunDefID { get => Get<int>(); set => Set(value); }
         public EmpFringeBenefitDefList EmpFringeBenefitDefItems => Children<EmpFringeBenefitDefList>("PayslipDefID");
         public EmpFringeBenefitDefList GetEmpFringeBenefitDef() => EmpFringeBenefitDefItems;

@@ -7,7 +7,6 @@ namespace VIP.Base.BaseBO.Payroll
     public class PayslipFringeBenefitLine : VIPBusinessBase<PayslipFringeBenefitLine>
     {
         public int PayslipFringeBenefitLineID { get => Get<int>(); set => Set(value); }
-        public int PayslipID { get => Get<int>(); set => Set(value); }
         public int EmpFringeBenefitDefID { get => Get<int>(); set => Set(value); }
         /// <summary>The employee fringe benefit definition the line is for.</summary>
         public int EmpDefID => EmpFringeBenefitDefID;
