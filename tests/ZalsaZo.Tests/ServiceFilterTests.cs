@@ -62,14 +62,14 @@ namespace ZalsaZo.Tests
         public void ApiAuditLogFilter_SavesOneAuditRecordOfTheCall()
         {
             VIPStore.Add("GenericGetAPI", new { GenericGetAPIID = 1, Code = "EMPLOYEES", APIKeyID = ApiKey, CustomSQLString = "select * from Employee" });
-            _host.Headers["X-Forwarded-For"] = "10.1.2.3";
+            _host.Headers["X-Forwarded-For"] = "127.0.0.2";
 
             _host.Post("api/generic/EMPLOYEES", new { name = "Ann" });
 
             var audit = AuditRecord();
             Assert.Equal(ApiKey, audit["APIKeyID"]);
             Assert.Equal("GENERICGET", audit["APIType"]);
-            Assert.Equal("10.1.2.3", audit["IPAddress"]);
+            Assert.Equal("127.0.0.2", audit["IPAddress"]);
             Assert.Equal("http://localhost/api/generic/EMPLOYEES", audit["URL"]);
             Assert.Equal("Ann", (string)JObject.Parse((string)audit["RequestBody"])["name"]);
             Assert.Equal("Successful", audit["Status"]);
