@@ -294,32 +294,29 @@ namespace ZalsaZo.WebAPI.Base
             bc.RecheckAllRules();
             if (bc.IsValid)
             {
-                if (!ignoreWarnings)
+                // Results are built from the list SaveList returns, so ids include keys
+                // assigned during the save. Items with warnings still report Success true.
+                IVIPBusinessCommonList newlist = bc.SaveList() as IVIPBusinessCommonList;
+
+                foreach (IVIPBusinessCommon resultItem in newlist)
                 {
-                    // Results are built from the list SaveList returns, so ids include keys
-                    // assigned during the save. Items with warnings still report Success true.
-                    IVIPBusinessCommonList newlist = bc.SaveList() as IVIPBusinessCommonList;
+                    object id = resultItem.GetRealPropertyValue(keyProp);
+                    ResultModel r = new ResultModel { Success = true, Data = returnNewObjectAsData ? resultItem : id };
 
-                    foreach (IVIPBusinessCommon resultItem in newlist)
+                    AllBrokenRules rule = AllBrokenRules.NewAllBrokenRules(resultItem, AllBrokenRule.ErrorTypeValues.Warning);
+                    if (rule != null && rule.Any())
                     {
-                        object id = resultItem.GetRealPropertyValue(keyProp);
-                        ResultModel r = new ResultModel { Success = true, Data = returnNewObjectAsData ? resultItem : id };
-
-                        AllBrokenRules rule = AllBrokenRules.NewAllBrokenRules(resultItem, AllBrokenRule.ErrorTypeValues.Warning);
-                        if (rule != null && rule.Any())
+                        if (r.BusinessRules == null)
                         {
-                            if (r.BusinessRules == null)
-                            {
-                                r.BusinessRules = new List<IPropertyRulesCollectionModel>();
-                            }
-                            r.BusinessRules.AddRange(ValidationUtils.ConvertRules(rule));
+                            r.BusinessRules = new List<IPropertyRulesCollectionModel>();
                         }
-                        result.Add(r);
+                        r.BusinessRules.AddRange(ValidationUtils.ConvertRules(rule));
                     }
-
-                    // Runs only after the list has been saved.
-                    AfterSaveList(saveList, newlist);
+                    result.Add(r);
                 }
+
+                // Runs only after the list has been saved.
+                AfterSaveList(saveList, newlist);
             }
             else
             {

@@ -185,5 +185,21 @@ namespace ZalsaZo.Tests
             Assert.Equal("Senior", Row(kept).Description);
             Assert.DoesNotContain(VIPStore.Rows("Grade"), r => (string)r["Code"] == "G2");
         }
+
+        [Fact]
+        public async Task SaveList_SavesAValidListWhenWarningsAreIgnored()
+        {
+            int kept = Stored();
+
+            var results = await _service.SaveList<GradeList>(new List<IActionableBaseModel>
+            {
+                new GradeModel { GradeID = kept, Code = "G1", Description = "Senior" },
+                new GradeModel { Code = "G2" },
+            }, ignoreWarnings: true);
+
+            Assert.Equal(2, results.Count(r => r.Success));
+            Assert.Equal("Senior", Row(kept).Description);
+            Assert.Equal(2, VIPStore.Rows("Grade").Count());
+        }
     }
 }

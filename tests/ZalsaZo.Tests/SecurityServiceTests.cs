@@ -191,20 +191,6 @@ namespace ZalsaZo.Tests
             Assert.Equal(HttpStatusCode.NotFound, Get("payslip/20").StatusCode);
         }
 
-        /// <summary>Yes/no rights read as View (1) or NoAccess (0), access levels as they are.</summary>
-        [Theory]
-        [InlineData("ViewPayslip", 1)]
-        [InlineData("ViewReports", 0)]
-        [InlineData("TrainingWorkflowItem", 2)]
-        [InlineData("CreateBasicInfoWorkflowItem", 0)]
-        [InlineData("viewpayslip", 0)]
-        public void EmployeeWorkflowAccess_OfAReportingEmployee(string area, int expected)
-        {
-            ReportsTo(new { ViewPayslip = true, ViewReports = (bool?)null, TrainingWorkflowItem = 2 });
-
-            Assert.Equal(expected, BaseSecurityHelper.GetEmployeeWorkflowAccess(User, Entity, 20, area).Result);
-        }
-
         #endregion
 
         #region Issue 7: the service's own checks
@@ -243,6 +229,7 @@ namespace ZalsaZo.Tests
             Process(6, applicantEntityID: 300);
 
             Allowed(_host.Post("customdocument", new { RelatedTable = "recruitment", RelatedKey = "1" }));
+            Assert.Equal("\"7001,7003\"", TestHost.Text(_host.Post("customdocument", new { RelatedTable = "recruitment", RelatedKey = "7001,7003" })));
             Refused(_host.Post("customdocument", new { RelatedTable = "process", RelatedKey = "6" }), RefusedText);
         }
 

@@ -21,6 +21,9 @@ namespace ZalsaZo.Tests
             [HttpPost, Route("api/generic/{code}"), ApiAuditLogFilter("GENERICGET")]
             public IHttpActionResult Generic(string code, [FromBody] JObject data) => Ok(new { success = data != null });
 
+            [HttpPost, Route("api/audited"), ApiAuditLogFilter("POST")]
+            public IHttpActionResult Audited([FromBody] JObject data) => data == null ? (IHttpActionResult)Ok(new { success = false }) : Ok(data);
+
             [HttpGet, Route("api/logged"), LoggingFilter]
             public string Logged() => "ok";
 
@@ -88,6 +91,17 @@ namespace ZalsaZo.Tests
             Assert.Equal("Generic API Code or API Key is not valid!", audit["CustomSQLString"]);
             Assert.Equal("Unsuccessful", audit["Status"]);
             Assert.Equal("Could not retreive IP Address", audit["IPAddress"]);
+        }
+
+        [Fact]
+        public void ApiAuditLogFilter_RecordsEachCallOnItsOwnOutcome()
+        {
+            _host.Post("api/audited", new { name = "Ann" });
+            _host.Post("api/audited", "null");
+            _host.Post("api/audited", new { name = "Bob" });
+
+            var statuses = VIPStore.Rows("APIAuditLog").Select(r => r["Status"]).ToList();
+            Assert.Equal(new object[] { "OK", "Unsuccessful", "OK" }, statuses);
         }
 
         [Theory]

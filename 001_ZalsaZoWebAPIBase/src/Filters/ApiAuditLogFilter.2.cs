@@ -33,6 +33,7 @@ namespace ZalsaZo.WebAPI.Base.Filters
         public override Task OnActionExecutedAsync(HttpActionExecutedContext actionExecutedContext, CancellationToken cancellationToken)
         {
             APIAuditLog auditLog = new APIAuditLog();
+            string success = this.Success;
 
             object APIKeyID;
             string APIkeyString = string.Empty;
@@ -94,18 +95,18 @@ namespace ZalsaZo.WebAPI.Base.Filters
                 {
                     if (item.Key.ToUpper() == "SUCCESS")
                     {
-                        this.Success = item.Value.ToString();
+                        success = item.Value.ToString();
                     }
                 }
 
             }
             catch (Exception e)
             {
-                this.Success = "FALSE";
+                success = "FALSE";
             }
 
 
-            if (string.IsNullOrEmpty(this.Success))
+            if (string.IsNullOrEmpty(success))
             {
                 if (actionExecutedContext.Response != null)
                 {
@@ -118,7 +119,7 @@ namespace ZalsaZo.WebAPI.Base.Filters
             }
             else
             {
-                if (this.Success.ToUpper() == "TRUE")
+                if (success.ToUpper() == "TRUE")
                 {
                     auditLog.Status = "Successful";
                 }

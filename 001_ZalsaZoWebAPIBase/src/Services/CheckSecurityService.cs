@@ -1056,8 +1056,8 @@ namespace ZalsaZo.WebAPI.Base.Services
                         {
                             if (int.TryParse(key, out intTest))
                             {
-                                contentFileCustomIdentifierModel.RelatedKey = key;
-                                if (await AllowViewCustomDocument(contentFileCustomIdentifierModel, impersonatedEntityID))
+                                var keyModel = new ContentFileCustomIdentifierModel { RelatedTable = contentFileCustomIdentifierModel.RelatedTable, RelatedKey = key, EntryPointTable = contentFileCustomIdentifierModel.EntryPointTable, EntryPointKey = contentFileCustomIdentifierModel.EntryPointKey };
+                                if (await AllowViewCustomDocument(keyModel, impersonatedEntityID))
                                 {
                                     continue;
                                 }
