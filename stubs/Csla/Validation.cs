@@ -22,6 +22,5 @@ namespace Csla.Validation
     public class BrokenRulesCollection : List<BrokenRule>
     {
         public int ErrorCount => FindAll(r => r.Severity == RuleSeverity.Error).Count;
-        public int WarningCount => FindAll(r => r.Severity == RuleSeverity.Warning).Count;
     }
 }

@@ -33,9 +33,7 @@ namespace VIP.BaseInterfaces.BaseBO.Base
     {
         bool IsNew { get; }
         bool IsDeleted { get; }
-        bool IsDirty { get; }
         bool IsValid { get; }
-        bool IsSavable { get; }
         Csla.Validation.BrokenRulesCollection BrokenRulesCollection { get; }
         void SetRealPropertyValue(string propertyName, object value, bool throwOnMissing = false);
         eFieldAccess GetAccess(string propertyName);
@@ -76,8 +74,6 @@ namespace VIP.NavBarFrameworkUtils.FrameworkCommon
     /// <summary>How a user may reach a field: None means no restriction.</summary>
     public enum eFieldAccess
     {
-        None,
-        ReadOnly,
-        Hidden
+        None
     }
 }

@@ -131,12 +131,6 @@ namespace VIP.Base.BaseCsla
             }
         }
 
-        /// <summary>Sets how the signed-in user may reach one field of an object type.</summary>
-        public static void SetAccess(string objectName, string property, eFieldAccess access)
-        {
-            lock (_access) _access[objectName + "." + property] = access;
-        }
-
         public static void ClearRulesAndAccess()
         {
             lock (_rules) _rules.Clear();
@@ -269,7 +263,6 @@ namespace VIP.Base.BaseCsla
     public abstract class VIPBusinessListCommon : IList
     {
         public string ForeignKey { get; set; }
-        protected internal abstract Type ItemType { get; }
         protected internal abstract IList Items { get; }
         internal abstract void LoadWhere(Func<VIPRow, bool> match);
         internal readonly List<VIPBusinessCommon> DeletedItems = new List<VIPBusinessCommon>();
@@ -314,7 +307,6 @@ namespace VIP.Base.BaseCsla
     {
         private readonly List<TItem> _items = new List<TItem>();
         protected internal override IList Items => _items;
-        protected internal override Type ItemType => typeof(TItem);
         public Type ChildObjectType => typeof(TItem);
 
         internal override void LoadWhere(Func<VIPRow, bool> match) => _items.AddRange(VIPBusinessBase<TItem>.FetchWhere(match));
@@ -427,7 +419,6 @@ namespace VIP.Base.BaseCsla
     public class CustomQueryConditions
     {
         public string SQLWhere { get; set; }
-        public string SQLOrderBy { get; set; }
         /// <summary>The store has no data security; the flag is kept for the callers.</summary>
         public bool IgnoreSecurity { get; set; }
         /// <summary>Named parameters (@Name) used in SQLWhere.</summary>

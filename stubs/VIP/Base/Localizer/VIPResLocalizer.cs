@@ -24,10 +24,6 @@ namespace VIP.Base.Localizer
                 public static string Subordinate => "Subordinate.";
             }
         }
-        public static class TakeOn
-        {
-            public static string InvalidLookup => "Invalid lookup.";
-        }
         public static class Web
         {
             public static class Common

@@ -19,7 +19,6 @@ namespace ZalsaZo.API.Content
     /// <summary>A participant line of a performance review: the reviewed entity, its reviewer and its manager.</summary>
     public class oGetContentReviewLineEntityInfo
     {
-        public int ReviewHeaderID { get; set; }
         public int ReviewLineID { get; set; }
         public int GenEntityID { get; set; }
         public int ReviewerGenEntityID { get; set; }

@@ -16,7 +16,6 @@ namespace ZalsaZo.API.Security
 
     public class oAPIHeaderTypeFromLine
     {
-        public Guid APILineID { get; set; }
         public int APIHeaderTypeID { get; set; }
     }
 

@@ -24,7 +24,6 @@ namespace ZalsaZo.API.Security
         public int ImpersonatedEmployeeID { get; set; }
         public int EmployeeID { get; set; }
         public int ClaimID { get; set; }
-        public int GroupedClaimID { get; set; }
         public bool? HasAccess { get; set; }
     }
 

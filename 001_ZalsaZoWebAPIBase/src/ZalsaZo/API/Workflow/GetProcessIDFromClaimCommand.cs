@@ -18,7 +18,6 @@ namespace ZalsaZo.API.Workflow
     public class oGetProcessIDFromClaim
     {
         public int ClaimHeaderID { get; set; }
-        public int GroupedClaimID { get; set; }
         public int ProcessID { get; set; }
     }
 

@@ -18,7 +18,6 @@ namespace ZalsaZo.API.Workflow
 
     public class oIsStepAdmin
     {
-        public int ProcessID { get; set; }
         public int StepApproverID { get; set; }
         public bool AdministrativePrivilege { get; set; }
     }

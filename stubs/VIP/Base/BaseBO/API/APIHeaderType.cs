@@ -8,7 +8,5 @@ namespace VIP.Base.BaseBO.API
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
 
-        public int APIHeaderTypeID { get => Get<int>(); set => Set(value); }
-        public string Code { get => Get<string>(); set => Set(value); }
     }
 }

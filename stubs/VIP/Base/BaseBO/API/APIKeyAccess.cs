@@ -1,5 +1,4 @@
 // Stand-in for the ERP framework (VIP.Base.BaseBO.API): an API key's right on a header type, written from its callers.
-using System;
 using VIP.Base.BaseCsla;
 
 namespace VIP.Base.BaseBO.API
@@ -10,10 +9,5 @@ namespace VIP.Base.BaseBO.API
     /// </summary>
     public class APIKeyAccess : VIPBusinessBase<APIKeyAccess>
     {
-        public int APIKeyAccessID { get => Get<int>(); set => Set(value); }
-        public Guid APIKeyID { get => Get<Guid>(); set => Set(value); }
-        public int APIHeaderTypeID { get => Get<int>(); set => Set(value); }
-        public string AccessType { get => Get<string>(); set => Set(value); }
-        public bool Access { get => Get<bool>(); set => Set(value); }
     }
 }

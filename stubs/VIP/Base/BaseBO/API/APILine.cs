@@ -6,13 +6,9 @@ namespace VIP.Base.BaseBO.API
 {
     public class APILine : VIPBusinessBase<APILine>
     {
-        public static readonly VIPPropertyInfo<string> StatusProperty = new VIPPropertyInfo<string>("Status");
         public Guid APILineID { get => Get<Guid>(); set => Set(value); }
-        public Guid APIHeaderID { get => Get<Guid>(); set => Set(value); }
-        public string LineType { get => Get<string>(); set => Set(value); }
         public string LineData { get => Get<string>(); set => Set(value); }
         /// <summary>C(aptured), V(alidated), P(rocessed), E(rror), K (complete).</summary>
         public string Status { get => Get<string>(); set => Set(value); }
-        public string GroupKey { get => Get<string>(); set => Set(value); }
     }
 }

@@ -8,7 +8,6 @@ namespace VIP.Base.BaseBO.Company
         public static readonly VIPPropertyInfo<int> CompanyRuleIDProperty = new VIPPropertyInfo<int>("CompanyRuleID");
         public static readonly VIPPropertyInfo<string> CompanyRuleCodeProperty = new VIPPropertyInfo<string>("CompanyRuleCode");
         public int CompanyRuleID { get => Get<int>(); set => Set(value); }
-        public int CompanyID { get => Get<int>(); set => Set(value); }
         public string CompanyRuleCode { get => Get<string>(); set => Set(value); }
         public VIP.NavBarFrameworkUtils.FrameworkCommon.PayPeriodGenList PayPeriodGenItems =>
             Children<VIP.NavBarFrameworkUtils.FrameworkCommon.PayPeriodGenList>("CompanyRuleID");

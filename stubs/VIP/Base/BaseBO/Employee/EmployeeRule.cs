@@ -9,7 +9,6 @@ namespace VIP.Base.BaseBO.Employee
     public class EmployeeRule : VIPBusinessBase<EmployeeRule>
     {
         public int EmployeeRuleID { get => Get<int>(); set => Set(value); }
-        public int EmployeeID { get => Get<int>(); set => Set(value); }
         public int CompanyRuleID { get => Get<int>(); set => Set(value); }
         public int? TaxBranchID { get => Get<int?>(); set => Set(value); }
         public int? IncreaseReasonTypeID { get => Get<int?>(); set => Set(value); }

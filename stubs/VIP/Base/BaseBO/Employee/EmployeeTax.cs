@@ -6,8 +6,6 @@ namespace VIP.Base.BaseBO.Employee
 {
     public class EmployeeTax : VIPBusinessBase<EmployeeTax>
     {
-        public int EmployeeTaxID { get => Get<int>(); set => Set(value); }
-        public int EmployeeID { get => Get<int>(); set => Set(value); }
         public int TaxStatusID { get => Get<int>(); set => Set(value); }
         public bool? LegallyRetiredforTaxPurpose { get => Get<bool?>(); set => Set(value); }
         public bool? ForeignIncome { get => Get<bool?>(); set => Set(value); }

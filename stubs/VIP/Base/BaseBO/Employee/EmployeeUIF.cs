@@ -7,9 +7,6 @@ namespace VIP.Base.BaseBO.Employee
 {
     public class EmployeeUIF : VIPBusinessBase<EmployeeUIF>
     {
-        public int EmployeeUIFID { get => Get<int>(); set => Set(value); }
-        public int EmployeeID { get => Get<int>(); set => Set(value); }
-        public int? UIFStatusID { get => Get<int?>(); set => Set(value); }
         public DateTime? StartDate { get => Get<DateTime?>(); set => Set(value); }
     }
 }

@@ -5,7 +5,6 @@ namespace VIP.Base.BaseBO.Employee
 {
     public class IncreaseReasonType : VIPBusinessBase<IncreaseReasonType>
     {
-        public int IncreaseReasonTypeID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static IncreaseReasonType GetIncreaseReasonType(int id) => Fetch(id);
     }

@@ -5,7 +5,6 @@ namespace VIP.Base.BaseBO.Employee
 {
     public class SocialSecurityFundType : VIPBusinessBase<SocialSecurityFundType>
     {
-        public int SocialSecurityFundTypeID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static SocialSecurityFundType GetSocialSecurityFundType(int id) => Fetch(id);
     }

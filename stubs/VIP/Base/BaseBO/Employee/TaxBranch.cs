@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Employee
     public class TaxBranch : VIPBusinessBase<TaxBranch>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int TaxBranchID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static TaxBranch GetTaxBranch(int id) => Fetch(id);
     }

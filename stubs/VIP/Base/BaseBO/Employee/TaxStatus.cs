@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Employee
     public class TaxStatus : VIPBusinessBase<TaxStatus>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int TaxStatusID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static TaxStatus GetTaxStatus(int id) => Fetch(id);
     }

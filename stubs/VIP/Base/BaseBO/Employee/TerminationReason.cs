@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Employee
     public class TerminationReason : VIPBusinessBase<TerminationReason>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int TerminationReasonID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static TerminationReason GetTerminationReason(int id) => Fetch(id);
     }

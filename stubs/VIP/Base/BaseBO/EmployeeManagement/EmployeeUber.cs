@@ -15,7 +15,6 @@ namespace VIP.Base.BaseBO.EmployeeManagement
         public VIP.Base.BaseBO.Employee.Employee Employee { get; }
         public VIP.Base.BaseBO.Employee.EmployeeRule EmployeeRule { get; }
         public int EmployeeID => Employee.EmployeeID;
-        public int CompanyID => Employee.CompanyID;
         public int CompanyRuleID => EmployeeRule?.CompanyRuleID ?? 0;
 
         private VIP.Base.BaseBO.Payroll.PayslipDefList _payslipDefinitions;

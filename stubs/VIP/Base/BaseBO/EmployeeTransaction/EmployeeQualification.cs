@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.EmployeeTransaction
 {
     public class EmployeeQualification : VIPBusinessBase<EmployeeQualification>
     {
-        public int EmployeeQualificationID { get => Get<int>(); set => Set(value); }
         public int GenEntityID { get => Get<int>(); set => Set(value); }
 
         public static Task<EmployeeQualification> GetItemByKeyAsync(int employeeQualificationID) => FetchAsync(employeeQualificationID);

@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.EmployeeTransaction
 {
     public class EmployeeTraining : VIPBusinessBase<EmployeeTraining>
     {
-        public int EmployeeTrainingID { get => Get<int>(); set => Set(value); }
         public int GenEntityID { get => Get<int>(); set => Set(value); }
 
         public static Task<EmployeeTraining> GetItemByKeyAsync(int employeeTrainingID) => FetchAsync(employeeTrainingID);

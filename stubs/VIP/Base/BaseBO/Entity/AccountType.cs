@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Entity
     public class AccountType : VIPBusinessBase<AccountType>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int AccountTypeID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static AccountType GetAccountType(int id) => Fetch(id);
     }

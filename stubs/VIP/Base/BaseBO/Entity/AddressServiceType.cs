@@ -5,7 +5,6 @@ namespace VIP.Base.BaseBO.Entity
 {
     public class AddressServiceType : VIPBusinessBase<AddressServiceType>
     {
-        public int AddressServiceTypeID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static AddressServiceType GetAddressServiceType(int id) => Fetch(id);
     }

@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Entity
     public class Bank : VIPBusinessBase<Bank>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int BankID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static Bank GetBank(int id) => Fetch(id);
     }

@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Entity
     public class BankBranch : VIPBusinessBase<BankBranch>
     {
         public static readonly VIPPropertyInfo<string> BranchCodeProperty = new VIPPropertyInfo<string>("BranchCode");
-        public int BankBranchID { get => Get<int>(); set => Set(value); }
         public string BranchCode { get => Get<string>(); set => Set(value); }
         public static BankBranch GetBankBranch(int id) => Fetch(id);
     }

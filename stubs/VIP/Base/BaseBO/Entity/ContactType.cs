@@ -5,7 +5,6 @@ namespace VIP.Base.BaseBO.Entity
 {
     public class ContactType : VIPBusinessBase<ContactType>
     {
-        public int ContactTypeID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static ContactType GetContactType(int id) => Fetch(id);
     }

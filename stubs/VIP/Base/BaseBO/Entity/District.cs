@@ -5,7 +5,6 @@ namespace VIP.Base.BaseBO.Entity
 {
     public class District : VIPBusinessBase<District>
     {
-        public int DistrictID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static District GetDistrict(int id) => Fetch(id);
     }

@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Entity
     public class EthnicType : VIPBusinessBase<EthnicType>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int EthnicTypeID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static EthnicType GetEthnicType(int id) => Fetch(id);
     }

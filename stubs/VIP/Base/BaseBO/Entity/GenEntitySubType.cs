@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Entity
     public class GenEntitySubType : VIPBusinessBase<GenEntitySubType>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int GenEntitySubTypeID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static GenEntitySubType GetGenEntitySubType(int id) => Fetch(id);
     }

@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Entity
     public class GenEntityType : VIPBusinessBase<GenEntityType>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int GenEntityTypeID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static GenEntityType GetGenEntityType(int id) => Fetch(id);
     }

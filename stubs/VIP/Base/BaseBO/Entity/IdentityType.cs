@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Entity
     public class IdentityType : VIPBusinessBase<IdentityType>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int IdentityTypeID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static IdentityType GetIdentityType(int id) => Fetch(id);
     }

@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Entity
     public class LanguageType : VIPBusinessBase<LanguageType>
     {
         public static readonly VIPPropertyInfo<string> LanguageCodeProperty = new VIPPropertyInfo<string>("LanguageCode");
-        public int LanguageTypeID { get => Get<int>(); set => Set(value); }
         public string LanguageCode { get => Get<string>(); set => Set(value); }
         public static LanguageType GetLanguageType(int id) => Fetch(id);
     }

@@ -5,7 +5,6 @@ namespace VIP.Base.BaseBO.Entity
 {
     public class LicenseCategoriesType : VIPBusinessBase<LicenseCategoriesType>
     {
-        public int LicenseCategoriesTypeID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static LicenseCategoriesType GetLicenseCategoriesType(int id) => Fetch(id);
     }

@@ -5,7 +5,6 @@ namespace VIP.Base.BaseBO.Entity
 {
     public class LicenseRestrictionsType : VIPBusinessBase<LicenseRestrictionsType>
     {
-        public int LicenseRestrictionsTypeID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static LicenseRestrictionsType GetLicenseRestrictionsType(int id) => Fetch(id);
     }

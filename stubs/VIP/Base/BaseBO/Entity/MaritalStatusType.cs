@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Entity
     public class MaritalStatusType : VIPBusinessBase<MaritalStatusType>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int MaritalStatusTypeID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static MaritalStatusType GetMaritalStatusType(int id) => Fetch(id);
     }

@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Entity
     public class RaceGroup : VIPBusinessBase<RaceGroup>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int RaceGroupID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static RaceGroup GetRaceGroup(int id) => Fetch(id);
     }

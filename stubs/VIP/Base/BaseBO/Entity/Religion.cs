@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Entity
     public class Religion : VIPBusinessBase<Religion>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int ReligionID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static Religion GetReligion(int id) => Fetch(id);
     }

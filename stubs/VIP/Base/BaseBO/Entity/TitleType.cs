@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Entity
     public class TitleType : VIPBusinessBase<TitleType>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int TitleTypeID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static TitleType GetTitleType(int id) => Fetch(id);
     }

@@ -6,6 +6,5 @@ namespace VIP.Base.BaseBO.Job
     public class Task : VIPBusinessBase<Task>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public string Code { get => Get<string>(); set => Set(value); }
     }
 }

@@ -6,7 +6,6 @@ namespace VIP.Base.BaseBO.Leave
     public class LeavePolicy : VIPBusinessBase<LeavePolicy>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int LeavePolicyID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static LeavePolicy GetLeavePolicy(int id) => Fetch(id);
     }

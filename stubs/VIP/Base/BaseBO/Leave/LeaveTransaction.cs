@@ -7,9 +7,7 @@ namespace VIP.Base.BaseBO.Leave
     public class LeaveTransaction : VIPBusinessBase<LeaveTransaction>
     {
         public int LeaveTransactionID { get => Get<int>(); set => Set(value); }
-        public int EmployeeID { get => Get<int>(); set => Set(value); }
         public int EmployeeRuleID { get => Get<int>(); set => Set(value); }
-        public int? LeaveTypeID { get => Get<int?>(); set => Set(value); }
         public string ReferenceNumber { get => Get<string>(); set => Set(value); }
         /// <summary>Units booked.</summary>
         public decimal Units { get => Get<decimal>(); set => Set(value); }

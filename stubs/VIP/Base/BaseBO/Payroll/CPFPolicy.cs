@@ -5,7 +5,6 @@ namespace VIP.Base.BaseBO.Payroll
 {
     public class CPFPolicy : VIPBusinessBase<CPFPolicy>
     {
-        public int CPFPolicyID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static CPFPolicy GetCPFPolicy(int id) => Fetch(id);
     }

@@ -6,8 +6,5 @@ namespace VIP.Base.BaseBO.Payroll
     public class PaymentRunDef : VIPBusinessBase<PaymentRunDef>
     {
         public static readonly VIPPropertyInfo<string> CodeProperty = new VIPPropertyInfo<string>("Code");
-        public int PaymentRunDefID { get => Get<int>(); set => Set(value); }
-        public string Code { get => Get<string>(); set => Set(value); }
-        public static PaymentRunDef GetPaymentRunDef(int id) => Fetch(id);
     }
 }

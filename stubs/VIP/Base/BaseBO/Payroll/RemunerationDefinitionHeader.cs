@@ -5,7 +5,6 @@ namespace VIP.Base.BaseBO.Payroll
 {
     public class RemunerationDefinitionHeader : VIPBusinessBase<RemunerationDefinitionHeader>
     {
-        public int RemunerationDefinitionHeaderID { get => Get<int>(); set => Set(value); }
         public string Code { get => Get<string>(); set => Set(value); }
         public static RemunerationDefinitionHeader GetRemunerationDefinitionHeader(int id) => Fetch(id);
     }

@@ -8,7 +8,6 @@ namespace VIP.Base.BaseBO.Company.ReadOnly
         public int CompanyRuleID { get => Get<int>(); set => Set(value); }
         public int CompanyID { get => Get<int>(); set => Set(value); }
         public string CompanyRuleCode { get => Get<string>(); set => Set(value); }
-        public string DisplayMember => CompanyRuleCode;
         public PayPeriodGenList PayPeriodGenItems => Children<PayPeriodGenList>("CompanyRuleID");
     }
 }

@@ -10,7 +10,6 @@ namespace VIP.Base.BaseBO.Company.ReadOnly
         /// <summary>L marks the live period.</summary>
         public string PeriodStatus { get => Get<string>(); set => Set(value); }
         public string CaptureStatus { get => Get<string>(); set => Set(value); }
-        public string DisplayMember => Get<string>("PeriodName") ?? PayPeriodGenID.ToString();
         public PayRunList PayRunItems => Children<PayRunList>("PayPeriodGenID");
         public PayRunList GetPayRunItems() => PayRunItems;
     }

@@ -6,8 +6,6 @@ namespace VIP.Base.BaseBO.LocalizationDictionary.ReadOnly
 {
     public class LocalizationDictionaryView : VIPBusinessBase<LocalizationDictionaryView>
     {
-        public int LocalizationDictionaryViewID { get => Get<int>(); set => Set(value); }
-        public int LanguageTypeID { get => Get<int>(); set => Set(value); }
         /// <summary>The default (English) text.</summary>
         public string DefaultString { get => Get<string>(); set => Set(value); }
         /// <summary>The text in the language.</summary>
