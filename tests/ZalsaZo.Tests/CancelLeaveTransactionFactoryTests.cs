@@ -56,6 +56,27 @@ namespace ZalsaZo.Tests
         }
 
         [Fact]
+        public async Task ProcessAll_OverFortyEmployeesOfOneCompanyRule_CancelsEveryBooking()
+        {
+            StoreEmployeeWithLeave();
+            var lines = APILineList.NewAPILineList();
+            for (int e = 8; e < 48; e++)
+            {
+                VIPStore.Add("Employee", new { EmployeeID = e, EmployeeCode = "E" + e, CompanyID = 1 });
+                VIPStore.Add("EmployeeRule", new { EmployeeRuleID = e * 10, EmployeeID = e, CompanyRuleID = 1 });
+                VIPStore.Add("LeaveTransaction", new { LeaveTransactionID = 1000 + e, EmployeeID = e, EmployeeRuleID = e * 10, Units = 1m, CalculatedUnits = 1m, Cancelled = false });
+                var line = lines.AddNewRec();
+                line.APILineID = Guid.NewGuid();
+                line.LineData = "{\"LeaveTransactionID\":" + (1000 + e) + "}";
+            }
+
+            var results = await new CancelLeaveTransactionFactory().ProcessAll(lines);
+
+            Assert.All(results, r => Assert.True(r.Success, r.Message));
+            Assert.All(Enumerable.Range(8, 40), e => Assert.Equal(true, Leave(1000 + e).Value("Cancelled")));
+        }
+
+        [Fact]
         public async Task Validate_ChecksTheCancelButSavesNothing()
         {
             StoreEmployeeWithLeave();

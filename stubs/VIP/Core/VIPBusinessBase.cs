@@ -184,7 +184,7 @@ namespace VIP.Base.BaseCsla
                 throw new Csla.Validation.ValidationException("Object is not valid and can not be saved");
             var table = VIPStore.Table(TableName);
             var key = GetKeyFieldName();
-            lock (table)
+            lock (VIPStore._lock)
             {
                 var existing = IsNew ? null : table.FirstOrDefault(r => VIPStore.AreEqual(r.Value(key), Values.Value(key)));
                 if (IsDeleted)

@@ -20,7 +20,7 @@ namespace VIP.Base.BaseCsla
     public static class VIPStore
     {
         private static readonly Dictionary<string, List<VIPRow>> _tables = new Dictionary<string, List<VIPRow>>(StringComparer.OrdinalIgnoreCase);
-        private static readonly object _lock = new object();
+        internal static readonly object _lock = new object();
 
         public static List<VIPRow> Table(string name)
         {

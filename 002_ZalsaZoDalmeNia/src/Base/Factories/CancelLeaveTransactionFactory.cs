@@ -39,6 +39,7 @@ namespace ZalsaZo.DalmeNia.Base.Factories
         protected bool CheckPeriodStatus(EmployeeUber employeeUber, Models.ResultModel result)
         {
             bool ok = true;
+            lock (companyRuleList)
             if (companyRuleList.ContainsKey(employeeUber.CompanyRuleID))
             {
                 ok = companyRuleList[employeeUber.CompanyRuleID];
@@ -211,7 +212,7 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                     // processItemCount only the last-employee condition applies, so every group
                     // starts before any wait.
                     if ((processItemCount > 0 && listAPILineResults.Count >= processItemCount) ||
-                        (processItemCount == 0 && listAPILineResults.Count == employeeLeaveItemCount.Count - 1) ||
+                        (processItemCount == 0 && listAPILineResults.Count == employeeLeaveItems.Count - 1) ||
                         counter == employeeLeaveItemCount.Count)
                     {
                         var tasks = listAPILineResults.ToArray();
