@@ -144,13 +144,14 @@ namespace ZalsaZo.Tests
         }
 
         [Fact]
-        public async Task Create_StoresNothing_WhenThePayRunIsNotOpen()
+        public async Task Create_GivesTheNotOpenRuleAndStoresNothing_WhenThePayRunIsNotOpen()
         {
             StoreEmployee(payRunStatus: 1);
 
             var results = await new FBMotorVehicleFactory().CreateMotorVehicleFringeBenefitAsync(Request(Line()));
 
-            Assert.DoesNotContain(results, r => r.Success);
+            Assert.True(results.Single().ContainsErrorRules());
+            Assert.Contains("The pay run MONTHLY is not Open", Messages(results));
             Assert.Empty(Vehicles());
         }
 
@@ -164,6 +165,17 @@ namespace ZalsaZo.Tests
             Assert.False(results.Single().Success);
             Assert.Contains("is not linked to Fringe Benefit Type", Messages(results));
             Assert.Empty(Vehicles());
+        }
+
+        [Fact]
+        public async Task Create_FailsWhenTheEmployeeDoesNotHaveTheBenefit()
+        {
+            StoreEmployee(employeeHasBenefit: false);
+
+            var results = await new FBMotorVehicleFactory().CreateMotorVehicleFringeBenefitAsync(Request(Line()));
+
+            Assert.False(results.Single().Success);
+            Assert.Contains("Payroll Definition CAR does not exist for this employee", Messages(results));
         }
 
         [Fact]

@@ -132,6 +132,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         //Find pay run def for this
                         if (CheckPayRunStatus(psDef.PayRunDefID, lineModel.PayRunDefinitionCode, result) == false)
                         {
+                            resultList.Add(result);
                             continue;
                         }
 
@@ -142,11 +143,10 @@ namespace ZalsaZo.DalmeNia.Factories
                         psDefline.PayRunDefinitionID = lineModel.PayRunDefinitonID;
                         psDefline.PayrollDefinitionCode = lineModel.PayrollDefinitionCode;
                         psDefline.PayrollDefinitionID = lineModel.PayrollDefinitionID;
-                        psDefline.LineType = lineModel.LineType;
 
 
                         // Check if fringeBenefit exists in the employee
-                        if (CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
+                        if (!CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
                         {
                             if (isPayrollDefinationAvalableforPayrun(payRunDefListObjectTest[0], lineModel.PayrollDefinitionCode, (LineType)lineModel.LineType, result))
                             {
@@ -385,6 +385,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         //Find pay run def for this
                         if (CheckPayRunStatus(psDef.PayRunDefID, lineModel.PayRunDefinitionCode, result) == false)
                         {
+                            resultList.Add(result);
                             continue;
                         }
 
@@ -395,11 +396,10 @@ namespace ZalsaZo.DalmeNia.Factories
                         psDefline.PayRunDefinitionID = lineModel.PayRunDefinitonID;
                         psDefline.PayrollDefinitionCode = lineModel.PayrollDefinitionCode;
                         psDefline.PayrollDefinitionID = lineModel.PayrollDefinitionID;
-                        psDefline.LineType = lineModel.LineType;
 
 
                         // Check if fringeBenefit exists in the employee
-                        if (CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
+                        if (!CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
                         {
                             if(isPayrollDefinationAvalableforPayrun(payRunDefListObjectTest[0], lineModel.PayrollDefinitionCode, (LineType)lineModel.LineType, result))
                             {
@@ -645,6 +645,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         //Find pay run def for this
                         if (CheckPayRunStatus(psDef.PayRunDefID, lineModel.PayRunDefinitionCode, result) == false)
                         {
+                            resultList.Add(result);
                             continue;
                         }
 
@@ -655,11 +656,10 @@ namespace ZalsaZo.DalmeNia.Factories
                         psDefline.PayRunDefinitionID = lineModel.PayRunDefinitonID;
                         psDefline.PayrollDefinitionCode = lineModel.PayrollDefinitionCode;
                         psDefline.PayrollDefinitionID = lineModel.PayrollDefinitionID;
-                        psDefline.LineType = lineModel.LineType;
 
 
                         // Check if fringeBenefit exists in the employee
-                        if (CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
+                        if (!CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
                         {
                             if(isPayrollDefinationAvalableforPayrun(payRunDefListObjectTest[0], lineModel.PayrollDefinitionCode, (LineType)lineModel.LineType, result))
                             {
@@ -838,7 +838,7 @@ namespace ZalsaZo.DalmeNia.Factories
 
         /// <summary>
         /// Returns true only when the employee already has a fringe benefit with this definition
-        /// ID. All three handlers go on only when this returns true.
+        /// ID. All three handlers go on only when this returns false.
         /// </summary>
         protected bool CheckIfPayDefPayrollDefinitionExist(EmployeeUber employee, int payrunDefID, string payrunDefCode, PayslipDefLineModel payDef, ResultModel result)
         {
@@ -856,7 +856,7 @@ namespace ZalsaZo.DalmeNia.Factories
 
 
             // Only fringe benefit line types are searched. Any other line type returns false, and
-            // callers read false as "stop".
+            // callers read false as "go on".
             switch ((LineType)payDef.LineType)
             {
 
