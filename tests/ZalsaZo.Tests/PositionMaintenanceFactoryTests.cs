@@ -109,6 +109,23 @@ namespace ZalsaZo.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task UpdatePositionMaintenance_StoresCompetencyAndKeyPerformanceRatingTypesEach()
+        {
+            AddPosition();
+            VIPStore.Add("RatingType", new { RatingTypeID = 1, Code = "RT1" });
+            VIPStore.Add("RatingType", new { RatingTypeID = 2, Code = "RT2" });
+
+            var result = await new PositionMaintenanceFactory().UpdatePositionMaintenance(
+                "{\"hrEntityID\":1,\"headerDetails\":{\"code\":\"P01\"},\"otherInformation\":{\"competencyRatingType\":\"RT1\",\"keyPerformanceRatingType\":\"RT2\"}}");
+
+            Assert.True(result.Success, result.Message);
+            var position = VIPStore.Rows("HREntity", r => VIPStore.AreEqual(r.Value("HREntityID"), 1)).Single();
+            Assert.True(VIPStore.AreEqual(1, position.Value("CompetencyRatingTypeID")));
+            Assert.True(VIPStore.AreEqual(2, position.Value("KeyPerformanceRatingTypeID")));
+            Assert.Equal("RT2", Data(result).OtherInformation.KeyPerformanceRatingType);
+        }
+
+        [Fact]
         public async System.Threading.Tasks.Task UpdatePositionMaintenance_RefusesPositionWhoseStatusDoesNotAllowIt()
         {
             AddPosition(positionStatus: "FI");

@@ -150,6 +150,7 @@ namespace ZalsaZo.DalmeNia.Factories
             var jobgrade = VIP.Base.BaseBO.Employee.StaticCSLAObjects.JobGradeParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.JobGradeID, positionMaintenanceModels.OtherInformation.JobGrade, JobGrade.CodeProperty.Name);
             var jobgeneral = VIP.Base.BaseBO.Job.StaticCSLAObjects.JobGeneralParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.JobGeneralID, positionMaintenanceModels.OtherInformation.JobGeneral, JobGeneral.CodeProperty.Name);
             var competencyRatingType = VIP.Base.BaseBO.Job.StaticCSLAObjects.RatingTypeParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.CompetencyRatingTypeID, positionMaintenanceModels.OtherInformation.CompetencyRatingType, RatingType.CodeProperty.Name);
+            var keyPerformanceRatingType = VIP.Base.BaseBO.Job.StaticCSLAObjects.RatingTypeParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.KeyPerformanceRatingTypeID, positionMaintenanceModels.OtherInformation.KeyPerformanceRatingType, RatingType.CodeProperty.Name);
             var competencySetupType = VIP.Base.BaseBO.Job.StaticCSLAObjects.CompetencySetupTypeParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.CompetencySetupTypeID, positionMaintenanceModels.OtherInformation.CompetencySetupType, CompetencySetupType.CodeProperty.Name);
             var performanceSetupType = VIP.Base.BaseBO.Job.StaticCSLAObjects.KeyPerformanceSetupTypeParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.PerformanceSetupTypeID, positionMaintenanceModels.OtherInformation.PerformanceSetupType, KeyPerformanceSetupType.CodeProperty.Name);
             var levelOfWork = VIP.Base.BaseBO.Job.StaticCSLAObjects.LevelOfComplexityParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.LevelOfWorkID, positionMaintenanceModels.OtherInformation.LevelOfWork, LevelOfComplexity.CodeProperty.Name);
@@ -422,10 +423,10 @@ namespace ZalsaZo.DalmeNia.Factories
                         }
                     }
 
-                    var t = positionMaintenanceModels.OtherInformation.GetType();
-                    foreach (var prop in typeof(HREntity).GetProperties())
+                    var t = otherinformationToken.GetType();
+                    foreach (var prop in typeof(HREntityComponentRel).GetProperties())
                     {
-                        SetObjectProperty(result, t, prop, positionMaintenanceModels.OtherInformation, positionMaintenanceHeader, positionMaintenanceModels.OtherInformation.JsonPropertyList);
+                        SetObjectProperty(result, t, prop, otherinformationToken, positionMaintenanceHeader, positionMaintenanceModels.OtherInformation.JsonPropertyList);
                     }
 
                     if (CompanyID != null)
@@ -484,10 +485,10 @@ namespace ZalsaZo.DalmeNia.Factories
                         fullEmp.OtherInformation.CompetencySetupType = competencySetupType.Code;
                     }
 
-                    if (competencyRatingType != null)
+                    if (keyPerformanceRatingType != null)
                     {
-                        positionMaintenanceHeader.KeyPerformanceRatingTypeID = competencyRatingType.RatingTypeID;
-                        fullEmp.OtherInformation.KeyPerformanceRatingType = competencyRatingType.Code;
+                        positionMaintenanceHeader.KeyPerformanceRatingTypeID = keyPerformanceRatingType.RatingTypeID;
+                        fullEmp.OtherInformation.KeyPerformanceRatingType = keyPerformanceRatingType.Code;
                     }
 
                     if (performanceSetupType != null)
