@@ -47,7 +47,6 @@ namespace VIP.Base.BaseCsla
     {
         private static readonly Dictionary<Type, List<Tuple<string, RuleSeverity, string, Func<object, bool>>>> _rules =
             new Dictionary<Type, List<Tuple<string, RuleSeverity, string, Func<object, bool>>>>();
-        private static readonly Dictionary<string, eFieldAccess> _access = new Dictionary<string, eFieldAccess>();
 
         protected readonly VIPRow Values = new VIPRow();
         private readonly BrokenRulesCollection _brokenRules = new BrokenRulesCollection();
@@ -134,13 +133,10 @@ namespace VIP.Base.BaseCsla
         public static void ClearRulesAndAccess()
         {
             lock (_rules) _rules.Clear();
-            lock (_access) _access.Clear();
         }
 
-        public eFieldAccess GetAccess(string propertyName)
-        {
-            lock (_access) return _access.TryGetValue(GetObjectName() + "." + propertyName, out var a) ? a : eFieldAccess.None;
-        }
+        /// <summary>The stand-in restricts no field.</summary>
+        public eFieldAccess GetAccess(string propertyName) => eFieldAccess.None;
 
         public void RecheckAllRules()
         {
