@@ -158,17 +158,19 @@ namespace ZalsaZo.WebAPI.Base
             else if (typeof(IVIPBusinessCommon).IsAssignableFrom(typeof(K)))
             {
                 childInstance = Activator.CreateInstance(typeof(K)) as IVIPBusinessCommon;
+                string bopath = Assembly.GetAssembly(typeof(K)).Location;
+                listObject = BOManager.GetInstance(childInstance.GetObjectName(), true, Path.GetFileName(bopath), Path.GetDirectoryName(bopath)) as IVIPBusinessCommonList;
             }
 
             //get the relevant key properties and values
             var boKeyPropName = childInstance.GetKeyFieldName();
-            // This value is never used below. The lookup further down uses the business object's
-            // key field name.
+            // The model's own key name is used for the property lookup, falling back to the
+            // business object's key field name.
             var modelKeyPropName = string.IsNullOrWhiteSpace(saveList[0].GetKeyName()) ? boKeyPropName : saveList[0].GetKeyName();
 
             //Get the reflected property of the model key prop name
-            var modelKeyProp = saveList[0].GetType().GetProperty(boKeyPropName);
-            // The model must expose a property with exactly the same name as the business object
+            var modelKeyProp = saveList[0].GetType().GetProperty(modelKeyPropName) ?? saveList[0].GetType().GetProperty(boKeyPropName);
+            // The model must expose a property named by its key name or by the business object
             // key field. Only the first model's type is checked, so every model in the list is
             // assumed to share that type.
             if (modelKeyProp == null)
@@ -229,12 +231,7 @@ namespace ZalsaZo.WebAPI.Base
                 //get the key value of the model
                 object modelKey = modelKeyProp.GetValue(saveItem);
 
-                // Models with a null key are skipped here as well, so they are neither updated nor
-                // added.
-                if (modelKey == null)
-                {
-                    continue;
-                }
+                // Models with a null key match no stored object, so they are added as new below.
 
                 bool found = false;
 
@@ -245,7 +242,7 @@ namespace ZalsaZo.WebAPI.Base
 
                     // Keys are compared case-insensitively as strings, so a GUID in upper case
                     // matches the same GUID in lower case.
-                    if (boKey == null || modelKey.ToString().ToLower() != boKey.ToString().ToLower())
+                    if (boKey == null || modelKey == null || modelKey.ToString().ToLower() != boKey.ToString().ToLower())
                         continue;
 
                     //set the found toggle to stop BO creation for this model
@@ -295,40 +292,36 @@ namespace ZalsaZo.WebAPI.Base
             //save the BO list as long as there are no errors on the list
             if (listObject.IsValid)
             {
-                // When warnings are ignored, nothing is saved and no results are added. The list
-                // of results returned is empty.
-                if (!ignoreWarnings)
+                // Results are built from the saved list, so generated keys for new objects
+                // appear in Data. A valid list is saved whether or not warnings are ignored;
+                // its warnings are reported.
+                IVIPBusinessCommonList newList = listObject.SaveList();
+
+                foreach (IVIPBusinessCommon bo in newList)
                 {
-                    // Results are built from the saved list, so generated keys for new objects
-                    // appear in Data.
-                    IVIPBusinessCommonList newList = listObject.SaveList();
+                    //get the key value of the BO for building result models
+                    object boKey = bo.GetRealPropertyValue(boKeyPropName, false);
 
-                    foreach (IVIPBusinessCommon bo in newList)
+                    ResultModel resultModel = new ResultModel()
                     {
-                        //get the key value of the BO for building result models
-                        object boKey = bo.GetRealPropertyValue(boKeyPropName, false);
+                        Success = true,
+                        Data = returnNewObjectAsData ? bo : boKey
+                    };
 
-                        ResultModel resultModel = new ResultModel()
-                        {
-                            Success = true,
-                            Data = returnNewObjectAsData ? bo : boKey
-                        };
+                    //Custom warnings for a BO
+                    AllBrokenRules warnings = AllBrokenRules.NewAllBrokenRules(bo, AllBrokenRule.ErrorTypeValues.Warning);
+                    if (warnings != null && warnings.Any())
+                    {
+                        if (resultModel.BusinessRules == null)
+                            resultModel.BusinessRules = new List<IPropertyRulesCollectionModel>();
 
-                        //Custom warnings for a BO
-                        AllBrokenRules warnings = AllBrokenRules.NewAllBrokenRules(bo, AllBrokenRule.ErrorTypeValues.Warning);
-                        if (warnings != null && warnings.Any())
-                        {
-                            if (resultModel.BusinessRules == null)
-                                resultModel.BusinessRules = new List<IPropertyRulesCollectionModel>();
-
-                            resultModel.BusinessRules.AddRange(ValidationUtils.ConvertRules(warnings));
-                        }
-
-                        resultList.Add(resultModel);
+                        resultModel.BusinessRules.AddRange(ValidationUtils.ConvertRules(warnings));
                     }
 
-                    AfterSaveList(saveList, newList);
+                    resultList.Add(resultModel);
                 }
+
+                AfterSaveList(saveList, newList);
             }
             else //there is an error in the BO, produce result models warning of the error
             {
@@ -412,7 +405,7 @@ namespace ZalsaZo.WebAPI.Base
             string keyname = saveItem.GetKeyName();
             if (string.IsNullOrWhiteSpace(keyname))
                 keyname = entityInstance.GetKeyFieldName();
-            // When the model has no key name of its own, keyval stays a plain object. Its ToString
+            // When the model's key property holds null, keyval stays a plain object. Its ToString
             // text is then used as the query value, so the fetch finds nothing and a new object is
             // created.
             object keyval = new object();
@@ -428,6 +421,7 @@ namespace ZalsaZo.WebAPI.Base
                     //throw this exception warning developers know that they need to either warn them to implement the interface with the correct key name, or with the correct key prop
                     throw new InvalidOperationException("DEV Error: Cannot determine the key value for the object that must be saved. Ensure that your model either has the same property name, or overrides GetKeyVal() or GetKeyName()");
                 }
+                keyval = modelKeyProp.GetValue(saveItem) ?? keyval;
             }
 
             // The key is passed as the @0 parameter, not formatted into the condition text.
