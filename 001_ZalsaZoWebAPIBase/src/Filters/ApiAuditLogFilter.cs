@@ -104,27 +104,28 @@ namespace ZalsaZo.WebAPI.Base.Filters
                 }
             }
 
+            string success = Success;
             try
             {
-                // A top-level "success" key in any letter case sets Success; if the key repeats,
+                // A top-level "success" key in any letter case sets success; if the key repeats,
                 // the last one wins.
                 foreach (var item in JObject.Parse(GetBodyFromRequest(actionExecutedContext)))
                     {
                     if (item.Key.ToUpper() == "SUCCESS")
                     {
-                        Success = item.Value.ToString();
+                        success = item.Value.ToString();
                     }
                 }
             }
             catch (Exception)
             {
                 // A body that is not a JSON object counts as unsuccessful.
-                Success = "FALSE";
+                success = "FALSE";
             }
 
             // With no success flag, the status is the HTTP status code name, such as "OK", or ""
             // when there is no response.
-            if (String.IsNullOrEmpty(Success)) {
+            if (String.IsNullOrEmpty(success)) {
 
                 if (actionExecutedContext.Response != null)
                 {
@@ -135,7 +136,7 @@ namespace ZalsaZo.WebAPI.Base.Filters
                 }
                 
             }
-            else if (Success.ToUpper() == "TRUE")
+            else if (success.ToUpper() == "TRUE")
             {
                 apiAuditLog.Status = "Successful";
             }
