@@ -617,7 +617,10 @@ namespace ZalsaZo.WebAPI.Base.Helpers
 
             var employeeIDList = await oGetEntityESSEmployeeIDsList.GetoGetEntityESSEmployeeIDsListAsync(input, false).ConfigureAwait(false);
 
-            employeeIDCache.Add(cacheKey, employeeIDList, _impersonatedEntityIDCacheItemPolicy);
+            if (employeeIDList != null)
+            {
+                employeeIDCache.Add(cacheKey, employeeIDList, _impersonatedEntityIDCacheItemPolicy);
+            }
 
             return employeeIDList;
         }
@@ -649,7 +652,10 @@ namespace ZalsaZo.WebAPI.Base.Helpers
             
             var list = await oGetEmployeeReportsToList.GetoGetEmployeeReportsToListAsync(getEmployeeReportsTo, false).ConfigureAwait(false);
 
-            reportsToEmployeeCache.Add(cacheKey, list, userReportsToEmployeeCacheItemPolicy);
+            if (list != null)
+            {
+                reportsToEmployeeCache.Add(cacheKey, list, userReportsToEmployeeCacheItemPolicy);
+            }
 
             return list;
         }
