@@ -144,7 +144,7 @@ namespace ZalsaZo.Tests
         /// </summary>
         [Theory]
         [InlineData("bankdetail", "CreateBankDetailWorkflowItem", 1, 0, CallSecurityType.BankingDetailEmployee)]
-        [InlineData("viewbankdetail", "CreateBasicInfoWorkflowItem", 2, 0, CallSecurityType.BankingDetailEmployeeRead)]
+        [InlineData("viewbankdetail", "CreateBankDetailWorkflowItem", 2, 0, CallSecurityType.BankingDetailEmployeeRead)]
         [InlineData("basicinfo", "CreateBasicInfoWorkflowItem", 1, 2, CallSecurityType.BasicDetailEmployee)]
         [InlineData("viewbasicinfo", "CreateBasicInfoWorkflowItem", 2, 0, CallSecurityType.BasicDetailEmployeeRead)]
         [InlineData("claims", "CreateClaimsWorkflowItem", true, false, CallSecurityType.ClaimsEmployee)]

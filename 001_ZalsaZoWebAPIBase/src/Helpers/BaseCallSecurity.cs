@@ -420,7 +420,7 @@ namespace ZalsaZo.WebAPI.Base.Helpers
                     }
                 case CallSecurityType.BankingDetailEmployeeRead:
                     {
-                        return employee.CreateBasicInfoWorkflowItem != (int)eWorkflowAccess.Hide;
+                        return employee.CreateBankDetailWorkflowItem != (int)eWorkflowAccess.Hide;
                     }
                 case CallSecurityType.BasicDetailEmployee:
                     {
