@@ -390,7 +390,7 @@ namespace ZalsaZo.WebAPI.Base.Services
                 }
                 else if (uri.Contains("api/apibase/updatejobgrade"))
                 {
-                    result.Result = await HasAccessToJobGradeAPI(request, "O");
+                    result.Result = await HasAccessToJobGradeAPI(request, "U");
                     result.ErrorContent = VIPResLocalizer.Web.Common.APIKeyDoesNotHaveAccess;
                     return result;
                 }
@@ -976,6 +976,7 @@ namespace ZalsaZo.WebAPI.Base.Services
                         // need to find out if them are a list of related keys in the relatedkey
                         if (!string.IsNullOrEmpty(contentFileCustomIdentifierModel.RelatedKey) && contentFileCustomIdentifierModel.RelatedKey.Contains(","))
                         { 
+                            string originalRelatedKey = contentFileCustomIdentifierModel.RelatedKey;
                             string[] relatedKeyList = contentFileCustomIdentifierModel.RelatedKey.Split(',');
                             foreach (string keyRel in relatedKeyList)
                             {
@@ -983,6 +984,7 @@ namespace ZalsaZo.WebAPI.Base.Services
                                 {
                                     contentFileCustomIdentifierModel.RelatedKey = keyRel;
                                     bool allow = await AllowViewCustomDocument(contentFileCustomIdentifierModel, impersonatedEntityID);
+                                    contentFileCustomIdentifierModel.RelatedKey = originalRelatedKey;
                                     if (!allow)
                                         return false;
                                 }
@@ -1423,19 +1425,19 @@ namespace ZalsaZo.WebAPI.Base.Services
                         int listEmployeeID = 0;
                         int listClaimID = -1;
                         int listGroupedClaimID = -1;
-                        Type listObjectType = Arguments.ElementAt(i).Value.GetType();
+                        Type listObjectType = arguments[j].GetType();
                         PropertyInfo[] listObjectProperties = listObjectType.GetProperties();
                         for (int p = 0; p < listObjectProperties.Length; p++)
                         {
                             if (listObjectProperties[p].Name.ToLower() == "applicant" || listObjectProperties[p].Name.ToLower() == "applicantemployeeid")
                             {
-                                int.TryParse(listObjectProperties[p].GetValue(Arguments.ElementAt(i).Value).ToString(), out listEmployeeID);
+                                int.TryParse(listObjectProperties[p].GetValue(arguments[j]).ToString(), out listEmployeeID);
                                 break;
                             }
                             else if (listObjectProperties[p].Name.ToLower() == "groupedclaimid")
                             {
                                 int tempGroupedClaimID;
-                                if (int.TryParse(listObjectProperties[p].GetValue(Arguments.ElementAt(i).Value).ToString(), out tempGroupedClaimID))
+                                if (int.TryParse(listObjectProperties[p].GetValue(arguments[j]).ToString(), out tempGroupedClaimID))
                                 {
                                     listGroupedClaimID = tempGroupedClaimID;
                                     break;
