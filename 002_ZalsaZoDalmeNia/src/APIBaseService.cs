@@ -488,7 +488,6 @@ namespace ZalsaZo.DalmeNia
                 result.BusinessRules = ValidationUtils.ConvertRules(lineItem.GetBrokenRules());
                 result.Success = false;
             }
-            result.Success = true;
             return result;
 
         }
@@ -948,7 +947,7 @@ namespace ZalsaZo.DalmeNia
                             true);
 
                         itemsToProcess =
-                        headerItem.APILineItems.FilterCondition(
+                        itemsToProcess.FilterCondition(
                             VIP.Base.BaseBO.API.APILine.StatusProperty.Name, "K",
                             true);
 
@@ -1060,16 +1059,20 @@ namespace ZalsaZo.DalmeNia
                         for (int i = 0; i < headerItem.APILineItems.Count; i++)
                         {
                             APILine lineItem = headerItem.APILineItems[i];
-                            if (lineItem.Status == "P" || lineItem.Status == "K")
+                            bool skipLine = lineItem.Status == "P" || lineItem.Status == "K";
+                            if (skipLine && i < headerItem.APILineItems.Count - 1)
                                 continue;
 
                             Task<IResultModel> task;
-                            if (validateOnly)
+                            if (skipLine)
+                                task = null;
+                            else if (validateOnly)
                                 task = ValidateLine(lineItem, headerItem, false);
                             else
                                 task = ProcessLine(lineItem, headerItem, false);
 
-                            listAPILineResults.Add(task);
+                            if (task != null)
+                                listAPILineResults.Add(task);
 
                             if (processItemCount > 0 && listAPILineResults.Count >= processItemCount || (processItemCount == 0 && listAPILineResults.Count == headerItem.APILineItems.Count - 1) || i == headerItem.APILineItems.Count - 1)
                             {
