@@ -82,6 +82,18 @@ namespace ZalsaZo.Tests
             Assert.Equal("O\"Neil \\ Mokoena", (string)result.Data["LastName"]);
         }
 
+        [Fact]
+        public async Task GetFullEmployee_LeavesTheLeavePolicyCodeEmptyWithoutAnActivePolicy()
+        {
+            StoreEmployee();
+            VIPStore.Table("EmployeeLeavePolicy").Clear();
+
+            var result = await new EmployeeFullFactory().GetFullEmployee("EF01", "EFC", "EFCR");
+
+            Assert.True(result.Success, result.Message);
+            Assert.Null((string)result.Data["LeavePolicyCode"]);
+        }
+
         [Theory]
         [InlineData("NOPE", "EFC")]   // no such employee: the resolver fails and no employee loads
         [InlineData("EF01", "XXX")]   // employee found through the company rule, but the company code is not its own

@@ -171,10 +171,15 @@ namespace ZalsaZo.DalmeNia.Base.Factories
 				{
 					taxStatus = VIP.Base.BaseBO.Employee.TaxStatus.GetTaxStatus(employeeTax.TaxStatusID);
 				}
-				// The active leave policy is dereferenced without a null check, so an employee
-				// rule with no active leave policy throws and the whole call fails.
-				int lpID = empRule.GetActiveEmployeeLeavePolicy().LeavePolicyID;
-				VIP.Base.BaseBO.Leave.LeavePolicy leavePolicy = VIP.Base.BaseBO.Leave.LeavePolicy.GetLeavePolicy(lpID);
+				// An employee rule with no active leave policy leaves the leave policy null, and
+				// the leave policy code in the DTO stays unset.
+				var activeLeavePolicy = empRule.GetActiveEmployeeLeavePolicy();
+				VIP.Base.BaseBO.Leave.LeavePolicy leavePolicy = null;
+				if (activeLeavePolicy != null)
+				{
+					int lpID = activeLeavePolicy.LeavePolicyID;
+					leavePolicy = VIP.Base.BaseBO.Leave.LeavePolicy.GetLeavePolicy(lpID);
+				}
 
 
 
