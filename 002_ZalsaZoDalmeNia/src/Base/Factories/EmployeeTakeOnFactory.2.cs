@@ -488,6 +488,9 @@ namespace ZalsaZo.DalmeNia.Base.Factories
             else
                 return;
 
+            if (dataToChange == null)
+                return;
+
             //After everything has been updated or if new, update the default
             if (EmployeeData.JsonPropertyList.Contains("UIFStatusID") || EmployeeData.JsonPropertyList.Contains("UIFStatusCode"))
                 SetPropertyAPI(result, VIP.Base.BaseBO.Employee.EmployeeUIF.UIFStatusIDProperty.Name, EmployeeData.Employee.UIFStatusID, dataToChange, "", false);
