@@ -32,8 +32,8 @@ namespace ZalsaZo.DalmeNia.Base.Factories
     {
         /// <summary>
         /// Each line in EmployeeData.GenericFields produces exactly one ResultModel in resultList,
-        /// added in the finally block, except lines skipped because the employee has no generic
-        /// field record; those get a result but it is never added.
+        /// added in the finally block, or, for lines skipped because the employee has no generic
+        /// field record, just before the skip.
         /// </summary>
         private void SetEmployeeGenericFields(List<ResultModel> resultList, EmployeeTakeOnModel EmployeeData, Employee employee, EmployeeManager manager, ref List<Guid> LinkedRecords)
         {
@@ -57,7 +57,8 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                 {
                     AddBusinessRuleToResult(result, EmployeeGenericFields.EmployeeIDProperty.Name, EmployeeGenericFields.EmployeeIDProperty.FriendlyName, RuleSeverity.Error, "No Employee Generic Field Record Found with ID: " + employee.EmployeeID);
                     // This continue leaves the loop before the try, so the result holding this
-                    // error is never added to resultList.
+                    // error is added to resultList first.
+                    resultList.Add(result);
                     continue;
                 }
 
@@ -69,7 +70,7 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                 try
                 {
                     string employeeGenericFieldName = genericValue.GetType().GetProperty("GenericfieldType").GetValue(genericValue, null).ToString().Trim();
-                    string employeeGenericFieldValue = genericValue.GetType().GetProperty("GenericfieldValue").GetValue(genericValue, null).ToString().Trim();
+                    string employeeGenericFieldValue = genericValue.GetType().GetProperty("GenericfieldValue").GetValue(genericValue, null)?.ToString().Trim();
 
                     PropertyInfo[] infos = typeof(EmployeeGenericFields).GetProperties();
                     // The name must match a property of EmployeeGenericFields, ignoring case; the
