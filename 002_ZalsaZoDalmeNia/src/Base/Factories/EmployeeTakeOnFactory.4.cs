@@ -545,7 +545,8 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                                                                                                      false, outerModel.Employee.CompanyID);
                         else if (outerModel.EmployeeLeavePolicy.LeavePolicyID.HasValidValue() && !string.IsNullOrEmpty(outerModel.EmployeeLeavePolicy.LeavePolicyCode))
                         {
-                            int _tempLeavePolicyID = ResolveCachableIDfromCode(result, "LeavePolicyList", "LeavePolicyID", VIP.Base.BaseBO.Leave.LeavePolicy.CodeProperty.Name, outerModel.EmployeeLeavePolicy.LeavePolicyCode, RuleSeverity.Error);
+                            int _tempLeavePolicyID = ResolveCachableIDfromCode(result, "LeavePolicyList", "LeavePolicyID", VIP.Base.BaseBO.Leave.LeavePolicy.CodeProperty.Name, outerModel.EmployeeLeavePolicy.LeavePolicyCode, RuleSeverity.Error,
+                                                                               false, outerModel.Employee.CompanyID);
 
                             if ((_tempLeavePolicyID > 0) && (!outerModel.EmployeeLeavePolicy.LeavePolicyID.Equals(_tempLeavePolicyID)))
                                 AddBusinessRuleToResult(result, "LeavePolicyID", "Leave Policy ID", RuleSeverity.Error, "Invalid Leave Policy ID");
