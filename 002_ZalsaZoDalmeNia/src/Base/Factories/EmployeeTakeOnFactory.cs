@@ -233,12 +233,12 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                     {
                         model.APILineID = apiLine.APILineID;
                         model.GroupKey = apiLine.GroupKey;
-                        foreach (var item in model.GenericFields)
+                        foreach (var item in model.GenericFields ?? Enumerable.Empty<EmployeeGenericFieldModel>())
                         {
                             item.APILineID = apiLine.APILineID;
                             item.GroupKey = apiLine.GroupKey;
                         }
-                        EmployeeGenericFieldModelList.AddRange(model.GenericFields);
+                        EmployeeGenericFieldModelList.AddRange(model.GenericFields ?? Enumerable.Empty<EmployeeGenericFieldModel>());
                     }
 
                     // we trap this error here becuase it is more specific
