@@ -29,7 +29,7 @@ namespace ZalsaZo.DalmeNia.Converters
                 var jsonPropertyAttribute = property.GetCustomAttributes(true).OfType<JsonPropertyAttribute>().FirstOrDefault();
                 // A JsonProperty name takes precedence over the CLR name, so JSON keys match what
                 // the same model would serialize to.
-                string name = jsonPropertyAttribute != null ? jsonPropertyAttribute.PropertyName : property.Name;
+                string name = jsonPropertyAttribute?.PropertyName ?? property.Name;
 
                 if (string.IsNullOrEmpty(name))
                     continue;
