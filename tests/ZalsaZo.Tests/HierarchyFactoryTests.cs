@@ -107,7 +107,7 @@ namespace ZalsaZo.Tests
 
             var header = await factory.updateHierarchyHeader(new HierarchyHeaderAPI { HierarchyHeaderId = headerID, hierarchyHeaderCode = "divs", ShortDescription = "Divisions" });
             var item = await factory.updateHierarchyHeaderItem(new HierarchyHeaderAndItemModel { HierarchyId = finID, HierarchyCode = "fina", HierarchyName = "Finance and admin", itemstatus = "I" });
-            var unchanged = await factory.updateHierarchyHeader(new HierarchyHeaderAPI { HierarchyHeaderId = headerID, hierarchyHeaderCode = "DIVS" });
+            var unchanged = await factory.updateHierarchyHeader(new HierarchyHeaderAPI { HierarchyHeaderId = headerID, hierarchyHeaderCode = "DIVS", ShortDescription = "Divisions" });
 
             Assert.True(header.Success, header.Message);
             Assert.Equal("Divisions", Header("DIVS").Value("ShortDescription"));
@@ -116,6 +116,9 @@ namespace ZalsaZo.Tests
             Assert.Equal("I", Item("FINA").Value("Status"));
             Assert.False(unchanged.Success);
             Assert.Equal("No changes detected", unchanged.Message);
+            var described = await factory.updateHierarchyHeader(new HierarchyHeaderAPI { HierarchyHeaderId = headerID, hierarchyHeaderCode = "DIVS", ShortDescription = "Divisions and units" });
+            Assert.True(described.Success, described.Message);
+            Assert.Equal("Divisions and units", Header("DIVS").Value("ShortDescription"));
         }
     }
 }

@@ -128,7 +128,7 @@ namespace ZalsaZo.DalmeNia.Factories
                     result.Data = listWithoutColApiID;
                     result.Success = true;
                 }
-                else if (objdata.HierarchyHeaderId > 0 || objdata.HierarchyHeaderCode != null)
+                else if ((objdata.HierarchyHeaderId > 0 || objdata.HierarchyHeaderCode != null) && !(objdata.HierarchyHeaderId > 0 && objdata.HierarchyId > 0))
                 {
                     CustomQueryConditions cq = new CustomQueryConditions();
                     if (objdata.HierarchyHeaderId > 0)
@@ -232,13 +232,17 @@ namespace ZalsaZo.DalmeNia.Factories
                 {
 
 
-                    // Looks for a header that already has this exact code and ID. Finding one is
-                    // reported as "No changes detected", even if the descriptions differ. This
-                    // means the code is the only field used to detect a change.
+                    // Looks for a header that already has this exact code and ID. Finding one whose
+                    // descriptions, comment and location also match is reported as "No changes
+                    // detected".
                     cq.SQLWhere = string.Format("Code = '{0}' and HierarchyHeaderId= {1}", EscapeSqlValue(hierarchyHeader.hierarchyHeaderCode), hierarchyHeader.HierarchyHeaderId);
                     var HierarchyHeaderObjList = HierarchyHeaderList.GetCustom(cq);
 
-                    if (HierarchyHeaderObjList.Count == 0)
+                    if (HierarchyHeaderObjList.Count == 0
+                        || !object.Equals(HierarchyHeaderObjList[0].ShortDescription, hierarchyHeader.ShortDescription)
+                        || !object.Equals(HierarchyHeaderObjList[0].LongDescription, hierarchyHeader.LongDescription)
+                        || !object.Equals(HierarchyHeaderObjList[0].Comment, hierarchyHeader.Comment)
+                        || !object.Equals(HierarchyHeaderObjList[0].GeographicLocation, hierarchyHeader.GeographicLocation))
                     {
                         // Description, comment and location are copied as sent, so omitted fields
                         // overwrite stored values with null. Code is only replaced when a code is
@@ -321,11 +325,17 @@ namespace ZalsaZo.DalmeNia.Factories
 
                     var HierarchyHeaderitemObj = VIP.Base.BaseBO.Entity.Hierarchy.GetHierarchy(hierarchyHeaderitem.HierarchyId);
                     // Same rule as the header update: an unchanged HierarchyCode for this ID
-                    // counts as no change, whatever else was sent.
+                    // counts as no change only when the other sent fields also match.
                     cq.SQLWhere = string.Format("hierarchyCode = '{0}' and HierarchyId = {1} ", EscapeSqlValue(hierarchyHeaderitem.HierarchyCode), hierarchyHeaderitem.HierarchyId);
                     var HierarchyHeaderObjList = HierarchyList.GetCustom(cq);
 
-                    if (HierarchyHeaderObjList.Count == 0)
+                    if (HierarchyHeaderObjList.Count == 0
+                        || !object.Equals(HierarchyHeaderitemObj.HierarchyName, hierarchyHeaderitem.HierarchyName)
+                        || !object.Equals(HierarchyHeaderitemObj.CostCentre, hierarchyHeaderitem.CostCentre)
+                        || !object.Equals(HierarchyHeaderitemObj.CanLink, hierarchyHeaderitem.CanLink)
+                        || !object.Equals(HierarchyHeaderitemObj.GenEntityID, hierarchyHeaderitem.Entity)
+                        || !object.Equals(HierarchyHeaderitemObj.Status, hierarchyHeaderitem.itemstatus == null ? "A" : hierarchyHeaderitem.itemstatus)
+                        || !object.Equals(HierarchyHeaderitemObj.Comment, hierarchyHeaderitem.itemComment))
                     {
                         // Throws when HierarchyCode is null, because the lookup above found no row
                         // matching a null code; the catch turns this into a failed result.
@@ -736,6 +746,12 @@ namespace ZalsaZo.DalmeNia.Factories
                         return result;
                     }
 
+                }
+                else
+                {
+                    result.Success = false;
+                    result.Message = "Invalid HierarchyHeaderCode/ID - (data sent)";
+                    return result;
                 }
 
             }
