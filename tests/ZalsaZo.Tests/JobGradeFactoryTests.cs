@@ -35,6 +35,7 @@ namespace ZalsaZo.Tests
             Assert.Equal("Grade one", Grade("G1").Value("LongDescription"));
             Assert.Equal("I", Grade("G2").Value("Status"));
             Assert.Equal(2, VIPStore.Rows("JobGrade").Count);
+            Assert.False((await factory.insertJobGrade("{\"JobGrades\":[")).Success);
         }
 
         [Fact]
@@ -65,12 +66,15 @@ namespace ZalsaZo.Tests
 
             var updated = await factory.updateJobGrade(new JobGradeAPIModel { JobGradeId = g1, Code = "g1x", LongDescription = "Grade one, revised" });
             var taken = await factory.updateJobGrade(new JobGradeAPIModel { JobGradeId = g1, Code = "G2" });
+            var unknown = await factory.updateJobGrade(new JobGradeAPIModel { JobGradeId = 99, Code = "G9" });
 
             Assert.True(updated.Success, updated.Message);
             Assert.Equal("Grade 1", Grade("G1X").Value("ShortDescription"));
             Assert.Equal("Grade one, revised", Grade("G1X").Value("LongDescription"));
             Assert.False(taken.Success);
             Assert.Equal("Job grade code exist G2", taken.Message);
+            Assert.Equal("Invalid JobGradeId", unknown.Message);
+            Assert.Null(Grade("G9"));
         }
     }
 }

@@ -205,6 +205,12 @@ namespace ZalsaZo.DalmeNia.Factories
                     if (jobGradeList.Count == 0)
                     {
                         jobGradeObj = JobGrade.GetJobGrade(objdata.JobGradeId);
+                        if (jobGradeObj.Code == null)
+                        {
+                            result.Success = false;
+                            result.Message = "Invalid JobGradeId";
+                            return result;
+                        }
                         // A null field in the request keeps the stored value, so callers send only
                         // what they change. Codes are stored in upper case.
                         jobGradeObj.Code = objdata.Code == null ? jobGradeObj.Code : objdata.Code.ToUpper();
@@ -251,6 +257,8 @@ namespace ZalsaZo.DalmeNia.Factories
 
             IResultModel result = new ResultModel();
             var model = await ResolveJSonStringToModel<JobGradeAPIListModel>(objdata, result);
+            if (model == null)
+                return result;
             result.Success = true;
 
 
