@@ -36,9 +36,9 @@ namespace ZalsaZo.DalmeNia.Factories
             }
 
             object ModelPropValue = modelProp.GetValue(ModelObject, null);
-            // This is a case-insensitive substring test, so a JSON name that merely contains
-            // prop.Name also counts. For example, "StartDate" matches a property named "Date".
-            List<String> listProperty = JsonPropertyList.FindAll(s => s.IndexOf((string)prop.Name, StringComparison.OrdinalIgnoreCase) >= 0);
+            // This is a case-insensitive whole-name test, so only a JSON name equal to
+            // prop.Name counts. For example, "StartDate" does not match a property named "Date".
+            List<String> listProperty = JsonPropertyList.FindAll(s => string.Equals(s, (string)prop.Name, StringComparison.OrdinalIgnoreCase));
             if ((ModelPropValue != null) ||
                 (ModelPropValue == null && listProperty != null && listProperty.Any()))
             {
