@@ -39,6 +39,11 @@ namespace ZalsaZo.Tests
             AddPosition();
             VIPStore.Add("HREntityCompetencyRel", new { HREntityCompetencyRelID = 1, HREntityID = 1, CompetencyAreaID = 1, CompetencyWeightPerc = 40 });
             VIPStore.Add("HREntityReportsToRel", new { HREntityReportsToRelID = 1, HREntityID = 1, ReportsToHREntityID = 2, Relationship = "S", Priority = 1 });
+            VIPStore.Add("ItemsIssued", new { ItemsIssuedID = 1, Code = "LAPTOP" });
+            VIPStore.Add("HREntityItemsIssuedRel", new { HREntityItemsIssuedRelID = 1, HREntityID = 1, ItemsIssuedID = 1, Quantity = 1 });
+            VIPStore.Add("EmployeeStatus", new { EmployeeStatusID = 1, Code = "A", ShortDescription = "Active" });
+            VIPStore.Add("Employee", new { EmployeeID = 5, EmployeeStatusID = 1 });
+            VIPStore.Add("HREntitySuccessionCareerPlan", new { SuccessionCareerPlanID = 1, HREntityID = 1, EmployeeID = 5, Rank = 1 });
 
             var result = await new PositionMaintenanceFactory().GetPositionMaintenance("{\"positionCode\":\"P01\"}");
 
@@ -58,6 +63,20 @@ namespace ZalsaZo.Tests
             var reportsTo = Assert.Single(data.ReportsTo);
             Assert.Equal("P00", reportsTo.ReportsToPosition);
             Assert.Equal(VIPResLocalizer.Job.HREntityReportsToRel.Subordinate, reportsTo.RelationshipDisplayMember);
+            Assert.Equal("LAPTOP", Assert.Single(data.ItemsIssued).DescriptionOfItem);   // an item without a type
+            Assert.Equal("A-Active", Assert.Single(data.Succession).EmployeeStatus);     // a successor without a target date
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task GetPositionMaintenance_ReturnsAPositionWithoutEquityInformation()
+        {
+            AddPosition();
+            VIPStore.Table("HREntityEquityInformation").Clear();
+
+            var result = await new PositionMaintenanceFactory().GetPositionMaintenance("{\"positionCode\":\"P01\"}");
+
+            Assert.True(result.Success, result.Message);
+            Assert.Null(Data(result).EquityInformation.OccupationalCategory);
         }
 
         [Theory]

@@ -476,7 +476,7 @@ namespace ZalsaZo.DalmeNia.Factories
             foreach (var training in positionMaintenanceHeader.HREntityTrainingDictionaryRelItems)
             {
                 var trainingDictionaries = VIP.Base.BaseBO.EmployeeTransaction.StaticCSLAObjects.TrainingDictionaryParameters.GetByKey(training.TrainingDictionaryID);
-                var trainingtype = VIP.Base.BaseBO.EmployeeTransaction.StaticCSLAObjects.TrainingTypeParameters.GetByKey(training.TrainingDictionaryID);
+                var trainingtype = VIP.Base.BaseBO.EmployeeTransaction.StaticCSLAObjects.TrainingTypeParameters.GetByKey(training.TrainingTypeID);
 
                 var fulltraining = new PositionMaintenanceTraining();
                 fulltraining.HREntityTrainingDictionaryRelationshipID = training.HREntityTrainingDictionaryRelID;
@@ -577,9 +577,15 @@ namespace ZalsaZo.DalmeNia.Factories
 
                 var fullItemIssued = new PositionMantainanceItemsIssued();
                 fullItemIssued.HREntityItemsIssuedRelationshipID = hREntityItems.HREntityItemsIssuedRelID;
-                fullItemIssued.ItemsIssuedType = itemtypeissued.Code;
+                if (itemtypeissued != null)
+                {
+                    fullItemIssued.ItemsIssuedType = itemtypeissued.Code;
+                }
                 fullItemIssued.ItemIssuedID = hREntityItems.ItemsIssuedID;
-                fullItemIssued.DescriptionOfItem = itemissued.Code;
+                if (itemissued != null)
+                {
+                    fullItemIssued.DescriptionOfItem = itemissued.Code;
+                }
                 fullItemIssued.Quantity = hREntityItems.Quantity;
                 fullItemIssued.ToBeIssued = hREntityItems.ToBeIssued;
                 fullItemIssued.ItemMustBeReturned = hREntityItems.ItemMustBeReturned;
@@ -595,59 +601,61 @@ namespace ZalsaZo.DalmeNia.Factories
             // literal such as '42'. Only the first equity record found for the position is used.
             customQuery13.SQLWhere = string.Format("{0} = '{1}'", VIP.Base.BaseBO.Job.HREntityEquityInformation.HREntityIDProperty.Name, positionMaintenanceHeader.HREntityID);
             VIP.Base.BaseBO.Job.HREntityEquityInformation entityEquityInformation = VIP.Base.BaseBO.Job.HREntityEquityInformationList.GetCustom(customQuery13).FirstOrDefault();
-
-            var occupationalCategoryType1 = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.OccupationalCategoryTypeParameters.GetByKey(entityEquityInformation.OccupationalCategoryTypeID);
-            var occupationalLevelType = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.OccupationalLevelTypeParameters.GetByKey(entityEquityInformation.OccupationalLevelTypeID);
-            var workplace = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.WorkplaceParameters.GetByKey(entityEquityInformation.WorkplaceID);
-            var provinceType = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.ProvinceTypeParameters.GetByKey(entityEquityInformation.ProvinceTypeID);
-            var equityJobFunction = VIP.Base.BaseBO.Equity.StaticCSLAObjects.EquityJobFunctionTypeParameters.GetByKey(entityEquityInformation.EquityJobFunctionTypeID);
-            var equityTypeOfEmploymentType = VIP.Base.BaseBO.Equity.StaticCSLAObjects.EquityTypeOfEmploymentTypeParameters.GetByKey(entityEquityInformation.EquityTypeOfEmploymentTypeID);
-            var disability = VIP.Base.BaseBO.Entity.StaticCSLAObjects.DisabilityTypeParameters.GetByKey(entityEquityInformation.DisabilityTypeID);
-            fullEmp.EquityInformation.OccupationalCategoryID = entityEquityInformation.OccupationalCategoryTypeID;
-            if (occupationalCategoryType1 != null)
+            if (entityEquityInformation != null)
             {
-                fullEmp.EquityInformation.OccupationalCategory = occupationalCategoryType1.Code;
-                fullEmp.EquityInformation.OccupationalCategoryDisplayMember = occupationalCategoryType1.ShortDescription;
-            }
-            fullEmp.EquityInformation.OccupationallevelID = entityEquityInformation.OccupationalLevelTypeID;
-            if (occupationalLevelType != null)
-            {
-                fullEmp.EquityInformation.Occupationallevel = occupationalLevelType.Code;
-                fullEmp.EquityInformation.OccupationallevelDisplayMember = occupationalLevelType.ShortDescription;
-            }
-            fullEmp.EquityInformation.WorkplaceID = entityEquityInformation.WorkplaceID;
-            if (workplace != null)
-            {
-                fullEmp.EquityInformation.Workplace = workplace.Code;
-            }
-            fullEmp.EquityInformation.ProvinceID = entityEquityInformation.ProvinceTypeID;
-            if (provinceType != null)
-            {
-                fullEmp.EquityInformation.Province = provinceType.Code;
-                fullEmp.EquityInformation.ProvinceDisplayMember = provinceType.ShortDescription;
-            }
-            fullEmp.EquityInformation.EquityJobFunctionID = entityEquityInformation.EquityJobFunctionTypeID;
-            if (equityJobFunction != null)
-            {
-                fullEmp.EquityInformation.EquityJobFunction = equityJobFunction.Code;
-                fullEmp.EquityInformation.EquityJobFunctionDisplayMember = equityJobFunction.ShortDescription;
-            }
-            fullEmp.EquityInformation.TypeOfEmploymentID = entityEquityInformation.EquityTypeOfEmploymentTypeID;
-            if (equityTypeOfEmploymentType != null)
-            {
-                fullEmp.EquityInformation.TypeOfEmployment = equityTypeOfEmploymentType.Code;
-                fullEmp.EquityInformation.TypeOfEmploymentDisplayMember = equityTypeOfEmploymentType.ShortDescription;
-            }
-            // Gender, racial group, designation and disability flags are copied as stored, without
-            // any lookup.
-            fullEmp.EquityInformation.Gender = entityEquityInformation.Gender;
-            fullEmp.EquityInformation.RacialGroup = entityEquityInformation.RacialGroup;
-            fullEmp.EquityInformation.DesignatedEmployee = entityEquityInformation.DesignatedEmployee;
-            fullEmp.EquityInformation.Disabled = entityEquityInformation.Disabled;
-            fullEmp.EquityInformation.DisabilityID = entityEquityInformation.DisabilityTypeID;
-            if (disability != null)
-            {
-                fullEmp.EquityInformation.Disability = disability.Code;
+                var occupationalCategoryType1 = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.OccupationalCategoryTypeParameters.GetByKey(entityEquityInformation.OccupationalCategoryTypeID);
+                var occupationalLevelType = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.OccupationalLevelTypeParameters.GetByKey(entityEquityInformation.OccupationalLevelTypeID);
+                var workplace = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.WorkplaceParameters.GetByKey(entityEquityInformation.WorkplaceID);
+                var provinceType = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.ProvinceTypeParameters.GetByKey(entityEquityInformation.ProvinceTypeID);
+                var equityJobFunction = VIP.Base.BaseBO.Equity.StaticCSLAObjects.EquityJobFunctionTypeParameters.GetByKey(entityEquityInformation.EquityJobFunctionTypeID);
+                var equityTypeOfEmploymentType = VIP.Base.BaseBO.Equity.StaticCSLAObjects.EquityTypeOfEmploymentTypeParameters.GetByKey(entityEquityInformation.EquityTypeOfEmploymentTypeID);
+                var disability = VIP.Base.BaseBO.Entity.StaticCSLAObjects.DisabilityTypeParameters.GetByKey(entityEquityInformation.DisabilityTypeID);
+                fullEmp.EquityInformation.OccupationalCategoryID = entityEquityInformation.OccupationalCategoryTypeID;
+                if (occupationalCategoryType1 != null)
+                {
+                    fullEmp.EquityInformation.OccupationalCategory = occupationalCategoryType1.Code;
+                    fullEmp.EquityInformation.OccupationalCategoryDisplayMember = occupationalCategoryType1.ShortDescription;
+                }
+                fullEmp.EquityInformation.OccupationallevelID = entityEquityInformation.OccupationalLevelTypeID;
+                if (occupationalLevelType != null)
+                {
+                    fullEmp.EquityInformation.Occupationallevel = occupationalLevelType.Code;
+                    fullEmp.EquityInformation.OccupationallevelDisplayMember = occupationalLevelType.ShortDescription;
+                }
+                fullEmp.EquityInformation.WorkplaceID = entityEquityInformation.WorkplaceID;
+                if (workplace != null)
+                {
+                    fullEmp.EquityInformation.Workplace = workplace.Code;
+                }
+                fullEmp.EquityInformation.ProvinceID = entityEquityInformation.ProvinceTypeID;
+                if (provinceType != null)
+                {
+                    fullEmp.EquityInformation.Province = provinceType.Code;
+                    fullEmp.EquityInformation.ProvinceDisplayMember = provinceType.ShortDescription;
+                }
+                fullEmp.EquityInformation.EquityJobFunctionID = entityEquityInformation.EquityJobFunctionTypeID;
+                if (equityJobFunction != null)
+                {
+                    fullEmp.EquityInformation.EquityJobFunction = equityJobFunction.Code;
+                    fullEmp.EquityInformation.EquityJobFunctionDisplayMember = equityJobFunction.ShortDescription;
+                }
+                fullEmp.EquityInformation.TypeOfEmploymentID = entityEquityInformation.EquityTypeOfEmploymentTypeID;
+                if (equityTypeOfEmploymentType != null)
+                {
+                    fullEmp.EquityInformation.TypeOfEmployment = equityTypeOfEmploymentType.Code;
+                    fullEmp.EquityInformation.TypeOfEmploymentDisplayMember = equityTypeOfEmploymentType.ShortDescription;
+                }
+                // Gender, racial group, designation and disability flags are copied as stored, without
+                // any lookup.
+                fullEmp.EquityInformation.Gender = entityEquityInformation.Gender;
+                fullEmp.EquityInformation.RacialGroup = entityEquityInformation.RacialGroup;
+                fullEmp.EquityInformation.DesignatedEmployee = entityEquityInformation.DesignatedEmployee;
+                fullEmp.EquityInformation.Disabled = entityEquityInformation.Disabled;
+                fullEmp.EquityInformation.DisabilityID = entityEquityInformation.DisabilityTypeID;
+                if (disability != null)
+                {
+                    fullEmp.EquityInformation.Disability = disability.Code;
+                }
             }
 
             // Skills information can hold several rows per position, unlike the single equity
@@ -811,7 +819,10 @@ namespace ZalsaZo.DalmeNia.Factories
                     fullSuccession.EmployeeCompanyRule = Succession.EmployeeCompanyRuleDisplay;
                     fullSuccession.CurrentPosition = Succession.CurrentPositionDisplay;
                     fullSuccession.CurrentJobTitle = Succession.CurrentJobTitleDisplay;
-                    fullSuccession.TargetDate = Succession.TargetDate.Value;
+                    if (Succession.TargetDate.HasValue)
+                    {
+                        fullSuccession.TargetDate = Succession.TargetDate.Value;
+                    }
                     fullSuccession.SuccessionStatusID = Succession.SuccessionStatusID;
                     if (successionStatus != null)
                     {

@@ -11,5 +11,6 @@ namespace VIP.Base.BaseBO.Job
         public int Points { get => Get<int>(); set => Set(value); }
         public bool Essential { get => Get<bool>(); set => Set(value); }
         public int TrainingDictionaryID { get => Get<int>(); set => Set(value); }
+        public int TrainingTypeID { get => Get<int>(); set => Set(value); }
     }
 }
