@@ -53,9 +53,8 @@ namespace ZalsaZo.WebAPI.Employee.Helpers
                 // Leaving out one direct report here also leaves out its whole subtree, since the
                 // recursion only grows from anchor rows. Example: 11 and 12 report to 10, and 13
                 // reports to 12. With Parent 10 and Previous 12, only 11's branch is searched, so
-                // Child 13 gives false. A NULL parameter makes its comparison unknown, which
-                // empties the anchor and gives false.
-                cmdTxt.AppendLine("   AND emp.EmployeeID <> @PreviousPriority1ReportToEmployeeID                ");
+                // Child 13 gives false. A NULL parameter leaves no branch out.
+                cmdTxt.AppendLine("   AND (@PreviousPriority1ReportToEmployeeID IS NULL OR emp.EmployeeID <> @PreviousPriority1ReportToEmployeeID) ");
                 cmdTxt.AppendLine("   UNION ALL                                                                 ");
                 cmdTxt.AppendLine("   select emp.EmployeeID, emp.ReportToEmployeeID                             ");
                 cmdTxt.AppendLine("   from Employee.Employee emp                                                ");
