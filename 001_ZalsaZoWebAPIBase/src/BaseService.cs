@@ -166,21 +166,24 @@ namespace ZalsaZo.WebAPI.Base
             else if (typeof(IVIPBusinessCommon).IsAssignableFrom(typeof(K)))
             {
                 saveItem = Activator.CreateInstance<K>() as IVIPBusinessCommon;
+                string path = Assembly.GetAssembly(typeof(K)).Location;
+                bc = BOManager.GetInstance(saveItem.GetObjectName(), true, Path.GetFileName(path), Path.GetDirectoryName(path)) as IVIPBusinessCommonList;
             }
 
             // Get the correct data element
             string keyProp = saveItem.GetKeyFieldName();
+            string modelKeyProp = keyProp;
 
             if (!string.IsNullOrWhiteSpace(saveList[0].GetKeyName()))
             {
-                saveList[0].GetKeyName();
+                modelKeyProp = saveList[0].GetKeyName();
             }
 
             // Only the first model's type is inspected. Every item is read through this
             // PropertyInfo, so all items must share that type.
-            PropertyInfo keyPropInfo = saveList[0].GetType().GetProperty(keyProp);
-            // If the model has no property with the key field name, one failed result with no
-            // message is returned.
+            PropertyInfo keyPropInfo = saveList[0].GetType().GetProperty(modelKeyProp) ?? saveList[0].GetType().GetProperty(keyProp);
+            // If the model has no property with its key name or the key field name, one failed
+            // result with no message is returned.
             if (keyPropInfo == null)
             {
                 
@@ -233,59 +236,55 @@ namespace ZalsaZo.WebAPI.Base
                 return result;
             }
 
-            // Models whose key is null are skipped entirely. They are not matched, added or
-            // reported.
+            // Models whose key is null match no stored object, so they are added as new.
             foreach (IActionableBaseModel itm in saveList)
             {
                 object id = keyPropInfo.GetValue(itm);
-                if (id != null)
+                // do we have it ? if yes, set values else add a new one
+                bool exists = false;
+                foreach (IVIPBusinessCommon bcItm in bc)
                 {
-                    // do we have it ? if yes, set values else add a new one
-                    bool exists = false;
-                    foreach (IVIPBusinessCommon bcItm in bc)
+                    object bcId = bcItm.GetRealPropertyValue(keyProp);
+                    // Keys are compared as lower-cased strings, so "ABC" matches "abc". The
+                    // loop does not stop at the first match, so every matching object is
+                    // updated.
+                    if (bcId != null && id != null && id.ToString().ToLower() == bcId.ToString().ToLower())
                     {
-                        object bcId = bcItm.GetRealPropertyValue(keyProp);
-                        // Keys are compared as lower-cased strings, so "ABC" matches "abc". The
-                        // loop does not stop at the first match, so every matching object is
-                        // updated.
-                        if (bcId != null && id.ToString().ToLower() == bcId.ToString().ToLower())
-                        {
-                            exists = true;
+                        exists = true;
 
-                            // Children are deleted before the item itself.
-                            if (itm.Action == ACTION_DELETE)
-                            {
-                                bcItm.DeleteChildren();
-                                bcItm.Delete();
-                            }
-                            else
-                            {
-                                SetBOValues(itm, bcItm);
-                            }
+                        // Children are deleted before the item itself.
+                        if (itm.Action == ACTION_DELETE)
+                        {
+                            bcItm.DeleteChildren();
+                            bcItm.Delete();
+                        }
+                        else
+                        {
+                            SetBOValues(itm, bcItm);
                         }
                     }
+                }
 
-                    // Add it if its doesnt exist
-                    if (!exists)
+                // Add it if its doesnt exist
+                if (!exists)
+                {
+                    // Get the live item to work with
+                    IVIPBusinessCommon newBC = bc.AddNewBase();
+
+                    // A refused add is reported per item and processing continues. Data is the
+                    // id, or null when returnNewObjectAsData is set, since newBC is null.
+                    if (newBC == null)
                     {
-                        // Get the live item to work with
-                        IVIPBusinessCommon newBC = bc.AddNewBase();
-
-                        // A refused add is reported per item and processing continues. Data is the
-                        // id, or null when returnNewObjectAsData is set, since newBC is null.
-                        if (newBC == null)
-                        {
-                            ResultModel r = new ResultModel();
-                            r.Success = false;
-                            r.Data = returnNewObjectAsData ? newBC : id;
-                            r.Message = VIPResLocalizer.Web.Security.SecurityException;
-                            result.Add(r);
-                            continue;
-                        }
-
-                        // and set values
-                        SetBOValues(itm, newBC);
+                        ResultModel r = new ResultModel();
+                        r.Success = false;
+                        r.Data = returnNewObjectAsData ? newBC : id;
+                        r.Message = VIPResLocalizer.Web.Security.SecurityException;
+                        result.Add(r);
+                        continue;
                     }
+
+                    // and set values
+                    SetBOValues(itm, newBC);
                 }
             }
 
@@ -403,8 +402,9 @@ namespace ZalsaZo.WebAPI.Base
 
             if (!string.IsNullOrWhiteSpace(saveItem.GetKeyName()))
             {
-                // filterVal is read from the model only when the model names a key. Otherwise it
-                // stays a bare object and its ToString text is what the query compares against.
+                // filterVal is read through GetKeyVal when the model names a key, else from its
+                // property named after the key field; a null property leaves it a bare object,
+                // whose ToString text matches nothing, so a new object is created.
                 filterVal = saveItem.GetKeyVal();
             }
             else if (saveItem.GetType().GetProperty(keyPropName) == null)
@@ -413,6 +413,10 @@ namespace ZalsaZo.WebAPI.Base
                 // after the key field. Otherwise the fetch fails with no message.
                 resultModel.Success = false;
                 return null;
+            }
+            else
+            {
+                filterVal = saveItem.GetType().GetProperty(keyPropName).GetValue(saveItem) ?? filterVal;
             }
 
             if (!string.IsNullOrWhiteSpace(keyPropName))

@@ -37,6 +37,12 @@ namespace ZalsaZo.Tests
         public bool HandleProperty(string propertyName, IActionableBaseModel model, IVIPBusinessCommon businessObject) => false;
     }
 
+    /// <summary>A Grade model that names no key, so its GradeID property gives the key.</summary>
+    public class UnnamedKeyGradeModel : GradeModel, IActionableBaseModel
+    {
+        public new string GetKeyName() => null;
+    }
+
     public class BaseServiceTests
     {
         private readonly BaseService _service = new BaseService();
@@ -66,6 +72,18 @@ namespace ZalsaZo.Tests
             var updated = await _service.SaveItem<Grade>(new GradeModel { GradeID = id, Code = "G1", Description = "Senior" });
 
             Assert.True(created.Success);
+            Assert.True(updated.Success);
+            Assert.Single(VIPStore.Rows("Grade"));
+            Assert.Equal("Senior", Row(id).Description);
+        }
+
+        [Fact]
+        public async Task SaveItem_UpdatesThroughTheKeyPropertyOfAModelThatNamesNoKey()
+        {
+            int id = Stored();
+
+            var updated = await _service.SaveItem<Grade>(new UnnamedKeyGradeModel { GradeID = id, Code = "G1", Description = "Senior" });
+
             Assert.True(updated.Success);
             Assert.Single(VIPStore.Rows("Grade"));
             Assert.Equal("Senior", Row(id).Description);
@@ -196,6 +214,22 @@ namespace ZalsaZo.Tests
                 new GradeModel { GradeID = kept, Code = "G1", Description = "Senior" },
                 new GradeModel { Code = "G2" },
             }, ignoreWarnings: true);
+
+            Assert.Equal(2, results.Count(r => r.Success));
+            Assert.Equal("Senior", Row(kept).Description);
+            Assert.Equal(2, VIPStore.Rows("Grade").Count());
+        }
+
+        [Fact]
+        public async Task SaveList_TakesTheBusinessObjectTypeAsWellAsItsList()
+        {
+            int kept = Stored();
+
+            var results = await _service.SaveList<Grade>(new List<IActionableBaseModel>
+            {
+                new GradeModel { GradeID = kept, Code = "G1", Description = "Senior" },
+                new GradeModel { Code = "G2" },
+            });
 
             Assert.Equal(2, results.Count(r => r.Success));
             Assert.Equal("Senior", Row(kept).Description);
