@@ -107,6 +107,9 @@ namespace ZalsaZo.Tests
             [HttpPut, Route("api/apibase/jobtitle/update"), APIHeaderAccessFilter("U")]
             public string PutJobTitle() => "U";
 
+            [HttpPut, Route("api/apibase/updatejobgrade"), APIHeaderAccessFilter("U")]
+            public string PutJobGrade() => "U";
+
             [HttpGet, Route("api/apibase/jobtitle/getjobtitles"), APIHeaderAccessFilter("E")]
             public string GetJobTitles() => "E";
 
@@ -412,6 +415,7 @@ namespace ZalsaZo.Tests
         [InlineData("POST", "api/apibase/jobtitle", "JOBTITLE", "O")]
         [InlineData("PUT", "api/apibase/jobtitle/update", "JOBTITLE", "U")]
         [InlineData("GET", "api/apibase/jobtitle/getjobtitles", "JOBTITLE", "E")]
+        [InlineData("PUT", "api/apibase/updatejobgrade", "JOBGRADE", "U")]
         [InlineData("DELETE", "api/apibase/ulbatch/4", "ULBATCH", "D")]
         public void APIHeaderAccess_NeedsTheKeysRightOnTheHeaderType(string method, string url, string headerTypeCode, string letter)
         {

@@ -422,7 +422,7 @@ namespace ZalsaZo.WebAPI.Base.Services
                 }
                 else if (httpMethod.Contains("api/apibase/updatejobgrade"))
                 {
-                    result.Result = await HasAccessToJobGradeAPI(request, "O");
+                    result.Result = await HasAccessToJobGradeAPI(request, "U");
                     result.ErrorContent = VIP.Base.Localizer.VIPResLocalizer.Web.Common.APIKeyDoesNotHaveAccess;
                     return result;
                 }
@@ -1476,18 +1476,18 @@ namespace ZalsaZo.WebAPI.Base.Services
                         int applicantEmployeeIDin = 0;
                         int claimHeaderIDin = -1;
                         int groupedClaimIDin = -1;
-                        properties = Arguments.ElementAt(i).Value.GetType().GetProperties();
+                        properties = list[j].GetType().GetProperties();
                         for (int k = 0; k < properties.Length; ++k)
                         {
                             if (properties[k].Name.ToLower() == "applicant" || properties[k].Name.ToLower() == "applicantemployeeid")
                             {
-                                int.TryParse(properties[k].GetValue(Arguments.ElementAt(i).Value).ToString(), out applicantEmployeeIDin);
+                                int.TryParse(properties[k].GetValue(list[j]).ToString(), out applicantEmployeeIDin);
                                 break;
                             }
                             else if (properties[k].Name.ToLower() == "groupedclaimid")
                             {
                                 int out_int;
-                                if (int.TryParse(properties[k].GetValue(Arguments.ElementAt(i).Value).ToString(), out out_int))
+                                if (int.TryParse(properties[k].GetValue(list[j]).ToString(), out out_int))
                                 {
                                     groupedClaimIDin = out_int;
                                     break;
