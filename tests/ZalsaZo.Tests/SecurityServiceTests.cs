@@ -169,7 +169,7 @@ namespace ZalsaZo.Tests
             VIPStore.Add("oGetEmployeeReportsTo", row);
         }
 
-        #region Issue 4: employee security through the reports-to rows
+        #region Employee security through the reports-to rows
 
         [Fact]
         public void ImpersonatedEmployeeAction_IsServedOnlyForAnEmployeeTheUserMaySee()
@@ -196,7 +196,7 @@ namespace ZalsaZo.Tests
 
         #endregion
 
-        #region Issue 7: the service's own checks
+        #region The service's own checks
 
         [Fact]
         public void FamilyMemberDetails_OwnEntityOrAFamilyMember()
