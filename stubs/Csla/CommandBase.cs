@@ -1,4 +1,4 @@
-// Stand-in for CSLA .NET (Csla): CommandBase, a command object whose work runs in Execute_Portal when the data
+// Stand-in for CSLA .NET (Csla): CommandBase, a command object whose work runs in DataPortal_Execute when the data
 // portal executes it; written from its callers.
 using System;
 
@@ -8,10 +8,10 @@ namespace Csla
     public abstract class CommandBase
     {
         /// <summary>The command's work, run by DataPortal.Execute.</summary>
-        protected virtual void Execute_Portal()
+        protected virtual void DataPortal_Execute()
         {
         }
 
-        internal void RunOnPortal() => Execute_Portal();
+        internal void RunOnPortal() => DataPortal_Execute();
     }
 }

@@ -4,7 +4,7 @@ namespace Csla
 {
     public static class DataPortal
     {
-        /// <summary>Runs the command's Execute_Portal and returns the command.</summary>
+        /// <summary>Runs the command's DataPortal_Execute and returns the command.</summary>
         public static T Execute<T>(T command) where T : CommandBase
         {
             command.RunOnPortal();

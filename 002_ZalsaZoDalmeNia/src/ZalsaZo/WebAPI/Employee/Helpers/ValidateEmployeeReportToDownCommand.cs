@@ -39,7 +39,7 @@ namespace ZalsaZo.WebAPI.Employee.Helpers
             return cmd.ExistsInTreeDown;
         }
 
-        protected override void Execute_Portal()
+        protected override void DataPortal_Execute()
         {
             using (ConnectionManager<SqlConnection> SqlConnManager = ConnectionManager<SqlConnection>.GetManager("VIPDB"))
             {
