@@ -40,28 +40,28 @@ namespace ZalsaZo.WebAPI.Base.Bindings
                 return;
             }
 
-            object thirdPartyValue;
+            object impersonatedEntityClaim;
             // Stays -1 when the property is absent. int.TryParse sets it to 0 when a present value
             // fails to parse.
             int impersonatedEntityID = -1;
 
-            request.Properties.TryGetValue(CommonConst.PeopleClaims.ImpersonatedEntityID, out thirdPartyValue);
-            if (thirdPartyValue != null)
+            request.Properties.TryGetValue(CommonConst.PeopleClaims.ImpersonatedEntityID, out impersonatedEntityClaim);
+            if (impersonatedEntityClaim != null)
             {
-                int.TryParse(thirdPartyValue.ToString(), out impersonatedEntityID);
+                int.TryParse(impersonatedEntityClaim.ToString(), out impersonatedEntityID);
             }
             // Returns both the allow/deny result and the process, submitter, approver and
             // nominated approver IDs used to build the model.
-            CheckSecurityResultModelBase isEntityAllowed = await CommonFunctions.IsEntityAllowedForThisStepApprover(stepApproverID.Value, impersonatedEntityID);
+            CheckSecurityResultModelBase approverCheck = await CommonFunctions.IsEntityAllowedForThisStepApprover(stepApproverID.Value, impersonatedEntityID);
 
-            if (isEntityAllowed.Result)
+            if (approverCheck.Result)
             {
                 ProcessSubmitterModel processSubmitter = new ProcessSubmitterModel()
                 {
-                    ProcessID = isEntityAllowed.ProcessID,
-                    SubmitterGenEntityID = isEntityAllowed.SubmitterGenEntityID,
-                    ApproverGenEntityID = isEntityAllowed.ApproverGenEntityID,
-                    NominatedApproverGenEntityID = isEntityAllowed.NominatedApproverGenEntityID
+                    ProcessID = approverCheck.ProcessID,
+                    SubmitterGenEntityID = approverCheck.SubmitterGenEntityID,
+                    ApproverGenEntityID = approverCheck.ApproverGenEntityID,
+                    NominatedApproverGenEntityID = approverCheck.NominatedApproverGenEntityID
                 };
 
                 actionContext.ActionArguments[base.Descriptor.ParameterName] = processSubmitter;
@@ -78,7 +78,7 @@ namespace ZalsaZo.WebAPI.Base.Bindings
             else
             {
                 // Setting Response stops the action from running. The argument stays null.
-                actionContext.Response = new HttpResponseMessage(HttpStatusCode.NotFound) { Content = new StringContent(isEntityAllowed.ErrorContent) };
+                actionContext.Response = new HttpResponseMessage(HttpStatusCode.NotFound) { Content = new StringContent(approverCheck.ErrorContent) };
             }
             #endregion Verification
         }
