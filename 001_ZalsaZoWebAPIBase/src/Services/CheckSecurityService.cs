@@ -54,16 +54,16 @@ namespace ZalsaZo.WebAPI.Base.Services
                 int.TryParse(impersonatedEntityIDOut.ToString(), out impersonatedEntityID);
             }
 
-            ProcessSubmitterModel wfsm;
-            request.Properties.TryGetValue(ProcessSubmitterModel.ModelName, out wfsm);
+            ProcessSubmitterModel processSubmitter;
+            request.Properties.TryGetValue(ProcessSubmitterModel.ModelName, out processSubmitter);
             int? processID;
-            if (wfsm != null)
+            if (processSubmitter != null)
             {
-                processID = wfsm.ProcessID;
+                processID = processSubmitter.ProcessID;
 
-                int? approverID = wfsm.ApproverGenEntityID;
+                int? approverID = processSubmitter.ApproverGenEntityID;
                 request.Properties.Remove(ProcessSubmitterModel.ModelName);
-                if (!impersonatedEntityID.Equals(approverID) && !impersonatedEntityID.Equals(wfsm.NominatedApproverGenEntityID))
+                if (!impersonatedEntityID.Equals(approverID) && !impersonatedEntityID.Equals(processSubmitter.NominatedApproverGenEntityID))
                 {
                     result.ErrorContent = VIP.Base.Localizer.VIPResLocalizer.Web.Common.ApproverEntityIDIsNotTheSameAsTheImperso;
                     result.Result = false;
@@ -565,9 +565,9 @@ namespace ZalsaZo.WebAPI.Base.Services
             if (cpEmployeeModel != null)
             {
                 var canChangePassword = false;
-                foreach (var actionOntEmpID in cpEmployeeModel.EmployeeList)
+                foreach (var actionOnEmpID in cpEmployeeModel.EmployeeList)
                 {
-                    if (await BaseCallSecurity.CheckSecurity(impersonatedEmployeeID, loggedOnGenEntityID, loggedOnVIPUserID, actionOntEmpID, ActionFilter))
+                    if (await BaseCallSecurity.CheckSecurity(impersonatedEmployeeID, loggedOnGenEntityID, loggedOnVIPUserID, actionOnEmpID, ActionFilter))
                     {
                         canChangePassword = true;
                         break;
@@ -588,9 +588,9 @@ namespace ZalsaZo.WebAPI.Base.Services
             if (createUserModel != null)
             {
                 var canChangePassword = false;
-                foreach (var actionOntEmpID in createUserModel.EmployeeList)
+                foreach (var actionOnEmpID in createUserModel.EmployeeList)
                 {
-                    if (await BaseCallSecurity.CheckSecurity(impersonatedEmployeeID, loggedOnGenEntityID, loggedOnVIPUserID, actionOntEmpID, ActionFilter))
+                    if (await BaseCallSecurity.CheckSecurity(impersonatedEmployeeID, loggedOnGenEntityID, loggedOnVIPUserID, actionOnEmpID, ActionFilter))
                     {
                         canChangePassword = true;
                         break;
@@ -613,11 +613,11 @@ namespace ZalsaZo.WebAPI.Base.Services
                 actionOnEmployeeID = claimApplicantModel.ApplicantEmployeeID;
             }            
 
-            ImpersonationEmployeeModel impersonatedEmploymentString;
-            request.Properties.TryGetValue("ImpersonationEmployeeModel", out impersonatedEmploymentString);
-            if (impersonatedEmploymentString != null && impersonatedEmploymentString.EmployeeID > 0)
+            ImpersonationEmployeeModel impersonationEmployee;
+            request.Properties.TryGetValue("ImpersonationEmployeeModel", out impersonationEmployee);
+            if (impersonationEmployee != null && impersonationEmployee.EmployeeID > 0)
             {
-                var resultCheckSecurity = await BaseCallSecurity.CheckSecurity(impersonatedEmployeeID, loggedOnGenEntityID, loggedOnVIPUserID, impersonatedEmploymentString.EmployeeID, ActionFilter);
+                var resultCheckSecurity = await BaseCallSecurity.CheckSecurity(impersonatedEmployeeID, loggedOnGenEntityID, loggedOnVIPUserID, impersonationEmployee.EmployeeID, ActionFilter);
                 if (!resultCheckSecurity)
                 {
                     result.ErrorContent = string.Format(VIP.Base.Localizer.VIPResLocalizer.Web.Common.SecurityPreventedYouFromExecutingThisAct, callSecurityType);
