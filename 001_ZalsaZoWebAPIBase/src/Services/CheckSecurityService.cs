@@ -888,10 +888,10 @@ namespace ZalsaZo.WebAPI.Base.Services
                 if (!string.IsNullOrEmpty(contentFileCustomIdentifierModel.RelatedTable) &&
                     contentFileCustomIdentifierModel.RelatedTable.ToLower().Equals("process") && !string.IsNullOrEmpty(contentFileCustomIdentifierModel.RelatedKey))
                 {
-                    int intTest = -1;
-                    if (int.TryParse(contentFileCustomIdentifierModel.RelatedKey, out intTest))
+                    int relatedKeyID = -1;
+                    if (int.TryParse(contentFileCustomIdentifierModel.RelatedKey, out relatedKeyID))
                     {
-                        var resultCheckSecurityResult = await ZalsaZo.API.Base.CommonFunctions.IsEntityAllowedForThisProcess(intTest, impersonatedEntityID);
+                        var resultCheckSecurityResult = await ZalsaZo.API.Base.CommonFunctions.IsEntityAllowedForThisProcess(relatedKeyID, impersonatedEntityID);
                         if (string.IsNullOrEmpty(resultCheckSecurityResult.ErrorContent))
                         {
                             return true;
@@ -909,10 +909,10 @@ namespace ZalsaZo.WebAPI.Base.Services
                 else if (!string.IsNullOrEmpty(contentFileCustomIdentifierModel.RelatedTable) &&
                     contentFileCustomIdentifierModel.RelatedTable.ToLower().Equals("stepapprover") && !string.IsNullOrEmpty(contentFileCustomIdentifierModel.RelatedKey))
                 {
-                    int intTest = -1;
-                    if (int.TryParse(contentFileCustomIdentifierModel.RelatedKey, out intTest))
+                    int relatedKeyID = -1;
+                    if (int.TryParse(contentFileCustomIdentifierModel.RelatedKey, out relatedKeyID))
                     {
-                        var resultCheckSecurityResult = await ZalsaZo.API.Base.CommonFunctions.IsEntityAllowedForThisStepApprover(intTest, impersonatedEntityID);
+                        var resultCheckSecurityResult = await ZalsaZo.API.Base.CommonFunctions.IsEntityAllowedForThisStepApprover(relatedKeyID, impersonatedEntityID);
                         if (string.IsNullOrEmpty(resultCheckSecurityResult.ErrorContent))
                         {
                             return true;
@@ -1147,10 +1147,10 @@ namespace ZalsaZo.WebAPI.Base.Services
                 if (!string.IsNullOrEmpty(contentFileCustomIdentifierModel.RelatedTable) &&
                     contentFileCustomIdentifierModel.RelatedTable.ToLower().Equals("process") && !string.IsNullOrEmpty(contentFileCustomIdentifierModel.RelatedKey))
                 {
-                    int intTest = -1;
-                    if (int.TryParse(contentFileCustomIdentifierModel.RelatedKey, out intTest))
+                    int relatedKeyID = -1;
+                    if (int.TryParse(contentFileCustomIdentifierModel.RelatedKey, out relatedKeyID))
                     {
-                        var resultCheckSecurityResult = await ZalsaZo.API.Base.CommonFunctions.IsEntityAllowedForThisProcess(intTest, impersonatedEntityID);
+                        var resultCheckSecurityResult = await ZalsaZo.API.Base.CommonFunctions.IsEntityAllowedForThisProcess(relatedKeyID, impersonatedEntityID);
                         if (string.IsNullOrEmpty(resultCheckSecurityResult.ErrorContent))
                         {
                             return true;
@@ -1168,10 +1168,10 @@ namespace ZalsaZo.WebAPI.Base.Services
                 else if (!string.IsNullOrEmpty(contentFileCustomIdentifierModel.RelatedTable) &&
                     contentFileCustomIdentifierModel.RelatedTable.ToLower().Equals("stepapprover") && !string.IsNullOrEmpty(contentFileCustomIdentifierModel.RelatedKey))
                 {
-                    int intTest = -1;
-                    if (int.TryParse(contentFileCustomIdentifierModel.RelatedKey, out intTest))
+                    int relatedKeyID = -1;
+                    if (int.TryParse(contentFileCustomIdentifierModel.RelatedKey, out relatedKeyID))
                     {
-                        var resultCheckSecurityResult = await ZalsaZo.API.Base.CommonFunctions.IsEntityAllowedForThisStepApprover(intTest, impersonatedEntityID);
+                        var resultCheckSecurityResult = await ZalsaZo.API.Base.CommonFunctions.IsEntityAllowedForThisStepApprover(relatedKeyID, impersonatedEntityID);
                         if (string.IsNullOrEmpty(resultCheckSecurityResult.ErrorContent))
                         {
                             return true;
