@@ -1267,11 +1267,11 @@ namespace ZalsaZo.WebAPI.Base.Services
                         var entityInfo = await oGetEntityInfoFromProcessList.GetoGetEntityInfoFromProcessListAsync(new iGetEntityInfoFromProcess(processID.Value), false);
                         if (entityInfo != null && entityInfo.Any())
                         {
-                            var infoTemp = entityInfo.FirstOrDefault();
-                            if (infoTemp != null)
+                            var processEntityInfo = entityInfo.FirstOrDefault();
+                            if (processEntityInfo != null)
                             {
                                 var modelInfo = await oGetEntityParentEntityIDList.GetoGetEntityParentEntityIDListAsync(new iGetEntityParentEntityID { GenEntityID = actionOnEntityID.Value }, false);
-                                if (modelInfo != null && modelInfo.Any() && infoTemp.ApplicantGenEntityID == modelInfo[0].GenEntityID)
+                                if (modelInfo != null && modelInfo.Any() && processEntityInfo.ApplicantGenEntityID == modelInfo[0].GenEntityID)
                                 {
                                     access = true;
                                     return access;
@@ -1393,20 +1393,20 @@ namespace ZalsaZo.WebAPI.Base.Services
 
         private bool AllowPortalTypeFilter(HttpRequestMessage request, ActionFilterAttribute ActionFilter)
         {
-            object entityID;
+            object portalTypeClaim;
 
             VIP.Base.BaseBO.Security.eOnlinePortalType portalType = ((PortalTypeFilter)ActionFilter).PortalType;
-            request.Properties.TryGetValue("http://www.sage.com/identity/portalType", out entityID);
-            if (entityID != null)
+            request.Properties.TryGetValue("http://www.sage.com/identity/portalType", out portalTypeClaim);
+            if (portalTypeClaim != null)
             {
                 switch (portalType)
                 {
                     case VIP.Base.BaseBO.Security.eOnlinePortalType.Self:
-                        return entityID.ToString().ToLower() == "ss";
+                        return portalTypeClaim.ToString().ToLower() == "ss";
                     case VIP.Base.BaseBO.Security.eOnlinePortalType.HR:
-                        return entityID.ToString().ToLower() == "hr";
+                        return portalTypeClaim.ToString().ToLower() == "hr";
                     case VIP.Base.BaseBO.Security.eOnlinePortalType.Management:
-                        return entityID.ToString().ToLower() == "m";
+                        return portalTypeClaim.ToString().ToLower() == "m";
                 }
             }
             return false;
@@ -1430,10 +1430,10 @@ namespace ZalsaZo.WebAPI.Base.Services
             {
                 if (Arguments.ElementAt(i).Key.ToLower() == "claimid")
                 {
-                    int out_int;
-                    if (int.TryParse(Arguments.ElementAt(i).Value.ToString(), out out_int))
+                    int parsedID;
+                    if (int.TryParse(Arguments.ElementAt(i).Value.ToString(), out parsedID))
                     {
-                        claimHeaderID = out_int;
+                        claimHeaderID = parsedID;
                         break;
                     }
                 }
@@ -1444,10 +1444,10 @@ namespace ZalsaZo.WebAPI.Base.Services
                 }
                 if (Arguments.ElementAt(i).Key.ToLower() == "groupedclaimid")
                 {
-                    int out_int;
-                    if (int.TryParse(Arguments.ElementAt(i).Value.ToString(), out out_int))
+                    int parsedID;
+                    if (int.TryParse(Arguments.ElementAt(i).Value.ToString(), out parsedID))
                     {
-                        groupedClaimID = out_int;
+                        groupedClaimID = parsedID;
                         break;
                     }
                 }
@@ -1461,10 +1461,10 @@ namespace ZalsaZo.WebAPI.Base.Services
                     }
                     else if (groupedClaimID == -1 && properties[j].Name.ToLower() == "groupedclaimid")
                     {
-                        int out_int;
-                        if (int.TryParse(properties[j].GetValue(Arguments.ElementAt(i).Value).ToString(), out out_int))
+                        int parsedID;
+                        if (int.TryParse(properties[j].GetValue(Arguments.ElementAt(i).Value).ToString(), out parsedID))
                         {
-                            groupedClaimID = out_int;
+                            groupedClaimID = parsedID;
                         }
                     }
                 }
@@ -1486,10 +1486,10 @@ namespace ZalsaZo.WebAPI.Base.Services
                             }
                             else if (properties[k].Name.ToLower() == "groupedclaimid")
                             {
-                                int out_int;
-                                if (int.TryParse(properties[k].GetValue(list[j]).ToString(), out out_int))
+                                int parsedID;
+                                if (int.TryParse(properties[k].GetValue(list[j]).ToString(), out parsedID))
                                 {
-                                    groupedClaimIDin = out_int;
+                                    groupedClaimIDin = parsedID;
                                     break;
                                 }
                             }
@@ -1593,10 +1593,10 @@ namespace ZalsaZo.WebAPI.Base.Services
             int? processID = null;
             if (Arguments.ContainsKey("input") && Arguments["input"] is ContentIdentificationModel)
             {
-                ContentIdentificationModel cim = (ContentIdentificationModel)Arguments["input"];
-                if (cim != null)
+                ContentIdentificationModel contentIdentification = (ContentIdentificationModel)Arguments["input"];
+                if (contentIdentification != null)
                 {
-                    processID = cim.ProcessID;
+                    processID = contentIdentification.ProcessID;
                 }
             }
             if (!processID.HasValidValue() && Arguments.ContainsKey("processID") && Arguments["processID"] is int)
