@@ -34,7 +34,7 @@ namespace ZalsaZo.WebAPI.Base.Helpers
         private static object _accessEmployeeClaimsObjectLock = new object();
         private static System.Collections.Specialized.HybridDictionary _accessEmployeeClaimsCacheList = null;
         private static System.DateTime? _employeeIDCacheListLastCleared = null;
-        private static object _employeeIDCacheListyObjectLock = new object();
+        private static object _employeeIDCacheListObjectLock = new object();
         private static System.Collections.Specialized.HybridDictionary _employeeIDCacheList = null;
         private static System.Runtime.Caching.CacheItemPolicy _impersonatedEntityIDCacheItemPolicy = new System.Runtime.Caching.CacheItemPolicy();
         private static System.Runtime.Caching.CacheItemPolicy userReportsToEmployeeCacheItemPolicy = new System.Runtime.Caching.CacheItemPolicy();
@@ -276,13 +276,13 @@ namespace ZalsaZo.WebAPI.Base.Helpers
             // parse succeeds.
             if (cache.Contains(cacheKey))
             {
-                var objParentEntitiyID = cache.Get(cacheKey);
-                if (objParentEntitiyID == null)
+                var objParentEntityID = cache.Get(cacheKey);
+                if (objParentEntityID == null)
                 {
                     return null;
                 }
                 int parentEntityID = -1;
-                int.TryParse(objParentEntitiyID.ToString(), out parentEntityID);
+                int.TryParse(objParentEntityID.ToString(), out parentEntityID);
                 if (parentEntityID == -1)
                 {
                     return null;
@@ -332,18 +332,18 @@ namespace ZalsaZo.WebAPI.Base.Helpers
             {
                 return (bool)cache.Get(cacheKey);
             }
-            var ihTE = new iHasAccessToEmployee() { EmployeeID = actionOnEmployeeID.Value, ImpersonatedGenEntityID = impersonatedEntityID, ImpersonatedVIPUserID = impersonatedVipUserID };
-            ihTE.CustomSqlList.Add(new CustomSQL(StaticAuth.GetSecurityView()));
-            ihTE.ByPassSecurity = true;
-            var employeeHierachyList = await oHasAccessToEmployeeList.GetoHasAccessToEmployeeListAsync(ihTE, false);
+            var hasAccessInput = new iHasAccessToEmployee() { EmployeeID = actionOnEmployeeID.Value, ImpersonatedGenEntityID = impersonatedEntityID, ImpersonatedVIPUserID = impersonatedVipUserID };
+            hasAccessInput.CustomSqlList.Add(new CustomSQL(StaticAuth.GetSecurityView()));
+            hasAccessInput.ByPassSecurity = true;
+            var accessRows = await oHasAccessToEmployeeList.GetoHasAccessToEmployeeListAsync(hasAccessInput, false);
 
-            if (employeeHierachyList == null || employeeHierachyList.Count == 0)
+            if (accessRows == null || accessRows.Count == 0)
             {
                 cache.Add(cacheKey, false, _canViewEmployeeRuleCacheItemPolicy);
                 return false;
             }
-            cache.Add(cacheKey, employeeHierachyList[0].RecordCount > 0, _canViewEmployeeRuleCacheItemPolicy);
-            return employeeHierachyList[0].RecordCount > 0;
+            cache.Add(cacheKey, accessRows[0].RecordCount > 0, _canViewEmployeeRuleCacheItemPolicy);
+            return accessRows[0].RecordCount > 0;
         }
 
         /// <summary>
@@ -392,10 +392,10 @@ namespace ZalsaZo.WebAPI.Base.Helpers
 
             // The lock cannot span the await, so concurrent misses for one key each call the
             // command, and the last write wins.
-            var accessEntity = await ClaimSecurityAccessCommand.CallClaimSecurityAccessCommandAsync(new iClaimSecurityAccess(impersonatedEmployeeID, employeeID, claimID, groupedClaimID));
+            var claimAccess = await ClaimSecurityAccessCommand.CallClaimSecurityAccessCommandAsync(new iClaimSecurityAccess(impersonatedEmployeeID, employeeID, claimID, groupedClaimID));
 
             // A null HasAccess counts as no access.
-            var hasAccess = accessEntity.HasAccess.HasValue ? accessEntity.HasAccess.Value : false;
+            var hasAccess = claimAccess.HasAccess.HasValue ? claimAccess.HasAccess.Value : false;
             lock (_accessEmployeeClaimsObjectLock)
             {
                 _accessEmployeeClaimsCacheList[cacheKey] = hasAccess;
