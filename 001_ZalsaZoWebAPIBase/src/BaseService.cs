@@ -145,10 +145,10 @@ namespace ZalsaZo.WebAPI.Base
             // A null or empty list returns one failed result rather than an empty result list.
             if (saveList == null || !saveList.Any())
             {
-                var rw = new ResultModel();
-                rw.Success = false;
-                rw.Message = VIPResLocalizer.Web.Common.EmptySaveList;
-                result.Add(rw);
+                var emptyListResult = new ResultModel();
+                emptyListResult.Success = false;
+                emptyListResult.Message = VIPResLocalizer.Web.Common.EmptySaveList;
+                result.Add(emptyListResult);
                 return result;
             }
             
@@ -638,25 +638,25 @@ namespace ZalsaZo.WebAPI.Base
                 if (modelItem.Action == ACTION_DELETE)
                 {
                     // Delete requests for keys not in the collection are ignored.
-                    var eo = childCollectionList.GetByKeyValue(modelItem.GetKeyVal()) as IVIPBusinessCommon;
+                    var child = childCollectionList.GetByKeyValue(modelItem.GetKeyVal()) as IVIPBusinessCommon;
 
-                    if (eo != null)
+                    if (child != null)
                     {
                         // delete it
-                        eo.Delete();
+                        child.Delete();
                     }
                     continue;
                 }
 
                 // Else, check if the child object exists.
                 bool found = false;
-                foreach (IVIPBusinessCommon eo in childCollectionList)
+                foreach (IVIPBusinessCommon child in childCollectionList)
                 {
                     // Skip things that are deleted.
-                    if (eo.IsDeleted)
+                    if (child.IsDeleted)
                         continue;
 
-                    object commonBOKeyValue = eo.GetKeyValue();
+                    object commonBOKeyValue = child.GetKeyValue();
                     // A blank key on either side never matches, so a model without a key always
                     // adds a new child.
                     if (commonBOKeyValue != null && !string.IsNullOrEmpty(commonBOKeyValue.ToString()))
@@ -676,7 +676,7 @@ namespace ZalsaZo.WebAPI.Base
                                 if (listIDVal != saveIDVal)
                                     continue; // No match..
                                 found = true;
-                                SetBOValues(modelItem, eo);
+                                SetBOValues(modelItem, child);
                                 break;
                             }
 
@@ -690,7 +690,7 @@ namespace ZalsaZo.WebAPI.Base
                                 listGuidVal == saveGuidVal)
                             {
                                 found = true;
-                                SetBOValues(modelItem, eo);
+                                SetBOValues(modelItem, child);
                                 break;
                             }
                         }
