@@ -60,9 +60,9 @@ namespace ZalsaZo.WebAPI.Base.Helpers
                             case "CreateLeaveWorkflowItem":
                                 return (System.Convert.ToInt32((object)e.CreateLeaveWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "CreateBasicInfoWorkflowItem":
-                                return (System.Convert.ToInt32(e.CreateBasicInfoWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
+                                return (e.CreateBasicInfoWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess);
                             case "CreateBankDetailWorkflowItem":
-                                return (System.Convert.ToInt32(e.CreateBankDetailWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
+                                return (e.CreateBankDetailWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess);
                             case "CreateClaimsWorkflowItem":
                                 return (System.Convert.ToInt32((object)e.CreateClaimsWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "CreateOtherWorkflowItem":
@@ -72,9 +72,9 @@ namespace ZalsaZo.WebAPI.Base.Helpers
                             case "CreateBeneficiaryWorkflowItem":
                                 return (System.Convert.ToInt32((object)e.CreateBeneficiaryWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "TrainingWorkflowItem":
-                                return (System.Convert.ToInt32(e.TrainingWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
+                                return (e.TrainingWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess);
                             case "QualificationWorkflowItem":
-                                return (System.Convert.ToInt32(e.QualificationWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
+                                return (e.QualificationWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess);
                             case "DriversLicenseWorkflowItem":
                                 return (System.Convert.ToInt32((object)e.DriversLicenseWorkflowItem ?? (int)WorkflowConst.eWorkflowAccess.NoAccess));
                             case "PerformanceReview":
