@@ -23,7 +23,7 @@ namespace ZalsaZo.WebAPI.Base.Helpers
             {
                 try
                 {
-                    thirdPartyValueS = thirdPartyValue.ToString(CultureInfo.InvariantCulture);
+                    thirdPartyValueS = thirdPartyValue;
                 }
                 catch { }
             }
@@ -47,7 +47,7 @@ namespace ZalsaZo.WebAPI.Base.Helpers
             yield return new Claim("http://www.sage.com/identity/deviceID", deviceID != null ? deviceID.Value.ToString(CultureInfo.InvariantCulture) : "");
             yield return new Claim("http://www.sage.com/identity/tokenID", TokenID != null ? TokenID.Value.ToString() : System.Guid.NewGuid().ToString());
             yield return new Claim("http://www.sage.com/identity/apikey", APIKey != null ? APIKey.Value.ToString() : string.Empty);
-            yield return new Claim("http://www.sage.com/identity/accessCode", !string.IsNullOrEmpty(AccessCode) ? AccessCode.ToString() : string.Empty);
+            yield return new Claim("http://www.sage.com/identity/accessCode", !string.IsNullOrEmpty(AccessCode) ? AccessCode : string.Empty);
         }
 
         /// <summary>
