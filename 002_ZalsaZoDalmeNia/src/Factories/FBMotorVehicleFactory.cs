@@ -119,8 +119,8 @@ namespace ZalsaZo.DalmeNia.Factories
                     useOfMotorVehicleModelList.Add(model);
 
                 // Single quotes in the code are doubled before it goes into the filter text.
-                var payRunDefListObjectTest = PayRunDefList.GetPayRunDefList($"CompanyRuleID = {employeeUber.CompanyRuleID} and code = '{lineModel.PayRunDefinitionCode?.Replace("'", "''")}'", "");
-                lineModel.PayRunDefinitonID = payRunDefListObjectTest[0].PayRunDefID;
+                var payRunDefs = PayRunDefList.GetPayRunDefList($"CompanyRuleID = {employeeUber.CompanyRuleID} and code = '{lineModel.PayRunDefinitionCode?.Replace("'", "''")}'", "");
+                lineModel.PayRunDefinitonID = payRunDefs[0].PayRunDefID;
 
                 // Traverse through the PayrunDefinitions
                 foreach (var psDef in employeeUber.GetPayslipDefinitions())
@@ -148,21 +148,21 @@ namespace ZalsaZo.DalmeNia.Factories
                         // Check if fringeBenefit exists in the employee
                         if (!CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
                         {
-                            if (isPayrollDefinationAvalableforPayrun(payRunDefListObjectTest[0], lineModel.PayrollDefinitionCode, (LineType)lineModel.LineType, result))
+                            if (isPayrollDefinationAvalableforPayrun(payRunDefs[0], lineModel.PayrollDefinitionCode, (LineType)lineModel.LineType, result))
                             {
-                                var IsFringeBenefitExist = psDef.GetEmpFringeBenefitDef().GetEmpDefByDefID(lineModel.PayrollDefinitionID);
-                                if (IsFringeBenefitExist != null)
+                                var employeeFringeBenefit = psDef.GetEmpFringeBenefitDef().GetEmpDefByDefID(lineModel.PayrollDefinitionID);
+                                if (employeeFringeBenefit != null)
                                 {
                                     // Get FringeBenefitType and FringeBenefitDef
                                     FringeBenefitType fringeBenefitType = FringeBenefitTypeList.GetFringeBenefitTypeList().FirstOrDefault(x => x.Code == "MOTVEH");
-                                    FringeBenefitDef fringeBenefitDef = FringeBenefitDefList.GetFringeBenefitDefList().FirstOrDefault(x => x.FringeBenefitDefID == IsFringeBenefitExist.DefID);
+                                    FringeBenefitDef fringeBenefitDef = FringeBenefitDefList.GetFringeBenefitDefList().FirstOrDefault(x => x.FringeBenefitDefID == employeeFringeBenefit.DefID);
                                     // Check if fringeBenefitDef and fringeBenefitType are of same type Motor vehicle
                                     if (fringeBenefitDef.FringeBenefitTypeID == fringeBenefitType.FringeBenefitTypeID)
                                     {
 
-                                        var FBRightOfUseVehicleList = ((EmpFringeBenefitDef)IsFringeBenefitExist).FBRightOfUseVehicleItems;
+                                        var employeeVehicles = ((EmpFringeBenefitDef)employeeFringeBenefit).FBRightOfUseVehicleItems;
 
-                                        var existVehicle = FBRightOfUseVehicleList.FirstOrDefault(x => x.FBRightOfUseVehicleID == lineModel.FBRightofUseVehicleId);
+                                        var existVehicle = employeeVehicles.FirstOrDefault(x => x.FBRightOfUseVehicleID == lineModel.FBRightofUseVehicleId);
                                         // An ID that is already in the list gives only a warning,
                                         // and nothing is added for that line.
                                         if (existVehicle != null)
@@ -173,40 +173,40 @@ namespace ZalsaZo.DalmeNia.Factories
 
                                         else
                                         {
-                                            var FBRightOfUseVehicle = FBRightOfUseVehicleList.AddNewRec();
+                                            var newVehicle = employeeVehicles.AddNewRec();
                                             //transfer the Payslip 
-                                            FBRightOfUseVehicle.EmpFringeBenefitDefID = IsFringeBenefitExist.EmpDefID;
-                                            FBRightOfUseVehicle.Description = lineModel.Description;
-                                            FBRightOfUseVehicle.DeterminedVehicleValue = lineModel.DeterminedVehicleValue;
-                                            FBRightOfUseVehicle.IncludesMaintenancePlan = lineModel.IncludesMaintenancePlan;
+                                            newVehicle.EmpFringeBenefitDefID = employeeFringeBenefit.EmpDefID;
+                                            newVehicle.Description = lineModel.Description;
+                                            newVehicle.DeterminedVehicleValue = lineModel.DeterminedVehicleValue;
+                                            newVehicle.IncludesMaintenancePlan = lineModel.IncludesMaintenancePlan;
                                             // An empty status defaults to "A".
-                                            FBRightOfUseVehicle.Status = !string.IsNullOrEmpty(lineModel.Status) ? lineModel.Status : "A";
-                                            FBRightOfUseVehicle.EmployeePayment = lineModel.EmployeePayment;
-                                            FBRightOfUseVehicle.VatAmount = lineModel.VatAmount;
+                                            newVehicle.Status = !string.IsNullOrEmpty(lineModel.Status) ? lineModel.Status : "A";
+                                            newVehicle.EmployeePayment = lineModel.EmployeePayment;
+                                            newVehicle.VatAmount = lineModel.VatAmount;
                                             // New vehicle records always get recurrence type 1.
-                                            FBRightOfUseVehicle.RecurrenceTypeID = 1;
+                                            newVehicle.RecurrenceTypeID = 1;
 
 
                                             //Only One Vehicle can set to Default in FBRightOfUseVehicleList
-                                            FBRightOfUseVehicle.DefaultInd = lineModel.Default;
+                                            newVehicle.DefaultInd = lineModel.Default;
                                             if (lineModel.Default == true)
                                             {
                                                 // Every vehicle already marked Default is cleared
                                                 // first, then the new record is set again, so only
                                                 // one vehicle in the list stays Default.
-                                                var vehicles = FBRightOfUseVehicleList.Where(x => x.DefaultInd == true);
+                                                var vehicles = employeeVehicles.Where(x => x.DefaultInd == true);
                                                 foreach (FBRightOfUseVehicle vh in vehicles)
                                                     vh.DefaultInd = false;
 
                                                 // This sets the flag again after the loop because
                                                 // the new record is already in the list and the loop
                                                 // has just cleared it.
-                                                FBRightOfUseVehicle.DefaultInd = lineModel.Default;
+                                                newVehicle.DefaultInd = lineModel.Default;
                                             }
                                             
-                                            if (FBRightOfUseVehicle.IsSavable)
+                                            if (newVehicle.IsSavable)
                                             {
-                                                FBRightOfUseVehicle.Save();
+                                                newVehicle.Save();
                                             }
 
                                             // Traverse payslips for selected payrun
@@ -221,46 +221,46 @@ namespace ZalsaZo.DalmeNia.Factories
                                                 if (payRun.PayRunDefID == lineModel.PayRunDefinitonID)
                                                 {
                                                     // Check if PayrollDefinition exists in the employee
-                                                    var IsPayslipLineExist = ps.GetPayslipFringeBenefitLineItems().GetByEmpDefIDGen(((IEmpDefLineRO)IsFringeBenefitExist).EmpDefID);
-                                                    if (IsPayslipLineExist != null)
+                                                    var payslipBenefitLine = ps.GetPayslipFringeBenefitLineItems().GetByEmpDefIDGen(((IEmpDefLineRO)employeeFringeBenefit).EmpDefID);
+                                                    if (payslipBenefitLine != null)
                                                     {
                                                         // The saved vehicle is found again by its
                                                         // definition, description and value, because the new
                                                         // record has no ID to match on here.
-                                                        var savedVehicle = FBRightOfUseVehicleList.FirstOrDefault(x => x.EmpFringeBenefitDefID == IsPayslipLineExist.EmpDefID && x.Description == lineModel.Description && x.DeterminedVehicleValue == lineModel.DeterminedVehicleValue);
+                                                        var savedVehicle = employeeVehicles.FirstOrDefault(x => x.EmpFringeBenefitDefID == payslipBenefitLine.EmpDefID && x.Description == lineModel.Description && x.DeterminedVehicleValue == lineModel.DeterminedVehicleValue);
 
-                                                        var FBRightOfUseVehicleLineList = ((PayslipFringeBenefitLine)IsPayslipLineExist).FBRightOfUseVehicleLineItems;
+                                                        var payslipVehicleLines = ((PayslipFringeBenefitLine)payslipBenefitLine).FBRightOfUseVehicleLineItems;
 
-                                                        foreach (FBRightOfUseVehicleLine FBRightOfUseVehicleLine in FBRightOfUseVehicleLineList)
+                                                        foreach (FBRightOfUseVehicleLine vehicleLine in payslipVehicleLines)
                                                         {
                                                             // Only payslip lines that are new and unsaved are
                                                             // filled in: a negative line ID with no parent
                                                             // payslip line ID. Lines that already exist are only
                                                             // touched by the default handling below.
-                                                            if (FBRightOfUseVehicleLine.FBRightOfUseVehicleLineID < 0 && (FBRightOfUseVehicleLine.PayslipFringeBenefitLineID<=0))
+                                                            if (vehicleLine.FBRightOfUseVehicleLineID < 0 && (vehicleLine.PayslipFringeBenefitLineID<=0))
                                                             {
-                                                                FBRightOfUseVehicleLine.FBRightOfUseVehicleID = savedVehicle.FBRightOfUseVehicleID;
-                                                                FBRightOfUseVehicleLine.PayslipFringeBenefitLineID = IsPayslipLineExist.PayslipLineID;
-                                                                FBRightOfUseVehicleLine.DeterminedVehicleValue = lineModel.DeterminedVehicleValue;
-                                                                FBRightOfUseVehicleLine.Indexer = 1;
-                                                                FBRightOfUseVehicleLine.IncludesMaintenancePlan = lineModel.IncludesMaintenancePlan;
-                                                                FBRightOfUseVehicleLine.Status = !string.IsNullOrEmpty(lineModel.Status) ? lineModel.Status : "A";
-                                                                FBRightOfUseVehicleLine.EmployeePayment = lineModel.EmployeePayment;
-                                                                FBRightOfUseVehicleLine.VatAmount = lineModel.VatAmount;
-                                                                FBRightOfUseVehicleLine.RecurrenceCount = 0;
+                                                                vehicleLine.FBRightOfUseVehicleID = savedVehicle.FBRightOfUseVehicleID;
+                                                                vehicleLine.PayslipFringeBenefitLineID = payslipBenefitLine.PayslipLineID;
+                                                                vehicleLine.DeterminedVehicleValue = lineModel.DeterminedVehicleValue;
+                                                                vehicleLine.Indexer = 1;
+                                                                vehicleLine.IncludesMaintenancePlan = lineModel.IncludesMaintenancePlan;
+                                                                vehicleLine.Status = !string.IsNullOrEmpty(lineModel.Status) ? lineModel.Status : "A";
+                                                                vehicleLine.EmployeePayment = lineModel.EmployeePayment;
+                                                                vehicleLine.VatAmount = lineModel.VatAmount;
+                                                                vehicleLine.RecurrenceCount = 0;
 
                                                                 //Only One Vehicle can set to Default in FBRightOfUseVehicleLineList
-                                                                FBRightOfUseVehicleLine.DefaultInd = lineModel.Default;
+                                                                vehicleLine.DefaultInd = lineModel.Default;
                                                             }
 
                                                             // Only One Vehicle can set to Default in FBRightOfUseVehicleLineList
                                                             if (lineModel.Default == true)
                                                             {
-                                                                var vehicleLines = FBRightOfUseVehicleLineList.Where(x => x.DefaultInd == true);
+                                                                var vehicleLines = payslipVehicleLines.Where(x => x.DefaultInd == true);
                                                                 foreach (FBRightOfUseVehicleLine vh in vehicleLines)
                                                                     vh.DefaultInd = false;
 
-                                                                FBRightOfUseVehicleLine.DefaultInd = lineModel.Default;
+                                                                vehicleLine.DefaultInd = lineModel.Default;
 
                                                             }
                                                         }
@@ -374,8 +374,8 @@ namespace ZalsaZo.DalmeNia.Factories
 
                 // The same checks as create are applied, in the same order, before anything is
                 // changed.
-                var payRunDefListObjectTest = PayRunDefList.GetPayRunDefList($"CompanyRuleID = {employeeUber.CompanyRuleID} and code = '{lineModel.PayRunDefinitionCode?.Replace("'", "''")}'", "");
-                lineModel.PayRunDefinitonID = payRunDefListObjectTest[0].PayRunDefID;
+                var payRunDefs = PayRunDefList.GetPayRunDefList($"CompanyRuleID = {employeeUber.CompanyRuleID} and code = '{lineModel.PayRunDefinitionCode?.Replace("'", "''")}'", "");
+                lineModel.PayRunDefinitonID = payRunDefs[0].PayRunDefID;
 
                 // Traverse through the PayrunDefinitions
                 foreach (var psDef in employeeUber.GetPayslipDefinitions())
@@ -401,20 +401,20 @@ namespace ZalsaZo.DalmeNia.Factories
                         // Check if fringeBenefit exists in the employee
                         if (!CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
                         {
-                            if(isPayrollDefinationAvalableforPayrun(payRunDefListObjectTest[0], lineModel.PayrollDefinitionCode, (LineType)lineModel.LineType, result))
+                            if(isPayrollDefinationAvalableforPayrun(payRunDefs[0], lineModel.PayrollDefinitionCode, (LineType)lineModel.LineType, result))
                             {
-                                var IsFringeBenefitExist = psDef.GetEmpFringeBenefitDef().GetEmpDefByDefID(lineModel.PayrollDefinitionID);
-                                if (IsFringeBenefitExist != null)
+                                var employeeFringeBenefit = psDef.GetEmpFringeBenefitDef().GetEmpDefByDefID(lineModel.PayrollDefinitionID);
+                                if (employeeFringeBenefit != null)
                                 {
                                     // Get FringeBenefitType and FringeBenefitDef
                                     FringeBenefitType fringeBenefitType = FringeBenefitTypeList.GetFringeBenefitTypeList().FirstOrDefault(x => x.Code == "MOTVEH");
-                                    FringeBenefitDef fringeBenefitDef = FringeBenefitDefList.GetFringeBenefitDefList().FirstOrDefault(x => x.FringeBenefitDefID == IsFringeBenefitExist.DefID);
+                                    FringeBenefitDef fringeBenefitDef = FringeBenefitDefList.GetFringeBenefitDefList().FirstOrDefault(x => x.FringeBenefitDefID == employeeFringeBenefit.DefID);
 
                                     // Check if fringeBenefitDef and fringeBenefitType are of same type Motor vehicle
                                     if (fringeBenefitDef.FringeBenefitTypeID == fringeBenefitType.FringeBenefitTypeID)
                                     {
 
-                                        var FBRightOfUseVehicleList = ((EmpFringeBenefitDef)IsFringeBenefitExist).FBRightOfUseVehicleItems;
+                                        var employeeVehicles = ((EmpFringeBenefitDef)employeeFringeBenefit).FBRightOfUseVehicleItems;
 
                                         List<MotorVehicleLineModel> MotorVehicleModelList = new List<MotorVehicleLineModel>();
 
@@ -422,7 +422,7 @@ namespace ZalsaZo.DalmeNia.Factories
                                         // ID is reported as an error.
                                         if (lineModel.FBRightofUseVehicleId > 0)
                                         {
-                                            var existVehicle = FBRightOfUseVehicleList.FirstOrDefault(x => x.FBRightOfUseVehicleID == lineModel.FBRightofUseVehicleId);
+                                            var existVehicle = employeeVehicles.FirstOrDefault(x => x.FBRightOfUseVehicleID == lineModel.FBRightofUseVehicleId);
                                             if (existVehicle != null)
                                             {
                                                 // The Default flag, unlike the other fields, is
@@ -447,7 +447,7 @@ namespace ZalsaZo.DalmeNia.Factories
                                                     // When this vehicle becomes Default, every other
                                                     // Default vehicle is cleared and the flag is set
                                                     // again, so only one vehicle stays Default.
-                                                    var vehicles = FBRightOfUseVehicleList.Where(x => x.DefaultInd == true);
+                                                    var vehicles = employeeVehicles.Where(x => x.DefaultInd == true);
                                                     foreach (FBRightOfUseVehicle vh in vehicles)
                                                         vh.DefaultInd = false;
 
@@ -471,15 +471,15 @@ namespace ZalsaZo.DalmeNia.Factories
                                                         if (payRun.PayRunDefID == lineModel.PayRunDefinitonID)
                                                         {
                                                             // Check if PayrollDefinition exists in the employee
-                                                            var IsPayslipLineExist = ps.GetPayslipFringeBenefitLineItems().GetByEmpDefIDGen(((IEmpDefLineRO  )IsFringeBenefitExist).EmpDefID);
-                                                            if (IsPayslipLineExist != null)
+                                                            var payslipBenefitLine = ps.GetPayslipFringeBenefitLineItems().GetByEmpDefIDGen(((IEmpDefLineRO  )employeeFringeBenefit).EmpDefID);
+                                                            if (payslipBenefitLine != null)
                                                             {
-                                                                var FBRightOfUseVehicleLineList = ((PayslipFringeBenefitLine)IsPayslipLineExist).FBRightOfUseVehicleLineItems;
+                                                                var payslipVehicleLines = ((PayslipFringeBenefitLine)payslipBenefitLine).FBRightOfUseVehicleLineItems;
 
                                                                 // The payslip line is matched by vehicle ID. When no
                                                                 // line matches, nothing is changed and no result is
                                                                 // added for that payslip.
-                                                                FBRightOfUseVehicleLine existVehicleLine = FBRightOfUseVehicleLineList.FirstOrDefault(x => x.FBRightOfUseVehicleID == lineModel.FBRightofUseVehicleId);
+                                                                FBRightOfUseVehicleLine existVehicleLine = payslipVehicleLines.FirstOrDefault(x => x.FBRightOfUseVehicleID == lineModel.FBRightofUseVehicleId);
 
                                                                 if (existVehicleLine != null)
                                                                 {
@@ -502,7 +502,7 @@ namespace ZalsaZo.DalmeNia.Factories
                                                                     // Only One Vehicle can set to Default in FBRightOfUseVehicleLineList
                                                                     if (lineModel.Default == true)
                                                                     {
-                                                                        var vehicleLines = FBRightOfUseVehicleLineList.Where(x => x.DefaultInd == true);
+                                                                        var vehicleLines = payslipVehicleLines.Where(x => x.DefaultInd == true);
                                                                         foreach (FBRightOfUseVehicleLine vh in vehicleLines)
                                                                             vh.DefaultInd = false;
 
@@ -634,8 +634,8 @@ namespace ZalsaZo.DalmeNia.Factories
                 if(lineModel != null)
                     useOfMotorVehicleModelList.Add(model);
 
-                var payRunDefListObjectTest = PayRunDefList.GetPayRunDefList($"CompanyRuleID = {employeeUber.CompanyRuleID} and code = '{lineModel.PayRunDefinitionCode?.Replace("'", "''")}'", "");
-                lineModel.PayRunDefinitonID = payRunDefListObjectTest[0].PayRunDefID;
+                var payRunDefs = PayRunDefList.GetPayRunDefList($"CompanyRuleID = {employeeUber.CompanyRuleID} and code = '{lineModel.PayRunDefinitionCode?.Replace("'", "''")}'", "");
+                lineModel.PayRunDefinitonID = payRunDefs[0].PayRunDefID;
 
                 // Traverse through the PayrunDefinitions
                 foreach (var psDef in employeeUber.GetPayslipDefinitions())
@@ -661,29 +661,29 @@ namespace ZalsaZo.DalmeNia.Factories
                         // Check if fringeBenefit exists in the employee
                         if (!CheckIfPayDefPayrollDefinitionExist(employeeUber, lineModel.PayRunDefinitonID, lineModel.PayRunDefinitionCode, psDefline, _result))
                         {
-                            if(isPayrollDefinationAvalableforPayrun(payRunDefListObjectTest[0], lineModel.PayrollDefinitionCode, (LineType)lineModel.LineType, result))
+                            if(isPayrollDefinationAvalableforPayrun(payRunDefs[0], lineModel.PayrollDefinitionCode, (LineType)lineModel.LineType, result))
                             {
-                                var IsFringeBenefitExist = psDef.GetEmpFringeBenefitDef().GetEmpDefByDefID(lineModel.PayrollDefinitionID);
-                                if (IsFringeBenefitExist != null)
+                                var employeeFringeBenefit = psDef.GetEmpFringeBenefitDef().GetEmpDefByDefID(lineModel.PayrollDefinitionID);
+                                if (employeeFringeBenefit != null)
                                 {
                                     // Get FringeBenefitType and FringeBenefitDef
                                     FringeBenefitType fringeBenefitType = FringeBenefitTypeList.GetFringeBenefitTypeList().FirstOrDefault(x => x.Code == "MOTVEH");
-                                    FringeBenefitDef fringeBenefitDef = FringeBenefitDefList.GetFringeBenefitDefList().FirstOrDefault(x => x.FringeBenefitDefID == IsFringeBenefitExist.DefID);
+                                    FringeBenefitDef fringeBenefitDef = FringeBenefitDefList.GetFringeBenefitDefList().FirstOrDefault(x => x.FringeBenefitDefID == employeeFringeBenefit.DefID);
 
                                     // Check if fringeBenefitDef and fringeBenefitType are of same type Motor vehicle
                                     if (fringeBenefitDef.FringeBenefitTypeID == fringeBenefitType.FringeBenefitTypeID)
                                     {
 
-                                        var FBRightOfUseVehicleList = ((EmpFringeBenefitDef)IsFringeBenefitExist).FBRightOfUseVehicleItems;
+                                        var employeeVehicles = ((EmpFringeBenefitDef)employeeFringeBenefit).FBRightOfUseVehicleItems;
 
                                         List<MotorVehicleDefViewModel> MotorVehicleModelList = new List<MotorVehicleDefViewModel>();
-                                        if(FBRightOfUseVehicleList != null)
+                                        if(employeeVehicles != null)
                                         {
                                             
                                             //Child object  FBRightOfUseVehicle found by ID
                                             if (lineModel.FBRightofUseVehicleId > 0)
                                             {
-                                                var motorVehicleExist = FBRightOfUseVehicleList.FirstOrDefault(x => x.FBRightOfUseVehicleID == lineModel.FBRightofUseVehicleId);
+                                                var motorVehicleExist = employeeVehicles.FirstOrDefault(x => x.FBRightOfUseVehicleID == lineModel.FBRightofUseVehicleId);
                                                 if (motorVehicleExist != null)
                                                 {
                                                     MotorVehicleDefViewModel motorVehicle = new MotorVehicleDefViewModel();
@@ -713,7 +713,7 @@ namespace ZalsaZo.DalmeNia.Factories
 
                                             //Only parent object  FBRightOfUseVehicle found 
                                             else {
-                                                foreach (var item in FBRightOfUseVehicleList)
+                                                foreach (var item in employeeVehicles)
                                                 {
                                                     MotorVehicleDefViewModel motorVehicle = new MotorVehicleDefViewModel();
 
@@ -1013,7 +1013,7 @@ namespace ZalsaZo.DalmeNia.Factories
         /// </summary>
         protected bool ValidateDefaultLines(List<MotorVehicleLineModel> motorVehicleLines)
         {
-            bool valid = false;
+            bool hasSeveralDefaults = false;
 
             var payPeriodGen = StaticCSLAObjects.PayPeriodGenParameterNOSECURITY.GetByKey(VIPGlobalData.GlobalCompanyData.ActivePeriodID);
 
@@ -1032,7 +1032,7 @@ namespace ZalsaZo.DalmeNia.Factories
                 }
                 if (i > 1)
                 {
-                    valid = true;
+                    hasSeveralDefaults = true;
                     break;
                 }
 
@@ -1040,7 +1040,7 @@ namespace ZalsaZo.DalmeNia.Factories
 
             }
 
-            return valid;
+            return hasSeveralDefaults;
         }
 
         /// <summary>
@@ -1049,15 +1049,15 @@ namespace ZalsaZo.DalmeNia.Factories
         /// </summary>
         protected bool isEmptyDescriptionLines(List<MotorVehicleLineModel> motorVehicleLines)
         {
-            bool valid = false;
+            bool hasEmptyDescription = false;
 
             foreach (MotorVehicleLineModel mvdModel in motorVehicleLines)
             {
                 if (string.IsNullOrEmpty(mvdModel.Description))
-                    valid = true;
+                    hasEmptyDescription = true;
             }
 
-            return valid;
+            return hasEmptyDescription;
         }
 
         
