@@ -989,7 +989,7 @@ namespace ZalsaZo.DalmeNia.Factories
                     }
                     // Line type 5 is matched on "Code"; other line types are matched on "DefCode".
                     // The list and ID names come from the line type name.
-                    if (motorVehicleLine.LineType == 5)
+                    if (motorVehicleLine.LineType == (int)LineType.FringeBenefitDef)
                         motorVehicleLine.PayrollDefinitionID = ResolveCachableIDfromCode(result, lineType + "List", lineType + "ID", "Code", motorVehicleLine.PayrollDefinitionCode, RuleSeverity.Error, true, motorVehicleModel.CompanyID);
                     else
                         motorVehicleLine.PayrollDefinitionID = ResolveCachableIDfromCode(result, lineType + "List", lineType + "ID", "DefCode", motorVehicleLine.PayrollDefinitionCode, RuleSeverity.Error, true, motorVehicleModel.CompanyID);
