@@ -130,21 +130,21 @@ namespace ZalsaZo.DalmeNia.Factories
                     // zero or negative.
                     if (model.JobTitleTypeID > 0)
                     {
-                        var jobTitleExist = JobTitleTypeList.GetJobTitleTypeList().FirstOrDefault(x => x.JobTitleTypeID == model.JobTitleTypeID);
+                        var jobTitleType = JobTitleTypeList.GetJobTitleTypeList().FirstOrDefault(x => x.JobTitleTypeID == model.JobTitleTypeID);
 
-                        if (jobTitleExist != null)
+                        if (jobTitleType != null)
                         {
-                            JobTitleAPIModel jobTittle = new JobTitleAPIModel
+                            JobTitleAPIModel jobTitle = new JobTitleAPIModel
                             {
-                                JobTitleTypeID = jobTitleExist.JobTitleTypeID,
-                                Code = jobTitleExist.Code,
-                                LongDescription = jobTitleExist.LongDescription,
-                                ShortDescription = jobTitleExist.ShortDescription,
-                                Status = jobTitleExist.Status,
-                                Comment = jobTitleExist.Comment,
+                                JobTitleTypeID = jobTitleType.JobTitleTypeID,
+                                Code = jobTitleType.Code,
+                                LongDescription = jobTitleType.LongDescription,
+                                ShortDescription = jobTitleType.ShortDescription,
+                                Status = jobTitleType.Status,
+                                Comment = jobTitleType.Comment,
                             };
 
-                            result.Data = jobTittle;
+                            result.Data = jobTitle;
                             result.Success = true;
                         }
                         else
@@ -162,21 +162,21 @@ namespace ZalsaZo.DalmeNia.Factories
                         // data, no message and Success left at its default.
                         if (model.Code != null)
                         {
-                            var jobTitleExist = JobTitleTypeList.GetJobTitleTypeList().FirstOrDefault(x => x.Code == model.Code);
+                            var jobTitleType = JobTitleTypeList.GetJobTitleTypeList().FirstOrDefault(x => x.Code == model.Code);
 
-                            if (jobTitleExist != null)
+                            if (jobTitleType != null)
                             {
-                                JobTitleAPIModel jobTittle = new JobTitleAPIModel
+                                JobTitleAPIModel jobTitle = new JobTitleAPIModel
                                 {
-                                    JobTitleTypeID = jobTitleExist.JobTitleTypeID,
-                                    Code = jobTitleExist.Code,
-                                    LongDescription = jobTitleExist.LongDescription,
-                                    ShortDescription = jobTitleExist.ShortDescription,
-                                    Status = jobTitleExist.Status,
-                                    Comment = jobTitleExist.Comment,
+                                    JobTitleTypeID = jobTitleType.JobTitleTypeID,
+                                    Code = jobTitleType.Code,
+                                    LongDescription = jobTitleType.LongDescription,
+                                    ShortDescription = jobTitleType.ShortDescription,
+                                    Status = jobTitleType.Status,
+                                    Comment = jobTitleType.Comment,
                                 };
 
-                                result.Data = jobTittle;
+                                result.Data = jobTitle;
                                 result.Success = true;
                             }
                             else
