@@ -26,7 +26,7 @@ namespace ZalsaZo.DalmeNia.Factories
         /// </summary>
         public async Task<IResultModel> GetPositionMaintenance(object data)
         {
-            var fullEmp = new PositionMaintenanceModel();
+            var position = new PositionMaintenanceModel();
             var rules = new List<IPropertyRulesCollectionModel>();
             // The rules list is shared by reference with the result, so rules added through the
             // result later are checked by ContainsErrorRules before returning.
@@ -102,7 +102,7 @@ namespace ZalsaZo.DalmeNia.Factories
                 return result;
             }
             //Nature of Employment
-            var natureposition = VIP.Base.BaseBO.Employee.StaticCSLAObjects.NatureOfContractParameters.GetByKey(positionMaintenanceHeader.NatureOfPositionID);
+            var natureOfPosition = VIP.Base.BaseBO.Employee.StaticCSLAObjects.NatureOfContractParameters.GetByKey(positionMaintenanceHeader.NatureOfPositionID);
             //Company
             var CompanyID = VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyParameters.GetByKey(positionMaintenanceHeader.CompanyID);
             //CompanyRule
@@ -125,106 +125,106 @@ namespace ZalsaZo.DalmeNia.Factories
             var criticalPosition = VIP.Base.BaseBO.Job.StaticCSLAObjects.CriticalPositionParameters.GetByKey(positionMaintenanceHeader.CriticalPositionID);
             var jobtemplate = VIP.Base.BaseBO.Job.StaticCSLAObjects.HREntitiesParameters.GetByKey(positionMaintenanceHeader.HREntityTemplateID);
 
-            fullEmp.HeaderDetails.HREntityId = positionMaintenanceHeader.HREntityID;
-            fullEmp.HeaderDetails.PositionStatus = positionMaintenanceHeader.PositionStatus;
-            fullEmp.HeaderDetails.VacancyDate = positionMaintenanceHeader.VacancyDate;
-            fullEmp.HeaderDetails.Code = positionMaintenanceHeader.Code;
-            fullEmp.HeaderDetails.ShortDescription = positionMaintenanceHeader.ShortDescription;
-            fullEmp.HeaderDetails.LongDescription = positionMaintenanceHeader.LongDescription;
-            fullEmp.HeaderDetails.JobTemplateID = positionMaintenanceHeader.HREntityTemplateID;
+            position.HeaderDetails.HREntityId = positionMaintenanceHeader.HREntityID;
+            position.HeaderDetails.PositionStatus = positionMaintenanceHeader.PositionStatus;
+            position.HeaderDetails.VacancyDate = positionMaintenanceHeader.VacancyDate;
+            position.HeaderDetails.Code = positionMaintenanceHeader.Code;
+            position.HeaderDetails.ShortDescription = positionMaintenanceHeader.ShortDescription;
+            position.HeaderDetails.LongDescription = positionMaintenanceHeader.LongDescription;
+            position.HeaderDetails.JobTemplateID = positionMaintenanceHeader.HREntityTemplateID;
             if (jobtemplate != null)
             {
                 // The template is displayed as code and short description joined by a hyphen, for
                 // example "T01-Clerk".
-                fullEmp.HeaderDetails.JobTemplate = jobtemplate.Code + "-" + jobtemplate.ShortDescription;
+                position.HeaderDetails.JobTemplate = jobtemplate.Code + "-" + jobtemplate.ShortDescription;
             }
-            fullEmp.HeaderDetails.NatureOfPositionID = positionMaintenanceHeader.NatureOfPositionID;
-            if (natureposition != null)
+            position.HeaderDetails.NatureOfPositionID = positionMaintenanceHeader.NatureOfPositionID;
+            if (natureOfPosition != null)
             {
-                fullEmp.HeaderDetails.NatureOfPosition = natureposition.Code;
+                position.HeaderDetails.NatureOfPosition = natureOfPosition.Code;
             }
-            fullEmp.HeaderDetails.ReportsToPositionID = positionMaintenanceHeader.ReportsToHREntityID;
+            position.HeaderDetails.ReportsToPositionID = positionMaintenanceHeader.ReportsToHREntityID;
             if (reportsToPosition != null)
             {
-                fullEmp.HeaderDetails.ReportsToPosition = reportsToPosition.Code;
+                position.HeaderDetails.ReportsToPosition = reportsToPosition.Code;
             }
-            fullEmp.HeaderDetails.Status = positionMaintenanceHeader.Status;
+            position.HeaderDetails.Status = positionMaintenanceHeader.Status;
 
-            fullEmp.OtherInformation.CompanyID = positionMaintenanceHeader.CompanyID;
+            position.OtherInformation.CompanyID = positionMaintenanceHeader.CompanyID;
             if(CompanyID != null)
             {
-                fullEmp.OtherInformation.Company = CompanyID.CompanyCode;
+                position.OtherInformation.Company = CompanyID.CompanyCode;
             }
-            fullEmp.OtherInformation.CompanyRuleID = positionMaintenanceHeader.CompanyRuleID;
+            position.OtherInformation.CompanyRuleID = positionMaintenanceHeader.CompanyRuleID;
             if (CompanyRule != null)
             {
-                fullEmp.OtherInformation.CompanyRule = CompanyRule.CompanyRuleCode;
+                position.OtherInformation.CompanyRule = CompanyRule.CompanyRuleCode;
             }
-            fullEmp.OtherInformation.LinkedToEmployee = positionMaintenanceHeader.LinkedToEmployee;
-            fullEmp.OtherInformation.ZoneCodeID = positionMaintenanceHeader.ZoneCodeID;
+            position.OtherInformation.LinkedToEmployee = positionMaintenanceHeader.LinkedToEmployee;
+            position.OtherInformation.ZoneCodeID = positionMaintenanceHeader.ZoneCodeID;
             if (zoneItem != null)
             {
-                fullEmp.OtherInformation.ZoneCode = zoneItem.Code;
+                position.OtherInformation.ZoneCode = zoneItem.Code;
             }
-            fullEmp.OtherInformation.JobTitleID = positionMaintenanceHeader.JobTitleTypeID;
+            position.OtherInformation.JobTitleID = positionMaintenanceHeader.JobTitleTypeID;
             if (jobTitleDesc != null)
             {
-                fullEmp.OtherInformation.JobTitle = jobTitleDesc.Code;
+                position.OtherInformation.JobTitle = jobTitleDesc.Code;
             }
-            fullEmp.OtherInformation.FunctionID = positionMaintenanceHeader.FunctionID;
+            position.OtherInformation.FunctionID = positionMaintenanceHeader.FunctionID;
             if (function != null)
             {
-                fullEmp.OtherInformation.Function = function.Code;
+                position.OtherInformation.Function = function.Code;
             }
-            fullEmp.OtherInformation.JobGradeID = positionMaintenanceHeader.JobGradeID;
+            position.OtherInformation.JobGradeID = positionMaintenanceHeader.JobGradeID;
             if (jobgrade != null)
             {
-                fullEmp.OtherInformation.JobGrade = jobgrade.Code;
+                position.OtherInformation.JobGrade = jobgrade.Code;
             }
-            fullEmp.OtherInformation.JobGeneralID = positionMaintenanceHeader.JobGeneralID;
+            position.OtherInformation.JobGeneralID = positionMaintenanceHeader.JobGeneralID;
             if (jobgeneral != null)
             {
-                fullEmp.OtherInformation.JobGeneral = jobgeneral.Code;
+                position.OtherInformation.JobGeneral = jobgeneral.Code;
             }
-            fullEmp.OtherInformation.CompetencyRatingTypeID = positionMaintenanceHeader.CompetencyRatingTypeID;
+            position.OtherInformation.CompetencyRatingTypeID = positionMaintenanceHeader.CompetencyRatingTypeID;
             if (competencyRatingType != null)
             {
-                fullEmp.OtherInformation.CompetencyRatingType = competencyRatingType.Code;
+                position.OtherInformation.CompetencyRatingType = competencyRatingType.Code;
             }
-            fullEmp.OtherInformation.CompetencySetupTypeID = positionMaintenanceHeader.CompetencySetupTypeID;
+            position.OtherInformation.CompetencySetupTypeID = positionMaintenanceHeader.CompetencySetupTypeID;
             if (competencySetupType != null)
             {
-                fullEmp.OtherInformation.CompetencySetupType = competencySetupType.Code;
+                position.OtherInformation.CompetencySetupType = competencySetupType.Code;
             }
-            fullEmp.OtherInformation.KeyPerformanceRatingTypeID = positionMaintenanceHeader.KeyPerformanceRatingTypeID;
+            position.OtherInformation.KeyPerformanceRatingTypeID = positionMaintenanceHeader.KeyPerformanceRatingTypeID;
             if (keyPerformanceRatingType != null)
             {
-                fullEmp.OtherInformation.KeyPerformanceRatingType = keyPerformanceRatingType.Code;
+                position.OtherInformation.KeyPerformanceRatingType = keyPerformanceRatingType.Code;
             }
-            fullEmp.OtherInformation.PerformanceSetupTypeID = positionMaintenanceHeader.KeyPerformanceSetupTypeID;
+            position.OtherInformation.PerformanceSetupTypeID = positionMaintenanceHeader.KeyPerformanceSetupTypeID;
             if (performanceSetupType != null)
             {
-                fullEmp.OtherInformation.PerformanceSetupType = performanceSetupType.Code;
+                position.OtherInformation.PerformanceSetupType = performanceSetupType.Code;
             }
-            fullEmp.OtherInformation.LevelOfWorkID = positionMaintenanceHeader.LevelOfWorkID;
+            position.OtherInformation.LevelOfWorkID = positionMaintenanceHeader.LevelOfWorkID;
             if (levelOfWork != null)
             {
-                fullEmp.OtherInformation.LevelOfWork = levelOfWork.Code;
+                position.OtherInformation.LevelOfWork = levelOfWork.Code;
             }
-            fullEmp.OtherInformation.CriticalPositionID = positionMaintenanceHeader.CriticalPositionID;
+            position.OtherInformation.CriticalPositionID = positionMaintenanceHeader.CriticalPositionID;
             if (criticalPosition != null)
             {
-                fullEmp.OtherInformation.CriticalPosition = criticalPosition.Code;
+                position.OtherInformation.CriticalPosition = criticalPosition.Code;
             }
-            fullEmp.OtherInformation.PayScaleID = positionMaintenanceHeader.PayScaleID;
+            position.OtherInformation.PayScaleID = positionMaintenanceHeader.PayScaleID;
             if (payscale != null)
             {
-                fullEmp.OtherInformation.PayScale = payscale.Code;
+                position.OtherInformation.PayScale = payscale.Code;
             }
-            fullEmp.OtherInformation.AffectedEarningLineID = positionMaintenanceHeader.AffectedEarnDefID;
+            position.OtherInformation.AffectedEarningLineID = positionMaintenanceHeader.AffectedEarnDefID;
             if (earningDef != null)
             {
-                fullEmp.OtherInformation.AffectedEarningLine = earningDef.DefCode;
+                position.OtherInformation.AffectedEarningLine = earningDef.DefCode;
             }
 
             // Each Fetch call must run before its related collection is enumerated. The
@@ -248,7 +248,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         {
                             fullHierarchyInformation.Hierarchy = hierarchies.HierarchyCode;
                         }
-                        fullEmp.HierarchyInformation.Add(fullHierarchyInformation);
+                        position.HierarchyInformation.Add(fullHierarchyInformation);
                     }
                 }
             }
@@ -326,7 +326,7 @@ namespace ZalsaZo.DalmeNia.Factories
                 }
                 fullCompetency.AdditionalComment = competency.Comments;
                 fullCompetency.OccupationCriticalCompetency = competency.OccupationCriticalCompetencyFlag;
-                fullEmp.Competency.Add(fullCompetency);
+                position.Competency.Add(fullCompetency);
             }
 
             positionMaintenanceHeader.FetchHREntityKeyPerformanceRelItems();
@@ -397,7 +397,7 @@ namespace ZalsaZo.DalmeNia.Factories
                     fullKeyPerformance.TargetCode = target.Code;
                 }
                 fullKeyPerformance.AdditionalComment = KeyPerformance.Comments;
-                fullEmp.KeyPerformance.Add(fullKeyPerformance);
+                position.KeyPerformance.Add(fullKeyPerformance);
             }
 
             positionMaintenanceHeader.FetchHREntityQualificationRelItems();
@@ -420,7 +420,7 @@ namespace ZalsaZo.DalmeNia.Factories
                 fullKeyQualifications.Points = qualifications.Points;
                 fullKeyQualifications.Essential = qualifications.Essential;
 
-                fullEmp.Qualifications.Add(fullKeyQualifications);
+                position.Qualifications.Add(fullKeyQualifications);
             }
 
             positionMaintenanceHeader.FetchHREntityAffiliationsMemRelItems();
@@ -445,7 +445,7 @@ namespace ZalsaZo.DalmeNia.Factories
                 fullAffiliationsAndMemberships.Essential = affiliationsAndMemberships.Essential;
                 fullAffiliationsAndMemberships.Points = affiliationsAndMemberships.Points;
 
-                fullEmp.AffiliationsAndMemberships.Add(fullAffiliationsAndMemberships);
+                position.AffiliationsAndMemberships.Add(fullAffiliationsAndMemberships);
             }
 
 
@@ -469,7 +469,7 @@ namespace ZalsaZo.DalmeNia.Factories
                 }
                 fullExperience.DurationYears = experience.DurationYears;
                 fullExperience.Essential = experience.Essential;
-                fullEmp.Experience.Add(fullExperience);
+                position.Experience.Add(fullExperience);
             }
 
             positionMaintenanceHeader.FetchHREntityTrainingDictionaryRelItems();
@@ -491,7 +491,7 @@ namespace ZalsaZo.DalmeNia.Factories
                 }
                 fulltraining.Points = training.Points;
                 fulltraining.Essential = training.Essential;
-                fullEmp.Training.Add(fulltraining);
+                position.Training.Add(fulltraining);
             }
 
             positionMaintenanceHeader.FetchHREntityPriorLearningRelItems();
@@ -517,7 +517,7 @@ namespace ZalsaZo.DalmeNia.Factories
                 }
                 fullPriorLearning.Points = priorLearning.Points;
                 fullPriorLearning.Essential = priorLearning.Essential;
-                fullEmp.PriorLearning.Add(fullPriorLearning);
+                position.PriorLearning.Add(fullPriorLearning);
             }
 
 
@@ -543,7 +543,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         positionMantainanceSkills.Skill = skills.Code;
                     }
                     positionMantainanceSkills.OccupationCriticalSkillFlag = fullSkills.OccupationCriticalSkillFlag;
-                    fullEmp.Skills.Add(positionMantainanceSkills);
+                    position.Skills.Add(positionMantainanceSkills);
                 }
 
             }
@@ -562,7 +562,7 @@ namespace ZalsaZo.DalmeNia.Factories
                 fullTask.Points = task.Points;
                 fullTask.Essential = task.Essential;
 
-                fullEmp.Task.Add(fullTask);
+                position.Task.Add(fullTask);
 
                 
             }
@@ -590,71 +590,71 @@ namespace ZalsaZo.DalmeNia.Factories
                 fullItemIssued.ToBeIssued = hREntityItems.ToBeIssued;
                 fullItemIssued.ItemMustBeReturned = hREntityItems.ItemMustBeReturned;
                 fullItemIssued.ItemReturnString = hREntityItems.ToBeReturned;
-                fullEmp.ItemsIssued.Add(fullItemIssued);
+                position.ItemsIssued.Add(fullItemIssued);
             }
 
             //Tab12 Hr-Entity Equity Inforamtion
             //Get Information from the Equity Section
-            VIP.Base.BaseCsla.CustomQueryConditions customQuery13 = new VIP.Base.BaseCsla.CustomQueryConditions();
+            VIP.Base.BaseCsla.CustomQueryConditions equityQuery = new VIP.Base.BaseCsla.CustomQueryConditions();
 
             // The ID is formatted inside quotes, so the equity filter compares against a string
             // literal such as '42'. Only the first equity record found for the position is used.
-            customQuery13.SQLWhere = string.Format("{0} = '{1}'", VIP.Base.BaseBO.Job.HREntityEquityInformation.HREntityIDProperty.Name, positionMaintenanceHeader.HREntityID);
-            VIP.Base.BaseBO.Job.HREntityEquityInformation entityEquityInformation = VIP.Base.BaseBO.Job.HREntityEquityInformationList.GetCustom(customQuery13).FirstOrDefault();
+            equityQuery.SQLWhere = string.Format("{0} = '{1}'", VIP.Base.BaseBO.Job.HREntityEquityInformation.HREntityIDProperty.Name, positionMaintenanceHeader.HREntityID);
+            VIP.Base.BaseBO.Job.HREntityEquityInformation entityEquityInformation = VIP.Base.BaseBO.Job.HREntityEquityInformationList.GetCustom(equityQuery).FirstOrDefault();
             if (entityEquityInformation != null)
             {
-                var occupationalCategoryType1 = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.OccupationalCategoryTypeParameters.GetByKey(entityEquityInformation.OccupationalCategoryTypeID);
+                var occupationalCategoryType = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.OccupationalCategoryTypeParameters.GetByKey(entityEquityInformation.OccupationalCategoryTypeID);
                 var occupationalLevelType = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.OccupationalLevelTypeParameters.GetByKey(entityEquityInformation.OccupationalLevelTypeID);
                 var workplace = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.WorkplaceParameters.GetByKey(entityEquityInformation.WorkplaceID);
                 var provinceType = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.ProvinceTypeParameters.GetByKey(entityEquityInformation.ProvinceTypeID);
                 var equityJobFunction = VIP.Base.BaseBO.Equity.StaticCSLAObjects.EquityJobFunctionTypeParameters.GetByKey(entityEquityInformation.EquityJobFunctionTypeID);
                 var equityTypeOfEmploymentType = VIP.Base.BaseBO.Equity.StaticCSLAObjects.EquityTypeOfEmploymentTypeParameters.GetByKey(entityEquityInformation.EquityTypeOfEmploymentTypeID);
                 var disability = VIP.Base.BaseBO.Entity.StaticCSLAObjects.DisabilityTypeParameters.GetByKey(entityEquityInformation.DisabilityTypeID);
-                fullEmp.EquityInformation.OccupationalCategoryID = entityEquityInformation.OccupationalCategoryTypeID;
-                if (occupationalCategoryType1 != null)
+                position.EquityInformation.OccupationalCategoryID = entityEquityInformation.OccupationalCategoryTypeID;
+                if (occupationalCategoryType != null)
                 {
-                    fullEmp.EquityInformation.OccupationalCategory = occupationalCategoryType1.Code;
-                    fullEmp.EquityInformation.OccupationalCategoryDisplayMember = occupationalCategoryType1.ShortDescription;
+                    position.EquityInformation.OccupationalCategory = occupationalCategoryType.Code;
+                    position.EquityInformation.OccupationalCategoryDisplayMember = occupationalCategoryType.ShortDescription;
                 }
-                fullEmp.EquityInformation.OccupationallevelID = entityEquityInformation.OccupationalLevelTypeID;
+                position.EquityInformation.OccupationallevelID = entityEquityInformation.OccupationalLevelTypeID;
                 if (occupationalLevelType != null)
                 {
-                    fullEmp.EquityInformation.Occupationallevel = occupationalLevelType.Code;
-                    fullEmp.EquityInformation.OccupationallevelDisplayMember = occupationalLevelType.ShortDescription;
+                    position.EquityInformation.Occupationallevel = occupationalLevelType.Code;
+                    position.EquityInformation.OccupationallevelDisplayMember = occupationalLevelType.ShortDescription;
                 }
-                fullEmp.EquityInformation.WorkplaceID = entityEquityInformation.WorkplaceID;
+                position.EquityInformation.WorkplaceID = entityEquityInformation.WorkplaceID;
                 if (workplace != null)
                 {
-                    fullEmp.EquityInformation.Workplace = workplace.Code;
+                    position.EquityInformation.Workplace = workplace.Code;
                 }
-                fullEmp.EquityInformation.ProvinceID = entityEquityInformation.ProvinceTypeID;
+                position.EquityInformation.ProvinceID = entityEquityInformation.ProvinceTypeID;
                 if (provinceType != null)
                 {
-                    fullEmp.EquityInformation.Province = provinceType.Code;
-                    fullEmp.EquityInformation.ProvinceDisplayMember = provinceType.ShortDescription;
+                    position.EquityInformation.Province = provinceType.Code;
+                    position.EquityInformation.ProvinceDisplayMember = provinceType.ShortDescription;
                 }
-                fullEmp.EquityInformation.EquityJobFunctionID = entityEquityInformation.EquityJobFunctionTypeID;
+                position.EquityInformation.EquityJobFunctionID = entityEquityInformation.EquityJobFunctionTypeID;
                 if (equityJobFunction != null)
                 {
-                    fullEmp.EquityInformation.EquityJobFunction = equityJobFunction.Code;
-                    fullEmp.EquityInformation.EquityJobFunctionDisplayMember = equityJobFunction.ShortDescription;
+                    position.EquityInformation.EquityJobFunction = equityJobFunction.Code;
+                    position.EquityInformation.EquityJobFunctionDisplayMember = equityJobFunction.ShortDescription;
                 }
-                fullEmp.EquityInformation.TypeOfEmploymentID = entityEquityInformation.EquityTypeOfEmploymentTypeID;
+                position.EquityInformation.TypeOfEmploymentID = entityEquityInformation.EquityTypeOfEmploymentTypeID;
                 if (equityTypeOfEmploymentType != null)
                 {
-                    fullEmp.EquityInformation.TypeOfEmployment = equityTypeOfEmploymentType.Code;
-                    fullEmp.EquityInformation.TypeOfEmploymentDisplayMember = equityTypeOfEmploymentType.ShortDescription;
+                    position.EquityInformation.TypeOfEmployment = equityTypeOfEmploymentType.Code;
+                    position.EquityInformation.TypeOfEmploymentDisplayMember = equityTypeOfEmploymentType.ShortDescription;
                 }
                 // Gender, racial group, designation and disability flags are copied as stored, without
                 // any lookup.
-                fullEmp.EquityInformation.Gender = entityEquityInformation.Gender;
-                fullEmp.EquityInformation.RacialGroup = entityEquityInformation.RacialGroup;
-                fullEmp.EquityInformation.DesignatedEmployee = entityEquityInformation.DesignatedEmployee;
-                fullEmp.EquityInformation.Disabled = entityEquityInformation.Disabled;
-                fullEmp.EquityInformation.DisabilityID = entityEquityInformation.DisabilityTypeID;
+                position.EquityInformation.Gender = entityEquityInformation.Gender;
+                position.EquityInformation.RacialGroup = entityEquityInformation.RacialGroup;
+                position.EquityInformation.DesignatedEmployee = entityEquityInformation.DesignatedEmployee;
+                position.EquityInformation.Disabled = entityEquityInformation.Disabled;
+                position.EquityInformation.DisabilityID = entityEquityInformation.DisabilityTypeID;
                 if (disability != null)
                 {
-                    fullEmp.EquityInformation.Disability = disability.Code;
+                    position.EquityInformation.Disability = disability.Code;
                 }
             }
 
@@ -666,7 +666,7 @@ namespace ZalsaZo.DalmeNia.Factories
                 var occupationalCategoryType = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.OccupationalCategoryTypeParameters.GetByKey(SkillsInformation.OccupationalCategoryTypeID);
                 var occupationalLevelTypes = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.OccupationalLevelTypeParameters.GetByKey(SkillsInformation.OccupationalLevelTypeID);
                 var workplaceSkill = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.WorkplaceParameters.GetByKey(SkillsInformation.WorkplaceID);
-                var provinceTypeSkil = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.ProvinceTypeParameters.GetByKey(SkillsInformation.ProvinceTypeID);
+                var provinceTypeSkill = VIP.Base.BaseBO.SkillsEquity.StaticCSLAObjects.ProvinceTypeParameters.GetByKey(SkillsInformation.ProvinceTypeID);
                 // The employment type lookup and the skills type-of-employment lookup further
                 // below both use SkillsTypeOfEmploymentTypeID. Only the latter feeds the output.
                 var equityTypeOfEmploymentTypeSkill = VIP.Base.BaseBO.Equity.StaticCSLAObjects.EquityTypeOfEmploymentTypeParameters.GetByKey(SkillsInformation.SkillsTypeOfEmploymentTypeID);
@@ -696,10 +696,10 @@ namespace ZalsaZo.DalmeNia.Factories
 
                 }
                 fullSkillsInformation.ProvinceID = SkillsInformation.ProvinceTypeID;
-                if (provinceTypeSkil != null)
+                if (provinceTypeSkill != null)
                 {
-                    fullSkillsInformation.Province = provinceTypeSkil.Code;
-                    fullSkillsInformation.ProvinceDisplayMember = provinceTypeSkil.ShortDescription;
+                    fullSkillsInformation.Province = provinceTypeSkill.Code;
+                    fullSkillsInformation.ProvinceDisplayMember = provinceTypeSkill.ShortDescription;
                 }
 
                 fullSkillsInformation.OFOCategoryID = SkillsInformation.OFOCategoryTypeID;
@@ -731,7 +731,7 @@ namespace ZalsaZo.DalmeNia.Factories
                 }
 
 
-                fullEmp.SkillsInformation.Add(fullSkillsInformation);
+                position.SkillsInformation.Add(fullSkillsInformation);
             }
             positionMaintenanceHeader.FetchHREntityComponentRelItems();
             foreach (var RemunerationComponent in positionMaintenanceHeader.HREntityComponentRelItems)
@@ -759,7 +759,7 @@ namespace ZalsaZo.DalmeNia.Factories
                 fullRemunerationComponent.MarketMiddle = RemunerationComponent.MarketMiddle;
                 fullRemunerationComponent.MarketMaximum = RemunerationComponent.MarketMaximum;
 
-                fullEmp.RemunerationComponent.Add(fullRemunerationComponent);
+                position.RemunerationComponent.Add(fullRemunerationComponent);
             }
 
             positionMaintenanceHeader.FetchHREntityReportsToRelItems();
@@ -790,7 +790,7 @@ namespace ZalsaZo.DalmeNia.Factories
                 {
                     fullReportsTo.RelationshipDisplayMember = VIP.Base.Localizer.VIPResLocalizer.Job.HREntityReportsToRel.Assistant;
                 }
-                fullEmp.ReportsTo.Add(fullReportsTo);
+                position.ReportsTo.Add(fullReportsTo);
             }
             
             positionMaintenanceHeader.FetchHREntitySuccessionCareerPlanItems();
@@ -843,14 +843,14 @@ namespace ZalsaZo.DalmeNia.Factories
                     
                     
 
-                    fullEmp.Succession.Add(fullSuccession);
+                    position.Succession.Add(fullSuccession);
                 }
 
             }
 
             // Data is set before the rule check so that a failing rule can clear it again. Any
             // error rule withholds the whole record and marks the call unsuccessful.
-            result.Data = fullEmp;
+            result.Data = position;
             result.Success = true;
             //Handling Business Rules Errors.
             if (result.ContainsErrorRules())
