@@ -54,7 +54,7 @@ namespace ZalsaZo.DalmeNia.Factories
 
             
             var customQuery = new CustomQueryConditions();
-            var fullEmp = new PositionMaintenanceModel();
+            var position = new PositionMaintenanceModel();
             dynamic request = JsonConvert.DeserializeObject(jsonString);
 
             JToken hrEntityIdToken = request.SelectToken("hrEntityID");
@@ -142,7 +142,7 @@ namespace ZalsaZo.DalmeNia.Factories
 
             var company = VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyParameters.GetByKeyOrCode(positionMaintenanceHeader.CompanyID, positionMaintenanceModels.OtherInformation.Company, Company.CompanyCodeProperty.Name);
             var companyRule = VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyRuleParameters.GetByKeyOrCode(positionMaintenanceHeader.CompanyRuleID, positionMaintenanceModels.OtherInformation.CompanyRule, VIP.Base.BaseBO.Company.CompanyRule.CompanyRuleCodeProperty.Name);
-            var natureposition = VIP.Base.BaseBO.Employee.StaticCSLAObjects.NatureOfContractParameters.GetByKeyOrCode(positionMaintenanceModels.HeaderDetails.NatureOfPositionID, positionMaintenanceModels.HeaderDetails.NatureOfPosition, NatureOfContract.CodeProperty.Name);
+            var natureOfPosition = VIP.Base.BaseBO.Employee.StaticCSLAObjects.NatureOfContractParameters.GetByKeyOrCode(positionMaintenanceModels.HeaderDetails.NatureOfPositionID, positionMaintenanceModels.HeaderDetails.NatureOfPosition, NatureOfContract.CodeProperty.Name);
             var CompanyID = VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.CompanyID, positionMaintenanceModels.OtherInformation.Company, Company.CompanyCodeProperty.Name);
             var CompanyRule = VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyRuleParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.CompanyRuleID, positionMaintenanceModels.OtherInformation.CompanyRule, VIP.Base.BaseBO.Company.CompanyRule.CompanyRuleCodeProperty.Name);
             var jobTitleDesc = VIP.Base.BaseBO.Employee.StaticCSLAObjects.JobTitleTypeParameters.GetByKeyOrCode(positionMaintenanceModels.OtherInformation.JobTitleID, positionMaintenanceModels.OtherInformation.JobTitle, JobTitleType.CodeProperty.Name);
@@ -320,29 +320,29 @@ namespace ZalsaZo.DalmeNia.Factories
                     positionMaintenanceHeader.ShortDescription = positionMaintenanceModels.HeaderDetails.ShortDescription;
                     positionMaintenanceHeader.LongDescription = positionMaintenanceModels.HeaderDetails.LongDescription;
 
-                    fullEmp.HeaderDetails.HREntityId = positionMaintenanceHeader.HREntityID;
+                    position.HeaderDetails.HREntityId = positionMaintenanceHeader.HREntityID;
 
                     if (jobtemplate != null)
                     {
-                        fullEmp.HeaderDetails.JobTemplateID = jobtemplate.HREntityTemplateID;
-                        fullEmp.HeaderDetails.JobTemplate = jobtemplate.Code;
+                        position.HeaderDetails.JobTemplateID = jobtemplate.HREntityTemplateID;
+                        position.HeaderDetails.JobTemplate = jobtemplate.Code;
                         positionMaintenanceHeader.HREntityTemplateID = positionMaintenanceModels.HeaderDetails.JobTemplateID;
                     }
 
-                    if (natureposition != null)
+                    if (natureOfPosition != null)
                     {
-                        fullEmp.HeaderDetails.NatureOfPositionID = natureposition.NatureOfContractID;
-                        fullEmp.HeaderDetails.NatureOfPosition = natureposition.Code;
-                        positionMaintenanceHeader.NatureOfPositionID = natureposition.NatureOfContractID;
+                        position.HeaderDetails.NatureOfPositionID = natureOfPosition.NatureOfContractID;
+                        position.HeaderDetails.NatureOfPosition = natureOfPosition.Code;
+                        positionMaintenanceHeader.NatureOfPositionID = natureOfPosition.NatureOfContractID;
                     }
 
                     if (reportsToPosition != null)
                     {
-                        fullEmp.HeaderDetails.ReportsToPositionID = reportsToPosition.HREntityID;
-                        fullEmp.HeaderDetails.ReportsToPosition = reportsToPosition.Code;
+                        position.HeaderDetails.ReportsToPositionID = reportsToPosition.HREntityID;
+                        position.HeaderDetails.ReportsToPosition = reportsToPosition.Code;
                         positionMaintenanceHeader.ReportsToHREntityID = reportsToPosition.HREntityID;
                     }
-                    mapper.Copy(positionMaintenanceHeader, fullEmp.HeaderDetails, false);
+                    mapper.Copy(positionMaintenanceHeader, position.HeaderDetails, false);
                 }
 
 
@@ -432,13 +432,13 @@ namespace ZalsaZo.DalmeNia.Factories
                     if (CompanyID != null)
                     {
                         positionMaintenanceHeader.CompanyID = CompanyID.CompanyID;
-                        fullEmp.OtherInformation.Company = CompanyID.CompanyCode;
+                        position.OtherInformation.Company = CompanyID.CompanyCode;
                     }
 
                     if (CompanyRule != null)
                     {
                         positionMaintenanceHeader.CompanyRuleID = CompanyRule.CompanyRuleID;
-                        fullEmp.OtherInformation.CompanyRule = CompanyRule.CompanyRuleCode;
+                        position.OtherInformation.CompanyRule = CompanyRule.CompanyRuleCode;
                     }
 
                     positionMaintenanceHeader.LinkedToEmployee = positionMaintenanceModels.OtherInformation.LinkedToEmployee;
@@ -446,83 +446,83 @@ namespace ZalsaZo.DalmeNia.Factories
                     if (zoneItem != null)
                     {
                         positionMaintenanceHeader.ZoneCodeID = zoneItem.ZoneCodeID;
-                        fullEmp.OtherInformation.ZoneCode = zoneItem.Code;
+                        position.OtherInformation.ZoneCode = zoneItem.Code;
                     }
 
                     if (jobTitleDesc != null)
                     {
                         positionMaintenanceHeader.JobTitleTypeID = jobTitleDesc.JobTitleTypeID;
-                        fullEmp.OtherInformation.JobTitle = jobTitleDesc.Code;
+                        position.OtherInformation.JobTitle = jobTitleDesc.Code;
                     }
 
                     if (function != null)
                     {
                         positionMaintenanceHeader.FunctionID = function.FunctionID;
-                        fullEmp.OtherInformation.Function = function.Code;
+                        position.OtherInformation.Function = function.Code;
                     }
 
                     if (jobgrade != null)
                     {
                         positionMaintenanceHeader.JobGradeID = jobgrade.JobGradeID;
-                        fullEmp.OtherInformation.JobGrade = jobgrade.Code;
+                        position.OtherInformation.JobGrade = jobgrade.Code;
                     }
 
                     if (jobgeneral != null)
                     {
                         positionMaintenanceHeader.JobGeneralID = jobgeneral.JobGeneralID;
-                        fullEmp.OtherInformation.JobGeneral = jobgeneral.Code;
+                        position.OtherInformation.JobGeneral = jobgeneral.Code;
                     }
 
                     if (competencyRatingType != null)
                     {
                         positionMaintenanceHeader.CompetencyRatingTypeID = competencyRatingType.RatingTypeID;
-                        fullEmp.OtherInformation.CompetencyRatingType = competencyRatingType.Code;
+                        position.OtherInformation.CompetencyRatingType = competencyRatingType.Code;
                     }
 
                     if (competencySetupType != null)
                     {
                         positionMaintenanceHeader.CompetencySetupTypeID = competencySetupType.CompetencySetupTypeID;
-                        fullEmp.OtherInformation.CompetencySetupType = competencySetupType.Code;
+                        position.OtherInformation.CompetencySetupType = competencySetupType.Code;
                     }
 
                     if (keyPerformanceRatingType != null)
                     {
                         positionMaintenanceHeader.KeyPerformanceRatingTypeID = keyPerformanceRatingType.RatingTypeID;
-                        fullEmp.OtherInformation.KeyPerformanceRatingType = keyPerformanceRatingType.Code;
+                        position.OtherInformation.KeyPerformanceRatingType = keyPerformanceRatingType.Code;
                     }
 
                     if (performanceSetupType != null)
                     {
                         positionMaintenanceHeader.KeyPerformanceSetupTypeID =
                             performanceSetupType.KeyPerformanceSetupTypeID;
-                        fullEmp.OtherInformation.PerformanceSetupType = performanceSetupType.Code;
+                        position.OtherInformation.PerformanceSetupType = performanceSetupType.Code;
                     }
 
                     if (levelOfWork != null)
                     {
                         positionMaintenanceHeader.LevelOfWorkID = levelOfWork.LevelOfComplexityID;
-                        fullEmp.OtherInformation.LevelOfWork = levelOfWork.Code;
+                        position.OtherInformation.LevelOfWork = levelOfWork.Code;
                     }
 
                     if (criticalPosition != null)
                     {
                         positionMaintenanceHeader.CriticalPositionID = criticalPosition.CriticalPositionID;
-                        fullEmp.OtherInformation.CriticalPosition = criticalPosition.Code;
+                        position.OtherInformation.CriticalPosition = criticalPosition.Code;
                     }
 
                     if (payscale != null)
                     {
                         positionMaintenanceHeader.PayScaleID = payscale.PayScaleID;
-                        fullEmp.OtherInformation.PayScale = payscale.Code;
+                        position.OtherInformation.PayScale = payscale.Code;
                     }
 
                     if (earningDef != null)
                     {
                         positionMaintenanceHeader.AffectedEarnDefID = earningDef.EarningDefID;
-                        fullEmp.OtherInformation.AffectedEarningLine = earningDef.DefCode;
+                        position.OtherInformation.AffectedEarningLine = earningDef.DefCode;
                     }
 
-                    mapper.Copy(positionMaintenanceHeader, fullEmp.OtherInformation, false);
+                    mapper.Copy(positionMaintenanceHeader, position.OtherInformation, false);
                 }
 
             
@@ -619,7 +619,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         }
 
                         i++;
-                        fullEmp.HierarchyInformation.Add(suppliedHierachyInfo);
+                        position.HierarchyInformation.Add(suppliedHierachyInfo);
                     }
                 }
                 JToken competencyToken = request.SelectToken("competency");
@@ -760,7 +760,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         }
 
                         i++;
-                        fullEmp.Competency.Add(suppliedcompetency);
+                        position.Competency.Add(suppliedcompetency);
                     }
                 }
 
@@ -889,7 +889,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         }
 
                         i++;
-                        fullEmp.KeyPerformance.Add(suppliedKeyPerformance);
+                        position.KeyPerformance.Add(suppliedKeyPerformance);
                     }
                 }
 
@@ -1006,7 +1006,7 @@ namespace ZalsaZo.DalmeNia.Factories
 
 
                         i++;
-                        fullEmp.Qualifications.Add(suppliedQualifications);
+                        position.Qualifications.Add(suppliedQualifications);
                         qualRel = null;
 
 
@@ -1131,7 +1131,7 @@ namespace ZalsaZo.DalmeNia.Factories
                             }
 
                             i++;
-                            fullEmp.AffiliationsAndMemberships.Add(suppliedAffiliationAndMemeberships);
+                            position.AffiliationsAndMemberships.Add(suppliedAffiliationAndMemeberships);
                         }
                         affMemRel = null;
                     }
@@ -1249,7 +1249,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         }
 
                         i++;
-                        fullEmp.Experience.Add(suppliedExperience);
+                        position.Experience.Add(suppliedExperience);
                         expRel = null;
                     }
                 }
@@ -1365,7 +1365,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         }
 
                         i++;
-                        fullEmp.Training.Add(suppliedTraining);
+                        position.Training.Add(suppliedTraining);
                         trainingRel = null;
                     }
                 }
@@ -1487,7 +1487,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         }
 
                         i++;
-                        fullEmp.PriorLearning.Add(suppliedPriorLearning);
+                        position.PriorLearning.Add(suppliedPriorLearning);
                         priorLearningrel = null;
                     }
                 }
@@ -1585,7 +1585,7 @@ namespace ZalsaZo.DalmeNia.Factories
                             }
 
                             i++;
-                            fullEmp.Skills.Add(suppliedSkills);
+                            position.Skills.Add(suppliedSkills);
                         }
                     }
                 }
@@ -1688,7 +1688,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         }
 
                         i++;
-                        fullEmp.Task.Add(suppliedTasks);
+                        position.Task.Add(suppliedTasks);
                         taskRel = null;
                     }
                 }
@@ -1809,7 +1809,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         }
 
                         i++;
-                        fullEmp.ItemsIssued.Add(suppliedItemsIssued);
+                        position.ItemsIssued.Add(suppliedItemsIssued);
                     }
                 }
 
@@ -1841,53 +1841,53 @@ namespace ZalsaZo.DalmeNia.Factories
                     if (occupationalCategoryType != null)
                     {
                         equityInfoRel.OccupationalCategoryTypeID = occupationalCategoryType.OccupationalCategoryTypeID;
-                        fullEmp.EquityInformation.OccupationalCategoryID =
+                        position.EquityInformation.OccupationalCategoryID =
                             occupationalCategoryType.OccupationalCategoryTypeID;
-                        fullEmp.EquityInformation.OccupationalCategory = occupationalCategoryType.Code;
+                        position.EquityInformation.OccupationalCategory = occupationalCategoryType.Code;
                     }
 
                     if (occupationalLevelType != null)
                     {
                         equityInfoRel.OccupationalLevelTypeID = occupationalLevelType.OccupationalLevelTypeID;
-                        fullEmp.EquityInformation.OccupationallevelID = occupationalLevelType.OccupationalLevelTypeID;
-                        fullEmp.EquityInformation.Occupationallevel = occupationalLevelType.Code;
+                        position.EquityInformation.OccupationallevelID = occupationalLevelType.OccupationalLevelTypeID;
+                        position.EquityInformation.Occupationallevel = occupationalLevelType.Code;
                     }
 
                     if (workPlace != null)
                     {
                         equityInfoRel.WorkplaceID = workPlace.WorkplaceID;
-                        fullEmp.EquityInformation.WorkplaceID = workPlace.WorkplaceID;
-                        fullEmp.EquityInformation.Workplace = workPlace.Code;
+                        position.EquityInformation.WorkplaceID = workPlace.WorkplaceID;
+                        position.EquityInformation.Workplace = workPlace.Code;
                     }
 
                     if (provinceType != null)
                     {
                         equityInfoRel.ProvinceTypeID = provinceType.ProvinceTypeID;
-                        fullEmp.EquityInformation.ProvinceID = provinceType.ProvinceTypeID;
-                        fullEmp.EquityInformation.Province = provinceType.Code;
+                        position.EquityInformation.ProvinceID = provinceType.ProvinceTypeID;
+                        position.EquityInformation.Province = provinceType.Code;
                     }
 
                     if (equityJobFunction != null)
                     {
                         equityInfoRel.EquityJobFunctionTypeID = equityJobFunction.EquityJobFunctionTypeID;
-                        fullEmp.EquityInformation.EquityJobFunctionID = equityJobFunction.EquityJobFunctionTypeID;
-                        fullEmp.EquityInformation.EquityJobFunction = equityJobFunction.Code;
+                        position.EquityInformation.EquityJobFunctionID = equityJobFunction.EquityJobFunctionTypeID;
+                        position.EquityInformation.EquityJobFunction = equityJobFunction.Code;
                     }
 
                     if (equityTypeOfEmploymentType != null)
                     {
                         equityInfoRel.EquityTypeOfEmploymentTypeID =
                             equityTypeOfEmploymentType.EquityTypeOfEmploymentTypeID;
-                        fullEmp.EquityInformation.TypeOfEmploymentID =
+                        position.EquityInformation.TypeOfEmploymentID =
                             equityTypeOfEmploymentType.EquityTypeOfEmploymentTypeID;
-                        fullEmp.EquityInformation.TypeOfEmployment = equityTypeOfEmploymentType.Code;
+                        position.EquityInformation.TypeOfEmployment = equityTypeOfEmploymentType.Code;
                     }
 
                     if (!String.IsNullOrEmpty(positionMaintenanceModels.EquityInformation.Gender))
                         equityInfoRel.Gender = positionMaintenanceModels.EquityInformation.Gender;
 
                     if (!String.IsNullOrEmpty(positionMaintenanceModels.EquityInformation.RacialGroup))
-                        fullEmp.EquityInformation.RacialGroup = equityInfoRel.RacialGroup =
+                        position.EquityInformation.RacialGroup = equityInfoRel.RacialGroup =
                             positionMaintenanceModels.EquityInformation.RacialGroup;
 
                     JToken designatedEmpToken = equityInfoToken.SelectToken("designatedEmployee");
@@ -1903,7 +1903,7 @@ namespace ZalsaZo.DalmeNia.Factories
                     if (disabledToken != null)
                     {
                         equityInfoRel.Disabled = positionMaintenanceModels.EquityInformation.Disabled;
-                        fullEmp.EquityInformation.Disabled = positionMaintenanceModels.EquityInformation.Disabled;
+                        position.EquityInformation.Disabled = positionMaintenanceModels.EquityInformation.Disabled;
                     }
 
                     if (positionMaintenanceModels.EquityInformation.Disabled)
@@ -1911,8 +1911,8 @@ namespace ZalsaZo.DalmeNia.Factories
                         if (disability != null)
                         {
                             equityInfoRel.DisabilityTypeID = disability.DisabilityTypeID;
-                            fullEmp.EquityInformation.DisabilityID = disability.DisabilityTypeID;
-                            fullEmp.EquityInformation.Disability = disability.Code;
+                            position.EquityInformation.DisabilityID = disability.DisabilityTypeID;
+                            position.EquityInformation.Disability = disability.Code;
                         }
                         else
                         {
@@ -2013,7 +2013,7 @@ namespace ZalsaZo.DalmeNia.Factories
                             suppliedSkillsInfo.TypeOfEmployment = skillsTypeOFEmploymentType.Code;
                         }
 
-                        fullEmp.SkillsInformation.Add(suppliedSkillsInfo);
+                        position.SkillsInformation.Add(suppliedSkillsInfo);
                     }
                 }
 
@@ -2111,7 +2111,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         }
 
                         i++;
-                        fullEmp.RemunerationComponent.Add(suppliedRemunerationComponent);
+                        position.RemunerationComponent.Add(suppliedRemunerationComponent);
                         componentRel = null;
                     }
                 }
@@ -2232,7 +2232,7 @@ namespace ZalsaZo.DalmeNia.Factories
                         }
                         
                         i++;
-                        fullEmp.ReportsTo.Add(suppliedReportsTo);
+                        position.ReportsTo.Add(suppliedReportsTo);
                         reportsToRel = null;
                     }
                 }
@@ -2257,9 +2257,9 @@ namespace ZalsaZo.DalmeNia.Factories
             if (positionMaintenanceHeader.IsValid && positionMaintenanceHeader.IsSavable && !result.ContainsErrorRules())
             {
                 var savedPositionHEader = positionMaintenanceHeader.Save();
-                mapper.Copy(savedPositionHEader, fullEmp, true);
+                mapper.Copy(savedPositionHEader, position, true);
                 result.Success = true;
-                result.Data = fullEmp;
+                result.Data = position;
             }
 
             //Warnings
