@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Linq;
 using System.Resources;
 using System.Reflection;
-using Newtonsoft;
 using Newtonsoft.Json.Linq;
 using VIP.BaseInterfaces.WebAPI.Base;
 using VIP.BaseInterfaces.BaseBO.Base;
@@ -38,15 +37,15 @@ namespace ZalsaZo.DalmeNia.Factories
             object ModelPropValue = modelProp.GetValue(ModelObject, null);
             // This is a case-insensitive whole-name test, so only a JSON name equal to
             // prop.Name counts. For example, "StartDate" does not match a property named "Date".
-            List<String> listProperty = JsonPropertyList.FindAll(s => string.Equals(s, (string)prop.Name, StringComparison.OrdinalIgnoreCase));
+            List<String> listProperty = JsonPropertyList.FindAll(s => string.Equals(s, prop.Name, StringComparison.OrdinalIgnoreCase));
             if ((ModelPropValue != null) ||
                 (ModelPropValue == null && listProperty != null && listProperty.Any()))
             {
                 // Properties without an entry in PropInfo are skipped without any error.
-                VIP.BaseInterfaces.BaseBO.Base.IVIPPropertyInfoItem pPropFactory = ((VIP.BaseInterfaces.BaseBO.Base.IVIPBusinessReadOnlyCommon)ObjectToSet).PropInfo.GetPropInfo(prop.Name);
-                if (pPropFactory != null)
+                VIP.BaseInterfaces.BaseBO.Base.IVIPPropertyInfoItem propInfo = ((VIP.BaseInterfaces.BaseBO.Base.IVIPBusinessReadOnlyCommon)ObjectToSet).PropInfo.GetPropInfo(prop.Name);
+                if (propInfo != null)
                 {
-                    SetPropertyAPI(result, pPropFactory.PropertyName, ModelPropValue, ObjectToSet, "", false);
+                    SetPropertyAPI(result, propInfo.PropertyName, ModelPropValue, ObjectToSet, "", false);
                 }
             }
         }
