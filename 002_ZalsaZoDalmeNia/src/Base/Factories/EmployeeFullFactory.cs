@@ -59,14 +59,14 @@ namespace ZalsaZo.DalmeNia.Base.Factories
         private void CheckAndAddEmployeeTakeOnRecord(List<EmployeeTakeOnModel> EmployeeTakeOnModelList, ResultModel result, string EmployeeCode, string CompanyCode, string CompanyRuleCode, string GroupKey, Guid APILineID)
         {
             int empid;
-            EmployeeTakeOnModel etom;
+            EmployeeTakeOnModel takeOnRecord;
 
             // Matching uses ordinal, case-sensitive string equality, so "e1" and "E1" count as
             // different employees.
-            foreach (EmployeeTakeOnModel etomTest in EmployeeTakeOnModelList)
+            foreach (EmployeeTakeOnModel existingRecord in EmployeeTakeOnModelList)
             {
                 // An employee already in the list is left as it is, and result is not touched.
-                if (etomTest.Employee.EmployeeCode == EmployeeCode)
+                if (existingRecord.Employee.EmployeeCode == EmployeeCode)
                     return;
             }
 
@@ -77,27 +77,27 @@ namespace ZalsaZo.DalmeNia.Base.Factories
             // only through result.
             if (empid == 0 || result.Success == false) return;
 
-            etom = new EmployeeTakeOnModel();
+            takeOnRecord = new EmployeeTakeOnModel();
             // The record is added before it is filled in; because the list holds the same
             // reference, the assignments below still reach the listed entry.
-            EmployeeTakeOnModelList.Add(etom);
-            etom.Employee = new EmployeeModel();
-            etom.Employee.EmployeeCode = EmployeeCode;
-            etom.Employee.EmployeeID = empid;
-            etom.Employee.CompanyCode = CompanyCode;
-            etom.EmployeeRule = new EmployeeRuleModel();
-            etom.EmployeeRule.CompanyRuleCode = CompanyRuleCode;
-            etom.GroupKey = GroupKey;
+            EmployeeTakeOnModelList.Add(takeOnRecord);
+            takeOnRecord.Employee = new EmployeeModel();
+            takeOnRecord.Employee.EmployeeCode = EmployeeCode;
+            takeOnRecord.Employee.EmployeeID = empid;
+            takeOnRecord.Employee.CompanyCode = CompanyCode;
+            takeOnRecord.EmployeeRule = new EmployeeRuleModel();
+            takeOnRecord.EmployeeRule.CompanyRuleCode = CompanyRuleCode;
+            takeOnRecord.GroupKey = GroupKey;
             // The new record carries Guid.Empty as its API line ID.
-            etom.APILineID = Guid.Empty;
+            takeOnRecord.APILineID = Guid.Empty;
             // Every child model is created empty so later code can set properties on them without
             // null checks.
-            etom.GenEntity = new GenEntityModel();
-            etom.PayslipDef = new PayslipDefModel();
-            etom.EmployeeLeavePolicy = new EmployeeLeavePolicyModel();
-            etom.EmployeeFWL = new EmployeeFWLModel();
-            etom.EmployeeIndonesiaReportFieldsModel = new EmployeeIndonesiaReportFieldsModel();
-            etom.EmployeeTax = new EmployeeTaxModel();
+            takeOnRecord.GenEntity = new GenEntityModel();
+            takeOnRecord.PayslipDef = new PayslipDefModel();
+            takeOnRecord.EmployeeLeavePolicy = new EmployeeLeavePolicyModel();
+            takeOnRecord.EmployeeFWL = new EmployeeFWLModel();
+            takeOnRecord.EmployeeIndonesiaReportFieldsModel = new EmployeeIndonesiaReportFieldsModel();
+            takeOnRecord.EmployeeTax = new EmployeeTaxModel();
         }
 
         /// <summary>Checks whether an entity with the given ID number already exists.</summary>
@@ -168,32 +168,32 @@ namespace ZalsaZo.DalmeNia.Base.Factories
         {
             // Merges every rule from every input into one result. An empty list produces the
             // success message.
-            IResultModel rm = new ResultModel();
+            IResultModel mergedResult = new ResultModel();
             Boolean success = true;
-            foreach (IResultModel irm in resultList)
+            foreach (IResultModel inputResult in resultList)
             {
                 // Only error rules decide failure. Warnings are copied across but never make the
                 // merged result fail.
-                if (irm.ContainsErrorRules())
+                if (inputResult.ContainsErrorRules())
                 {
                     success = false;
                     // Each input's error rules are added before its warning rules, keeping each
                     // rule's property name and friendly name.
-                    foreach (IPropertyRulesCollectionModel springRule in irm.BusinessRules)
+                    foreach (IPropertyRulesCollectionModel propertyRules in inputResult.BusinessRules)
                     {
-                        foreach (IBusinessRuleModel rule in springRule.ErrorRulesCollection)
+                        foreach (IBusinessRuleModel rule in propertyRules.ErrorRulesCollection)
                         {
-                            AddBusinessRuleToResult(rm, springRule.PropertyName, springRule.PropertyFriendlyName, RuleSeverity.Error, rule.Message);
+                            AddBusinessRuleToResult(mergedResult, propertyRules.PropertyName, propertyRules.PropertyFriendlyName, RuleSeverity.Error, rule.Message);
                         }
                     }
                 }
-                if (irm.ContainsWarningRules())
+                if (inputResult.ContainsWarningRules())
                 {
-                    foreach (IPropertyRulesCollectionModel springRule in irm.BusinessRules)
+                    foreach (IPropertyRulesCollectionModel propertyRules in inputResult.BusinessRules)
                     {
-                        foreach (IBusinessRuleModel rule in springRule.WarningRulesCollection)
+                        foreach (IBusinessRuleModel rule in propertyRules.WarningRulesCollection)
                         {
-                            AddBusinessRuleToResult(rm, springRule.PropertyName, springRule.PropertyFriendlyName, RuleSeverity.Warning, rule.Message);
+                            AddBusinessRuleToResult(mergedResult, propertyRules.PropertyName, propertyRules.PropertyFriendlyName, RuleSeverity.Warning, rule.Message);
                         }
                     }
                 }
@@ -201,7 +201,7 @@ namespace ZalsaZo.DalmeNia.Base.Factories
             // A failed merge gets no Message of its own; the copied error rules carry the details.
             if (!success) 
             {
-                rm.Success = false;
+                mergedResult.Success = false;
             }
             else
             {
@@ -210,17 +210,17 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                 // reads "Employee with Employee Code E1 updated successfully."
                 if (isUpdate)
                 {
-                    rm.Success = true;
-                    rm.Message = $"Employee with Employee Code {empCode} updated successfully.";
+                    mergedResult.Success = true;
+                    mergedResult.Message = $"Employee with Employee Code {empCode} updated successfully.";
                 }
                 else
                 {
-                    rm.Success = true;
-                    rm.Message = $"Employee with Employee Code {empCode} created successfully.";
+                    mergedResult.Success = true;
+                    mergedResult.Message = $"Employee with Employee Code {empCode} created successfully.";
                 }
 
             }
-            return rm;
+            return mergedResult;
         }
 
         static PayslipDefinitionCalculator _calculator;
