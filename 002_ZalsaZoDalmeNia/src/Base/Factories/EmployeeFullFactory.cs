@@ -25,29 +25,25 @@ namespace ZalsaZo.DalmeNia.Base.Factories
         {
             // Returns a new ResultModel with nothing validated, so the outcome is whatever
             // ResultModel starts with.
-            IResultModel result = new ResultModel();
-            return result;
+            return new ResultModel();
         }
         /// <summary>Validates all.</summary>
         public async Task<List<IResultModel>> ValidateAll(APILineList APILines, int? processItemCount = null)
         {
             // Always an empty list, whatever APILines or processItemCount holds.
-            List<IResultModel> result = new List<IResultModel>();
-            return result;
+            return new List<IResultModel>();
         }
         /// <summary>Processes the specified json.</summary>
         public async Task<IResultModel> Process(string JSonString, APIHeader header)
         {
             // Returns a new ResultModel without reading JSonString or header.
-            IResultModel result = new ResultModel();
-            return result;
+            return new ResultModel();
         }
         /// <summary>Processes all.</summary>
         public async Task<List<IResultModel>> ProcessAll(APILineList APILines, int? processItemCount = null)
         {
             // Always an empty list, so no API line gets a result of its own.
-            List<IResultModel> result = new List<IResultModel>();
-            return result;
+            return new List<IResultModel>();
         }
         /// <summary>Processes the multi threaded.</summary>
         public bool ProcessMultiThreaded()
