@@ -162,10 +162,10 @@ namespace ZalsaZo.DalmeNia.Base.Factories
 				}
 				// An employee can have no tax row. In that case the tax status is not fetched and
 				// every tax field in the DTO stays at its default.
-				CustomQueryConditions customQuery02 = new CustomQueryConditions();
-				customQuery02.SQLWhere = string.Format("EmployeeID = '{0}'", empID);
-				customQuery02.IgnoreSecurity = true;
-				VIP.Base.BaseBO.Employee.EmployeeTax employeeTax = VIP.Base.BaseBO.Employee.EmployeeTaxList.GetCustom(customQuery02).FirstOrDefault();
+				CustomQueryConditions taxQuery = new CustomQueryConditions();
+				taxQuery.SQLWhere = string.Format("EmployeeID = '{0}'", empID);
+				taxQuery.IgnoreSecurity = true;
+				VIP.Base.BaseBO.Employee.EmployeeTax employeeTax = VIP.Base.BaseBO.Employee.EmployeeTaxList.GetCustom(taxQuery).FirstOrDefault();
 				VIP.Base.BaseBO.Employee.TaxStatus taxStatus = null;
 				if (employeeTax != null)
 				{
@@ -498,11 +498,9 @@ namespace ZalsaZo.DalmeNia.Base.Factories
 				}
 
 				VIP.Base.BaseBO.Entity.GenEntity entity = VIP.Base.BaseBO.Entity.GenEntity.GetGenEntity(genEntId);
-				string myString = GenEntityToString(entity);
+				string entityJson = GenEntityToString(entity);
 
-				JObject testy = JObject.Parse(myString);
-
-				result.Data = testy;
+				result.Data = JObject.Parse(entityJson);
 				result.Success = true;
 			}
 			catch (Exception ex)
@@ -546,11 +544,9 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                 }
 
                 VIP.Base.BaseBO.Entity.GenEntity entity = VIP.Base.BaseBO.Entity.GenEntity.GetGenEntity(genEntId);
-                string myString = GenEntityToString(entity);
+                string entityJson = GenEntityToString(entity);
 
-                JObject testy = JObject.Parse(myString);
-
-                result.Data = testy;
+                result.Data = JObject.Parse(entityJson);
                 result.Success = true;
             }
 			catch (Exception ex)
@@ -595,11 +591,9 @@ namespace ZalsaZo.DalmeNia.Base.Factories
 				}
 
 				VIP.Base.BaseBO.Entity.GenEntity entity = VIP.Base.BaseBO.Entity.GenEntity.GetGenEntity(genEntId);
-				string myString = GenEntityToString(entity);
+				string entityJson = GenEntityToString(entity);
 
-				JObject testy = JObject.Parse(myString);
-
-				result.Data = testy;
+				result.Data = JObject.Parse(entityJson);
 				result.Success = true;
 			}
 			catch (Exception ex)
