@@ -907,11 +907,11 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                         var company = VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyParameters.GetByCode(eHiRlModel.CompanyCode);
                         if (company == null && !string.IsNullOrEmpty(eHiRlModel.CompanyRuleCode))
                         {
-                            var cReList = (VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyRuleParametersNOSECURITY).FilterCond(VIP.Base.BaseBO.Company.CompanyRule.CompanyRuleCodeProperty.Name, eHiRlModel.CompanyRuleCode, false);
-                            if (cReList != null && cReList.Count > 0)
+                            var companyRules = (VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyRuleParametersNOSECURITY).FilterCond(VIP.Base.BaseBO.Company.CompanyRule.CompanyRuleCodeProperty.Name, eHiRlModel.CompanyRuleCode, false);
+                            if (companyRules != null && companyRules.Count > 0)
                             {
-                                int cmpless = ((VIP.Base.BaseBO.Company.ReadOnly.CompanyRule)cReList[0]).CompanyID;
-                                if (cmpless > 0) company = VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyParameters.GetByKey(cmpless);
+                                int ruleCompanyID = ((VIP.Base.BaseBO.Company.ReadOnly.CompanyRule)companyRules[0]).CompanyID;
+                                if (ruleCompanyID > 0) company = VIP.Base.BaseBO.Company.StaticCSLAObjects.CompanyParameters.GetByKey(ruleCompanyID);
                             }
                         }
 
@@ -920,9 +920,9 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                         if (company != null)
                         {
                             bool found = false;
-                            foreach (var hHCmp in company.GetHierarchyHeaderCompanyRelItems())
+                            foreach (var headerCompanyRel in company.GetHierarchyHeaderCompanyRelItems())
                             {
-                                if ((hHCmp as VIP.Base.BaseBO.Company.IHierarchyHeaderCompanyRel).HierarchyHeaderID == eHiRlModel.HierarchyHeaderID)
+                                if ((headerCompanyRel as VIP.Base.BaseBO.Company.IHierarchyHeaderCompanyRel).HierarchyHeaderID == eHiRlModel.HierarchyHeaderID)
                                 {
                                     found = true;
                                     break;
