@@ -58,7 +58,7 @@ namespace ZalsaZo.DalmeNia.Factories
         /// </summary>
         public List<HierarchyHeaderAPI> prepareList(HierarchyHeaderList HierarchyHeader, HierarchyList HierarchyHeaderItems)
         {
-            var cdl = new List<HierarchyHeaderAPI>();
+            var headerList = new List<HierarchyHeaderAPI>();
             var objResult = new HierarchyHeaderAPI();
             var hierarchyItems = new HierarchyHeaderItems();
             List<HierarchyHeaderItems> itemsList = new List<HierarchyHeaderItems>();
@@ -67,18 +67,18 @@ namespace ZalsaZo.DalmeNia.Factories
                 objResult = new HierarchyHeaderAPI();
                 hierarchyItems = new HierarchyHeaderItems();
                 itemsList = new List<HierarchyHeaderItems>();
-                var mems = HierarchyHeaderItems.Where(t => t.HierarchyHeaderID == item.HierarchyHeaderID);
-                foreach (var cd in mems)
+                var headerHierarchies = HierarchyHeaderItems.Where(t => t.HierarchyHeaderID == item.HierarchyHeaderID);
+                foreach (var hierarchy in headerHierarchies)
                 {
-                    hierarchyItems.HierarchyCode = cd.HierarchyCode;
-                    hierarchyItems.HierarchyName = cd.HierarchyName;
-                    hierarchyItems.CostCentre = cd.CostCentre;
-                    hierarchyItems.CanLink = cd.CanLink;
-                    hierarchyItems.Entity = cd.GenEntityID;
-                    hierarchyItems.Status = cd.Status;
-                    hierarchyItems.itemComment = cd.Comment;
+                    hierarchyItems.HierarchyCode = hierarchy.HierarchyCode;
+                    hierarchyItems.HierarchyName = hierarchy.HierarchyName;
+                    hierarchyItems.CostCentre = hierarchy.CostCentre;
+                    hierarchyItems.CanLink = hierarchy.CanLink;
+                    hierarchyItems.Entity = hierarchy.GenEntityID;
+                    hierarchyItems.Status = hierarchy.Status;
+                    hierarchyItems.itemComment = hierarchy.Comment;
                     hierarchyItems.HierarchyHeaderId = item.HierarchyHeaderID;
-                    hierarchyItems.HierarchyId = cd.HierarchyID;
+                    hierarchyItems.HierarchyId = hierarchy.HierarchyID;
 
                     itemsList.Add(hierarchyItems);
                     // A fresh object is needed for each item; reusing one would leave every list
@@ -96,9 +96,9 @@ namespace ZalsaZo.DalmeNia.Factories
                 objResult.HierarchyHeaderId = item.HierarchyHeaderID;
                 objResult.GeographicLocation = item.GeographicLocation;
                 objResult.HierarchyItems = itemsList;
-                cdl.Add(objResult);
+                headerList.Add(objResult);
             }
-            return cdl;
+            return headerList;
         }
         public async Task<IResultModel> GetHierarchyHeaderAndItems(HierarchyHeaderAndItemModel objdata)
         {
