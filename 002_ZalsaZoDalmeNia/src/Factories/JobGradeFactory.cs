@@ -40,14 +40,12 @@ namespace ZalsaZo.DalmeNia.Factories
 
         public async Task<IResultModel> Process(string JSonString, APIHeader header)
         {
-            IResultModel resultObj = new ResultModel();
-            return resultObj;
+            return new ResultModel();
         }
 
         public async Task<List<IResultModel>> ProcessAll(APILineList APILines, int? processItemCount = null)
         {
-            List<IResultModel> resultObj = new List<IResultModel>();
-            return resultObj;
+            return new List<IResultModel>();
         }
 
         /// <summary>
