@@ -486,30 +486,30 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                 cancelLeaveTransaction.EmployeeID != 0 &&
                 !string.IsNullOrEmpty(cancelLeaveTransaction.ReferenceNumber))
             {
-                var cmd = new iLeaveTransactionIDFromReferenceNumber(cancelLeaveTransaction.EmployeeID, cancelLeaveTransaction.ReferenceNumber);
-                var result2 = LeaveTransactionIDFromReferenceNumberCommand.CallLeaveTransactionIDFromReferenceNumberCommand(cmd);
-                if (result2 == null || result2.LeaveTransactionID == 0)
+                var lookupInput = new iLeaveTransactionIDFromReferenceNumber(cancelLeaveTransaction.EmployeeID, cancelLeaveTransaction.ReferenceNumber);
+                var lookupOutput = LeaveTransactionIDFromReferenceNumberCommand.CallLeaveTransactionIDFromReferenceNumberCommand(lookupInput);
+                if (lookupOutput == null || lookupOutput.LeaveTransactionID == 0)
                 {
                     AddBusinessRuleToResult(result, "LeaveTransactionID", "Leave Transaction ID", RuleSeverity.Error, "Could not Resolve the LeaveTransactionID from the Reference Number, the Leave Transaction might have been Deleted or the Reference Number is Incorrect.");
                     result.Success = false;
                     return;
                 }
-                cancelLeaveTransaction.LeaveTransactionID = result2.LeaveTransactionID;
+                cancelLeaveTransaction.LeaveTransactionID = lookupOutput.LeaveTransactionID;
             }
             // If the employee is still unknown, it is derived from the transaction ID. This
             // happens after the reference lookup, so an ID found through the reference is already
             // available here.
             if (cancelLeaveTransaction.EmployeeID == 0)
             {
-                var cmd = new iEmployeeIDFromLeaveTransactionID(cancelLeaveTransaction.LeaveTransactionID);
-                var result2 = EmployeeIDFromLeaveTransactionIDCommand.CallEmployeeIDFromLeaveTransactionIDCommand(cmd);
-                if (result2 == null || result2.EmployeeID == 0)
+                var lookupInput = new iEmployeeIDFromLeaveTransactionID(cancelLeaveTransaction.LeaveTransactionID);
+                var lookupOutput = EmployeeIDFromLeaveTransactionIDCommand.CallEmployeeIDFromLeaveTransactionIDCommand(lookupInput);
+                if (lookupOutput == null || lookupOutput.EmployeeID == 0)
                 {
                     AddBusinessRuleToResult(result, "EmployeeID", "Employee ID", RuleSeverity.Error, "Could not Resolve the EmployeeID from Leave Transaction ID.");
                     result.Success = false;
                     return;
                 }
-                cancelLeaveTransaction.EmployeeID = result2.EmployeeID;
+                cancelLeaveTransaction.EmployeeID = lookupOutput.EmployeeID;
             }
         }
 
