@@ -66,8 +66,8 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                 ResultModel.BusinessRules.Add(_propertyRule);
             }
 
-            var _wrkItem = new BusinessRuleModel();
-            _wrkItem.Message = Message;
+            var _rule = new BusinessRuleModel();
+            _rule.Message = Message;
 
             // Any severity other than Error, Warning or Success is dropped without a rule being
             // recorded.
@@ -75,19 +75,19 @@ namespace ZalsaZo.DalmeNia.Base.Factories
             {
                 case RuleSeverity.Error:
 
-                    _propertyRule.ErrorRulesCollection.Add(_wrkItem);
+                    _propertyRule.ErrorRulesCollection.Add(_rule);
 
                     break;
 
                 case RuleSeverity.Warning:
 
-                    _propertyRule.WarningRulesCollection.Add(_wrkItem);
+                    _propertyRule.WarningRulesCollection.Add(_rule);
 
                     break;
 
                 case RuleSeverity.Success:
 
-                    _propertyRule.SuccessRulesCollection.Add(_wrkItem);
+                    _propertyRule.SuccessRulesCollection.Add(_rule);
 
                     break;
             }
@@ -144,14 +144,14 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                 _propertyRule.PropertyName = $"{ObjectToSetValue.GetObjectName()}.{PropertyName}";
                 _propertyRule.PropertyFriendlyName = _propertyFriendlyName;
 
-                var _wrkItem = new BusinessRuleModel();
-                _wrkItem.Message = VIPResLocalizer.Batch.BatchInstanceField.InsufficientFieldAccessRights;
+                var _rule = new BusinessRuleModel();
+                _rule.Message = VIPResLocalizer.Batch.BatchInstanceField.InsufficientFieldAccessRights;
 
                 // appendToMessage must not be null, as Length is read without a check.
                 if(appendToMessage.Length > 0)
-                    _wrkItem.Message += " " + appendToMessage;
+                    _rule.Message += " " + appendToMessage;
 
-                _propertyRule.WarningRulesCollection.Add(_wrkItem);
+                _propertyRule.WarningRulesCollection.Add(_rule);
 
                 ResultModel.BusinessRules.Add(_propertyRule);
             }
@@ -590,12 +590,12 @@ namespace ZalsaZo.DalmeNia.Base.Factories
         {
             // A null EmployeeStatus is set so the filter is not restricted by status, letting
             // inactive employees be loaded.
-            FilterEmployeeData fE = new FilterEmployeeData();
-            fE.EmployeeID = new List<int> { employeeID };
-            fE.EmployeeStatus = null;
+            FilterEmployeeData employeeFilter = new FilterEmployeeData();
+            employeeFilter.EmployeeID = new List<int> { employeeID };
+            employeeFilter.EmployeeStatus = null;
             // This changes the shared active manager in VIPGlobalData, so the returned manager is
             // the global one, not a private instance.
-            EmployeeManager.SetActiveManager(fE);
+            EmployeeManager.SetActiveManager(employeeFilter);
 
             //Sync Company information
             VIPGlobalData.EmployeeManager.GetActiveEmployeeUber();
@@ -654,13 +654,13 @@ namespace ZalsaZo.DalmeNia.Base.Factories
             resultModel = new ResultModel();
             // IgnoreSecurity lets the lookup find the company regardless of the caller's data
             // access rights.
-            var condition = new CustomQueryConditions
+            var companyQuery = new CustomQueryConditions
             {
                 SQLWhere = $@"CompanyCode = @CompanyCode",
                 IgnoreSecurity = true,
                 AdditionalSQLParameters = { new SqlParameter("@CompanyCode", companyCode) }
             };
-            var company = VIP.Base.BaseBO.Company.CompanyList.GetCustom(condition).FirstOrDefault();
+            var company = VIP.Base.BaseBO.Company.CompanyList.GetCustom(companyQuery).FirstOrDefault();
 
             if (company == null)
             {
@@ -678,7 +678,7 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                 return false;
             }
 
-            var condition2 = new CustomQueryConditions
+            var companyRuleQuery = new CustomQueryConditions
             {
                 SQLWhere = $@"CompanyID = @CompanyID AND CompanyRuleCode = @CompanyRuleCode",
                 AdditionalSQLParameters =
@@ -688,7 +688,7 @@ namespace ZalsaZo.DalmeNia.Base.Factories
                 },
                 IgnoreSecurity = true
             };
-            var companyRule = VIP.Base.BaseBO.Company.CompanyRuleList.GetCustom(condition2).FirstOrDefault();
+            var companyRule = VIP.Base.BaseBO.Company.CompanyRuleList.GetCustom(companyRuleQuery).FirstOrDefault();
 
             if (companyRule != null)
             {
