@@ -262,11 +262,9 @@ namespace ZalsaZo.WebAPI.Base
 
                 }
 
-                //If the BO was not found in the database
-                if (!found)
+                //If the BO was not found in the database, and the model does not ask to delete it
+                if (!found && saveItem.Action != ACTION_DELETE)
                 {
-                    // A model with the delete action that has no match also lands here, and a new
-                    // object is created from it.
                     IVIPBusinessCommon bo = listObject.AddNewBase();
 
                     // A null from AddNewBase is treated as a denied create. It records a failure

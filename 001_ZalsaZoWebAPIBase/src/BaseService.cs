@@ -265,8 +265,8 @@ namespace ZalsaZo.WebAPI.Base
                     }
                 }
 
-                // Add it if its doesnt exist
-                if (!exists)
+                // Add it if its doesnt exist; a delete of a key that has no stored object adds nothing
+                if (!exists && itm.Action != ACTION_DELETE)
                 {
                     // Get the live item to work with
                     IVIPBusinessCommon newBC = bc.AddNewBase();

@@ -195,6 +195,7 @@ namespace ZalsaZo.Tests
                 new GradeModel { GradeID = kept, Code = "G1", Description = "Senior" },
                 new GradeModel { GradeID = removed, Action = BaseService.ACTION_DELETE },
                 new GradeModel { Code = "G3", Description = "Grade three" },
+                new GradeModel { GradeID = 999, Action = BaseService.ACTION_DELETE },
             });
 
             Assert.All(results, r => Assert.True(r.Success));
@@ -202,6 +203,7 @@ namespace ZalsaZo.Tests
             Assert.Equal(new object[] { kept, added["GradeID"] }, results.Select(r => (object)r.Data));
             Assert.Equal("Senior", Row(kept).Description);
             Assert.DoesNotContain(VIPStore.Rows("Grade"), r => (string)r["Code"] == "G2");
+            Assert.Equal(2, VIPStore.Rows("Grade").Count());   // deleting a key that has no row adds none
         }
 
         [Fact]

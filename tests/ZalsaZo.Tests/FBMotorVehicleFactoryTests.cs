@@ -20,7 +20,7 @@ namespace ZalsaZo.Tests
         /// Employee FBV01 of company FBVC in an open MONTHLY pay run, with the fringe benefit CAR (given fringe
         /// benefit type) on its payslip definition and a payslip fringe benefit line for it.
         /// </summary>
-        private static void StoreEmployee(string benefitType = "MOTVEH", int payRunStatus = 0, bool employeeHasBenefit = true)
+        private static void StoreEmployee(string benefitType = "MOTVEH", int payRunStatus = 0, bool employeeHasBenefit = true, bool benefitOnPayRun = true)
         {
             VIPStore.Add("Company", new { CompanyID = 1, CompanyCode = "FBVC" });
             VIPStore.Add("Employee", new { EmployeeID = 1, EmployeeCode = "FBV01", CompanyID = 1 });
@@ -31,7 +31,8 @@ namespace ZalsaZo.Tests
             VIPStore.Add("FringeBenefitType", new { FringeBenefitTypeID = 1, Code = "MOTVEH" });
             VIPStore.Add("FringeBenefitType", new { FringeBenefitTypeID = 2, Code = "LOWINT" });
             VIPStore.Add("FringeBenefitDef", new { FringeBenefitDefID = 1, CompanyID = 1, Code = "CAR", FringeBenefitTypeID = benefitType == "MOTVEH" ? 1 : 2 });
-            VIPStore.Add("PayRunDefFBDefRel", new { PayRunDefFBDefRelID = 1, PayRunDefID = 1, FringeBenefitDefID = 1 });
+            if (benefitOnPayRun)
+                VIPStore.Add("PayRunDefFBDefRel", new { PayRunDefFBDefRelID = 1, PayRunDefID = 1, FringeBenefitDefID = 1 });
             VIPStore.Add("PayslipDef", new { PayslipDefID = 1, EmployeeID = 1, PayRunDefID = 1 });
             if (employeeHasBenefit)
                 VIPStore.Add("EmpFringeBenefitDef", new { EmpFringeBenefitDefID = 1, PayslipDefID = 1, FringeBenefitDefID = 1 });
@@ -98,6 +99,11 @@ namespace ZalsaZo.Tests
             List<MotorVehicleDefViewModel> vehicles = results.Single().Data;
             Assert.Equal(new[] { "Sedan", "Bakkie" }, vehicles.Select(v => v.Description));
             Assert.Equal(new[] { 1, 2 }, vehicles.Select(v => v.FBRightofUseVehicleId));
+
+            // Each line asking for one vehicle gets a result of its own.
+            results = await new FBMotorVehicleFactory().GetMotorVehicleFringeBenefitAsync(Request(Line(vehicleId: 1), Line(vehicleId: 2)));
+
+            Assert.Equal(new[] { "Sedan", "Bakkie" }, results.Select(r => ((List<MotorVehicleDefViewModel>)r.Data).Single().Description));
         }
 
         [Fact]
@@ -110,6 +116,17 @@ namespace ZalsaZo.Tests
 
             Assert.Equal(new object[] { false, true }, Vehicles().Select(v => v["DefaultInd"]));
             Assert.Equal(new object[] { false, true }, VIPStore.Rows("FBRightOfUseVehicleLine").Select(v => v["DefaultInd"]));
+        }
+
+        [Fact]
+        public async Task Create_LinksThePayslipLineToTheNewVehicle_WhenAnOlderOneIsAlike()
+        {
+            StoreEmployee();
+            await new FBMotorVehicleFactory().CreateMotorVehicleFringeBenefitAsync(Request(Line("Sedan")));
+
+            await new FBMotorVehicleFactory().CreateMotorVehicleFringeBenefitAsync(Request(Line("Sedan", isDefault: false)));
+
+            Assert.Equal(new object[] { 1, 2 }, VIPStore.Rows("FBRightOfUseVehicleLine").Select(v => v["FBRightOfUseVehicleID"]));
         }
 
         [Theory]
@@ -152,6 +169,23 @@ namespace ZalsaZo.Tests
 
             Assert.True(results.Single().ContainsErrorRules());
             Assert.Contains("The pay run MONTHLY is not Open", Messages(results));
+            Assert.Empty(Vehicles());
+        }
+
+        [Theory]
+        [InlineData("create")]
+        [InlineData("get")]
+        public async Task FailsWhenTheBenefitIsNotOnThePayRun(string job)
+        {
+            StoreEmployee(benefitOnPayRun: false);
+            var factory = new FBMotorVehicleFactory();
+            var request = Request(Line());
+
+            var results = job == "create" ? await factory.CreateMotorVehicleFringeBenefitAsync(request)
+                : await factory.GetMotorVehicleFringeBenefitAsync(request);
+
+            Assert.False(results.Single().Success);
+            Assert.Contains("Payroll Definition CAR does not exist for this employee or is not linked", Messages(results));
             Assert.Empty(Vehicles());
         }
 

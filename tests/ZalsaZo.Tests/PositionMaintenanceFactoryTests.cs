@@ -145,6 +145,38 @@ namespace ZalsaZo.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task UpdatePositionMaintenance_StoresTheJobTemplateGivenByCode()
+        {
+            AddPosition();
+            VIPStore.Add("HREntity", new { HREntityID = 3, Code = "T01", ShortDescription = "Clerk template" });
+
+            var result = await new PositionMaintenanceFactory().UpdatePositionMaintenance(
+                "{\"hrEntityID\":1,\"headerDetails\":{\"code\":\"P01\",\"jobTemplate\":\"T01\"}}");
+
+            Assert.True(result.Success, result.Message);
+            var position = VIPStore.Rows("HREntity", r => VIPStore.AreEqual(r.Value("HREntityID"), 1)).Single();
+            Assert.True(VIPStore.AreEqual(3, position.Value("HREntityTemplateID")));
+            Assert.Equal(3, Data(result).HeaderDetails.JobTemplateID);
+        }
+
+        [Theory]
+        [InlineData("qualifications", "hrEntityQualificationRelationshipID", 0)]
+        [InlineData("qualifications", "hrEntityQualificationRelationshipID", 9)]
+        [InlineData("hierarchyInformation", "hrEntityHierarchyRelationshipID", 9)]
+        public async System.Threading.Tasks.Task UpdatePositionMaintenance_RefusesAnUnknownRelationshipID(string section, string idName, int id)
+        {
+            AddPosition();
+            VIPStore.Add("Hierarchy", new { HierarchyID = 1, HierarchyCode = "H1", HierarchyHeaderID = 1 });
+            VIPStore.Add("HierarchyHeader", new { HierarchyHeaderID = 1, Code = "HH1" });
+
+            var result = await new PositionMaintenanceFactory().UpdatePositionMaintenance(
+                "{\"hrEntityID\":1,\"headerDetails\":{\"code\":\"P01\"},\"" + section + "\":[{\"" + idName + "\":" + id + ",\"points\":1,\"hierarchy\":\"H1\"}]}");
+
+            Assert.False(result.Success);
+            Assert.Contains(result.BusinessRules, r => r.ErrorRulesCollection.Any());
+        }
+
+        [Fact]
         public async System.Threading.Tasks.Task UpdatePositionMaintenance_RefusesPositionWhoseStatusDoesNotAllowIt()
         {
             AddPosition(positionStatus: "FI");

@@ -65,6 +65,9 @@ namespace ZalsaZo.Tests
             [HttpGet, Route("claim/{claimID}"), AccessEmployeeClaimsSecurityFilter]
             public int Claim(int claimID) => claimID;
 
+            [HttpGet, Route("claims"), AccessEmployeeClaimsSecurityFilter]
+            public string Claims(string note = null) => "claims";
+
             [HttpGet, Route("process/{processID}"), ViewProcessFilter]
             public int Process(int processID) => processID;
 
@@ -329,6 +332,7 @@ namespace ZalsaZo.Tests
             VIPStore.Add("oClaimSecurityAccess", new { ImpersonatedEmployeeID = OwnEmployee, EmployeeID = OwnEmployee, ClaimID = 63, HasAccess = true });
 
             Allowed(Get("claim/61"));
+            Refused(Get("claims"), RefusedText);   // an argument without a value: decided, not an error
             Refused(Get("claim/62"), RefusedText);
             Allowed(Get("claim/63"));
             Refused(Get("claim/64"), RefusedText);

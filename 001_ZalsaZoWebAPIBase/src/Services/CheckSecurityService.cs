@@ -1428,6 +1428,9 @@ namespace ZalsaZo.WebAPI.Base.Services
 
             for (int i = 0; i < Arguments.Count; ++i)
             {
+                // An argument without a value (an optional one left out) names no claim or applicant.
+                if (Arguments.ElementAt(i).Value == null)
+                    continue;
                 if (Arguments.ElementAt(i).Key.ToLower() == "claimid")
                 {
                     int parsedID;

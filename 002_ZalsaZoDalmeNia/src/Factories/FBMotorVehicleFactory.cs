@@ -226,8 +226,9 @@ namespace ZalsaZo.DalmeNia.Factories
                                                     {
                                                         // The saved vehicle is found again by its
                                                         // definition, description and value, because the new
-                                                        // record has no ID to match on here.
-                                                        var savedVehicle = employeeVehicles.FirstOrDefault(x => x.EmpFringeBenefitDefID == payslipBenefitLine.EmpDefID && x.Description == lineModel.Description && x.DeterminedVehicleValue == lineModel.DeterminedVehicleValue);
+                                                        // record has no ID to match on here. It is the last
+                                                        // match, as the new record is added after older alike ones.
+                                                        var savedVehicle = employeeVehicles.LastOrDefault(x => x.EmpFringeBenefitDefID == payslipBenefitLine.EmpDefID && x.Description == lineModel.Description && x.DeterminedVehicleValue == lineModel.DeterminedVehicleValue);
 
                                                         var payslipVehicleLines = ((PayslipFringeBenefitLine)payslipBenefitLine).FBRightOfUseVehicleLineItems;
 
@@ -253,8 +254,8 @@ namespace ZalsaZo.DalmeNia.Factories
                                                                 vehicleLine.DefaultInd = lineModel.Default;
                                                             }
 
-                                                            // Only One Vehicle can set to Default in FBRightOfUseVehicleLineList
-                                                            if (lineModel.Default == true)
+                                                            // Only One Vehicle can set to Default in FBRightOfUseVehicleLineList: the new vehicle's line
+                                                            if (lineModel.Default == true && vehicleLine.FBRightOfUseVehicleID == savedVehicle.FBRightOfUseVehicleID)
                                                             {
                                                                 var vehicleLines = payslipVehicleLines.Where(x => x.DefaultInd == true);
                                                                 foreach (FBRightOfUseVehicleLine vh in vehicleLines)
@@ -305,6 +306,14 @@ namespace ZalsaZo.DalmeNia.Factories
                                     resultList.Add(result);
                                 }
 
+                            }
+                            else
+                            {
+                                AddBusinessRuleToResult(result, "PayrollDefinitionCode", "Payroll Definition Code", RuleSeverity.Error,
+                                                    "Payroll Definition " + lineModel.PayrollDefinitionCode + " does not exist for this employee or is not linked");
+
+                                result.Success = false;
+                                resultList.Add(result);
                             }
                         }
 
@@ -739,13 +748,12 @@ namespace ZalsaZo.DalmeNia.Factories
                                         // list.
                                         if (MotorVehicleModelList.Count > 0)
                                         {
-                                            // The same result object is reused for every line, so
-                                            // Data holds the last line's list and earlier messages
-                                            // remain.
-                                            result.Data = MotorVehicleModelList;
-                                            result.Success = true;
+                                            // Each line gets a result of its own holding its list.
+                                            ResultModel lineResult = new ResultModel();
+                                            lineResult.Data = MotorVehicleModelList;
+                                            lineResult.Success = true;
 
-                                            resultList.Add(result);
+                                            resultList.Add(lineResult);
                                         }
                                     }
                                 }
@@ -759,6 +767,14 @@ namespace ZalsaZo.DalmeNia.Factories
                                     resultList.Add(result);
                                 }
                             
+                            }
+                            else
+                            {
+                                AddBusinessRuleToResult(result, "PayrollDefinitionCode", "Payroll Definition Code", RuleSeverity.Error,
+                                                    "Payroll Definition " + lineModel.PayrollDefinitionCode + " does not exist for this employee or is not linked");
+
+                                result.Success = false;
+                                resultList.Add(result);
                             }
                         }
 

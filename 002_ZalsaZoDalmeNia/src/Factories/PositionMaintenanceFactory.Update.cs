@@ -324,9 +324,9 @@ namespace ZalsaZo.DalmeNia.Factories
 
                     if (jobtemplate != null)
                     {
-                        position.HeaderDetails.JobTemplateID = jobtemplate.HREntityTemplateID;
+                        position.HeaderDetails.JobTemplateID = jobtemplate.HREntityID;
                         position.HeaderDetails.JobTemplate = jobtemplate.Code;
-                        positionMaintenanceHeader.HREntityTemplateID = positionMaintenanceModels.HeaderDetails.JobTemplateID;
+                        positionMaintenanceHeader.HREntityTemplateID = jobtemplate.HREntityID;
                     }
 
                     if (natureOfPosition != null)
@@ -585,6 +585,8 @@ namespace ZalsaZo.DalmeNia.Factories
                                             }
                                         }
                                             });
+
+                                            return result;
                                         }
                                     }
                                 }
@@ -928,6 +930,8 @@ namespace ZalsaZo.DalmeNia.Factories
                                     }
                                 }
                                     });
+
+                                    return result;
                                 }
                                 else
                                 {
@@ -948,6 +952,8 @@ namespace ZalsaZo.DalmeNia.Factories
                                         }
                                     }
                                         });
+
+                                        return result;
                                     }
                                 }
 

@@ -61,13 +61,13 @@ namespace ZalsaZo.WebAPI.Employee.Helpers
                 cmdTxt.AppendLine(" )                                                                           ");
                 cmdTxt.AppendLine("                                                                             ");
                 cmdTxt.AppendLine(" select count(*) from HREntityHeirarchy                                      ");
-                // Only rows whose own ID is the parent and whose reports-to is the child are
-                // counted.
+                // The rows above the parent whose reports-to is the child are counted, so the
+                // child sits higher up the parent's chain.
                 cmdTxt.AppendLine(" where ReportsToHREntityID = @ChildHREntityID                                ");
-                cmdTxt.AppendLine(" AND HREntityHeirarchy.HREntityID =  ");
-                // This scalar subquery repeats the anchor filter. It yields the parent's ID, or
-                // NULL when the parent reports to the child or is missing, and a NULL lets the
-                // outer filter match nothing. If more than one row matched, SQL Server would raise
+                cmdTxt.AppendLine(" AND HREntityHeirarchy.HREntityID <>  ");
+                // This scalar subquery repeats the anchor filter. It yields the parent's ID, whose
+                // own row is left out, or NULL when the parent reports to the child or is missing,
+                // and a NULL lets the outer filter match nothing. If more than one row matched, SQL Server would raise
                 // an error.
                 cmdTxt.AppendLine(" ( select HREntityID from Job.HREntity HREntity WHERE HREntity.HREntityID = @ParentHREntityID " +
                         " AND HREntity.ReportsToHREntityID <> @ChildHREntityID ) " +
