@@ -67,8 +67,8 @@ namespace ZalsaZo.WebAPI.Employee.Helpers
                 cmdTxt.AppendLine(" AND HREntityHeirarchy.HREntityID <>  ");
                 // This scalar subquery repeats the anchor filter. It yields the parent's ID, whose
                 // own row is left out, or NULL when the parent reports to the child or is missing,
-                // and a NULL lets the outer filter match nothing. If more than one row matched, SQL Server would raise
-                // an error.
+                // and a NULL lets the outer filter match nothing. If more than one row matched, SQL
+                // Server would raise an error.
                 cmdTxt.AppendLine(" ( select HREntityID from Job.HREntity HREntity WHERE HREntity.HREntityID = @ParentHREntityID " +
                         " AND HREntity.ReportsToHREntityID <> @ChildHREntityID ) " +
                     " ");
