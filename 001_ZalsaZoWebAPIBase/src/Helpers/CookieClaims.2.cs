@@ -44,7 +44,7 @@ namespace ZalsaZo.WebAPI.Base.Helpers
         {
             int iOut;
 
-            if (int.TryParse(principal.FindFirst(name).Value, NumberStyles.None, CultureInfo.InvariantCulture, out iOut))
+            if (int.TryParse(principal.FindFirst(name)?.Value, NumberStyles.None, CultureInfo.InvariantCulture, out iOut))
                 return iOut;
 
             throw new System.Security.SecurityException(ZalsaZo.WebAPI.Base.Properties.Resources.InvalidToken);
